@@ -1,0 +1,8 @@
+using System;
+namespace Data
+{
+	public class Episode
+	{
+		public Level[] levels;
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for the 2D Toolkit (tk2d) UI: an item that is tapped (as tk2d's own SimulateClick, it raises
+// its event and sends its message to its target), toggle buttons, masks, the scrollable area and pages.
+using System;
+using UnityEngine;
+
+public class tk2dUIBaseItemControl : MonoBehaviour
+{
+}
+
+public class tk2dUIItem : MonoBehaviour
+{
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = "";
+	public bool isHoverEnabled;
+
+	public event Action<tk2dUIItem> OnClickUIItem;
+
+	/// <summary>A tap on the item.</summary>
+	public void SimulateClick()
+	{
+		OnClickUIItem?.Invoke(this);
+		if (sendMessageTarget != null && SendMessageOnClickMethodName != "")
+			sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this);
+		var toggle = GetComponent<tk2dUIToggleButton>();
+		if (toggle != null) toggle.IsOn = !toggle.IsOn;
+	}
+}
+
+public class tk2dUIToggleButton : tk2dUIBaseItemControl
+{
+	public bool IsOn { get; set; }
+}
+
+public class tk2dUIMask : MonoBehaviour
+{
+	public Vector2 size = new Vector2(1, 1);
+
+	/// <summary>Rebuilds the mask's mesh at its size: nothing is drawn here.</summary>
+	public void Build()
+	{
+	}
+}
+
+public class tk2dUIScrollableArea : MonoBehaviour
+{
+	public float ContentLength { get; set; }
+	public float VisibleAreaLength { get; set; }
+
+	/// <summary>The scroll position, from 0 (top) to 1 (bottom).</summary>
+	public float Value { get; set; }
+}
+
+public class tk2dUIScrollPage : MonoBehaviour
+{
+	public int CurrentPage { get; private set; }
+
+	public void ChangePage(int pageIndex, bool immediately, float duration) { CurrentPage = pageIndex; }
+}
