@@ -532,7 +532,7 @@ public class MissionCollectManager : MonoBehaviour {
     if(bp._myType == PANELTYPE.CAGE)
       etcType = MISSION_TYPE.CAGE;
     else if(bp._myType == PANELTYPE.BIG_BURST_BLOCKER_A ||
-            bp._myType == PANELTYPE.BIG_BURST_BLOCKER_C ||
+            bp._myType == PANELTYPE.BIG_BURST_BLOCKER_B ||
             bp._myType == PANELTYPE.BIG_BURST_BLOCKER_C ||
             bp._myType == PANELTYPE.BIG_BURST_BLOCKER_D )
         etcType = MISSION_TYPE.BIG_BURST_BLOCKER;

@@ -13,6 +13,16 @@ namespace Data
 		public int[] specialPieces;
 		public int[] scoreToReach;
 		public int[] dropDirections;
+		public PuzzleControl.Info[] puzzleInfos;
+
+		// The board: nine rows from the top, each nine tokens split by spaces (GameManager.BuildCell
+		// reads them); null gives a full board of random normal pieces.
+		public string[] layout;
+		// How many piece colours come at random (the first of red, yellow, green, blue, purple,
+		// orange); 0 means all six.
+		public int colorCount;
+		// The moves the level starts with.
+		public int allowedMoves;
 
 		public int chameleonTargetCount;
 		public int climberTargetCount;

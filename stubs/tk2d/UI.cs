@@ -18,11 +18,11 @@ public class tk2dUIItem : MonoBehaviour
 	/// <summary>A tap on the item.</summary>
 	public void SimulateClick()
 	{
+		var toggle = GetComponent<tk2dUIToggleButton>();
+		if (toggle != null) toggle.IsOn = !toggle.IsOn;
 		OnClickUIItem?.Invoke(this);
 		if (sendMessageTarget != null && SendMessageOnClickMethodName != "")
 			sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this);
-		var toggle = GetComponent<tk2dUIToggleButton>();
-		if (toggle != null) toggle.IsOn = !toggle.IsOn;
 	}
 }
 
