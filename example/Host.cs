@@ -12,16 +12,22 @@ using UnityEngine;
 /// </summary>
 public class Host
 {
-	public const string Usage = "commands: screen | wait SECONDS | word good|great|fantastic|perfect|awesome|crazy|shuffle|bonus | quit";
+	public const string Usage = "commands: level N | swipe X Y up|down|left|right | tap X Y | button NAME | screen | wait SECONDS | word good|great|fantastic|perfect|awesome|crazy|shuffle|bonus | quit";
 
 	public GameObject Chest { get; private set; }
 	public GameObject PortalObject { get; private set; }
 	public GameObject Effects { get; private set; }
+	public PlayScene Play { get; private set; }
+	/// <summary>The level open now, or null before the first level command.</summary>
+	public Data.Level Level { get; private set; }
 
 	/// <summary>Starts the engine afresh and builds the scene. A save file, when named, keeps progress between runs.</summary>
 	public Host(string saveFile = null)
 	{
 		Engine.Reset();
+		// The play scene's events are static: listeners of an earlier start are gone with its objects.
+		foreach (var field in typeof(JMFRelay).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+			field.SetValue(null, null);
 		PlayerPrefs.FilePath = saveFile;
 		DataContainer<Data.Root>.Reload();
 		RegisterPrefabs();
@@ -55,6 +61,7 @@ public class Host
 		var effect = word.AddComponent<WordEffect>();
 		effect.image = Child<tk2dSprite>(word, "image");
 		effect.lollipop = Child(word, "lollipop");
+		PlayScene.RegisterPrefabs();
 	}
 
 	void BuildScene()
@@ -72,6 +79,7 @@ public class Host
 		spin.icon = Child(PortalObject, "icon").transform;
 
 		Effects = new GameObject("Effects");
+		Play = new PlayScene();
 	}
 
 	/// <summary>Carries out one command; returns what to print, or null to quit.</summary>
@@ -93,6 +101,42 @@ public class Host
 					return Screen();
 				}
 				break;
+			case "level":
+				if (words.Length == 2 && int.TryParse(words[1], out var number) && FindLevel(number) != null)
+				{
+					Level = FindLevel(number);
+					Play.Open(Level);
+					Engine.Run(0.5f);
+					return Screen();
+				}
+				break;
+			case "swipe":
+				if (Level != null && words.Length == 4 && int.TryParse(words[1], out var sx) && int.TryParse(words[2], out var sy) && TryDirection(words[3], out var dir))
+				{
+					bool moved = Play.GM.Swipe(new Point(sx, sy), dir);
+					Engine.Run(moved ? 0.5f : 0.3f);
+					return Screen();
+				}
+				break;
+			case "tap":
+				if (Level != null && words.Length == 3 && int.TryParse(words[1], out var tx) && int.TryParse(words[2], out var ty))
+				{
+					Play.GM.Tap(new Point(tx, ty));
+					Engine.Run(0.2f);
+					return Screen();
+				}
+				break;
+			case "button":
+				if (words.Length == 2)
+				{
+					var button = FindButton(words[1]);
+					if (button == null)
+						return "no button " + words[1] + "\n" + Screen();
+					button.SimulateClick();
+					Engine.Step(0);
+					return Screen();
+				}
+				break;
 			case "word":
 				if (words.Length == 2 && TryWord(words[1], out var type))
 				{
@@ -103,6 +147,69 @@ public class Host
 				break;
 		}
 		return "unknown command: " + line.Trim() + "\n" + Usage;
+	}
+
+	const string ColorLetters = "rygbpo";
+
+	/// <summary>A cell's short name: "#" a hole, "." no piece, a colour letter for a normal piece, else the kind's letter and colour.</summary>
+	public static string CellName(Board bd)
+	{
+		if (bd == null || bd.PND is EmptyPanel)
+			return "#";
+		if (bd.Piece == null)
+			return ".";
+		string color = bd.ColorIndex >= 0 && bd.ColorIndex < ColorLetters.Length ? ColorLetters.Substring(bd.ColorIndex, 1) : "";
+		if (bd.PD is NormalPiece)
+			return color;
+		string kind = bd.PD.GetType().Name;
+		return kind.Substring(0, 1).ToUpperInvariant() + color;
+	}
+
+	/// <summary>The board, rows from the top (y 8) down, and the play overlay's texts.</summary>
+	void PlayScreen(StringBuilder sb)
+	{
+		var gm = Play.GM;
+		var o = Play.Overlay;
+		sb.AppendLine(string.Format("{0} ({1}), state {2}, moves {3} (counter \"{4} {5}\"{6}), score {7} (bar \"{8}\" width {9:F0}, stars {10})",
+			o.levelNumber.gameObject.activeSelf ? o.levelNumber.text : "boss", "global " + Level.GlobalIndex, gm.State, gm.AllowedMoves,
+			o.moveRoot.clearCondition.text, o.moveRoot.count.text, o.moveRoot.warningMessage.activeSelf ? ", warning" : "", gm.Score,
+			Play.ScoreBar.scoreText.text, Play.ScoreBar.progressFg.dimensions.x, string.Join(" ", Play.ScoreBar.stars.Select(st => st.spriteName.EndsWith("_on") ? "*" : "-"))));
+		var goals = o.mission.multiTargets.Where(t => t.activeSelf).Select(t => string.Format("{0} {1}{2}",
+			t.transform.Find("Icon").GetComponent<tk2dSprite>().spriteName, t.transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text,
+			t.transform.Find("CompleteIcon").gameObject.activeSelf ? " (complete)" : ""));
+		sb.AppendLine("goals: " + string.Join(", ", goals));
+		sb.AppendLine("items: " + string.Join(", ", o.itemButtons.Select(b => b.name.Substring(5) + " " + (b.isLocked ? "locked" : b.countText.text)
+			+ (b.GetComponent<tk2dUIToggleButton>().IsOn ? " (on)" : ""))) + (o.itemText.text != "" ? "; selected " + o.itemText.text : ""));
+		sb.AppendLine("   " + string.Join(" ", Enumerable.Range(0, GameManager.Width).Select(x => x.ToString().PadRight(2))));
+		for (int y = GameManager.Height - 1; y >= 0; y--)
+			sb.AppendLine(y + "  " + string.Join(" ", Enumerable.Range(0, GameManager.Width).Select(x => CellName(gm[x, y]).PadRight(2))).TrimEnd());
+	}
+
+	static Data.Level FindLevel(int number)
+	{
+		return DataContainer<Data.Root>.Data.themes.SelectMany(t => t.episodes).SelectMany(e => e.levels).FirstOrDefault(l => l.GlobalIndex == number);
+	}
+
+	static bool TryDirection(string name, out JMF_DIRECTION dir)
+	{
+		string[] names = { "up", "down", "left", "right" };
+		int i = Array.IndexOf(names, name.ToLowerInvariant());
+		dir = i < 0 ? JMF_DIRECTION.NONE : new[] { JMF_DIRECTION.UP, JMF_DIRECTION.DOWN, JMF_DIRECTION.LEFT, JMF_DIRECTION.RIGHT }[i];
+		return i >= 0;
+	}
+
+	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen.</summary>
+	static tk2dUIItem FindButton(string name)
+	{
+		var popup = Scene.CurrentPopup();
+		if (popup != null)
+		{
+			var inPopup = popup.GetComponentsInChildren<tk2dUIItem>().FirstOrDefault(i => i.name == name);
+			if (inPopup != null)
+				return inPopup;
+		}
+		var go = GameObject.Find(name);
+		return go == null ? null : go.GetComponent<tk2dUIItem>();
 	}
 
 	static bool TryWord(string name, out WORD_TYPE type)
@@ -122,9 +229,16 @@ public class Host
 			shine.circle.gameObject.activeSelf ? "on" : "off", shine.circle.color.a, shine.circle.transform.localRotation.eulerAngles.z, shine.image.enabled ? "on" : "off"));
 		var portal = PortalObject.GetComponent<PortalAnimation>();
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "portal: icon turned {0:F0}°", portal.icon.localRotation.eulerAngles.z));
-		foreach (var word in Effects.GetComponentsInChildren<WordEffect>())
+		if (Level != null)
+			PlayScreen(sb);
+		var words = Effects.GetComponentsInChildren<WordEffect>();
+		if (Level != null)
+			words = words.Concat(Play.Overlay.effects.GetComponentsInChildren<WordEffect>()).ToArray();
+		foreach (var word in words)
 			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "word: {0} (scale {1:F2}, alpha {2:F2}, rise {3:F1})",
 				word.image.spriteName, word.image.transform.localScale.x, word.image.color.a, word.transform.localPosition.y));
+		if (Scene.CurrentPopup() != null)
+			sb.AppendLine("popup: " + Scene.CurrentPopup().name);
 		foreach (var entry in Engine.Log)
 			sb.AppendLine("log: " + entry);
 		Engine.Log.Clear();

@@ -1,0 +1,235 @@
+using System;
+using System.Linq;
+using Spine.Unity;
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// The play scene as the game's scene file would hold it, built in code: the scene root with its
+/// handler and camera, the GameManager with one component of every piece and panel kind, the
+/// EffectManager and MissionCollectManager, and the PlayOverlay view with its goals, items, moves
+/// counter, score bar and special offer gauge. Built inactive; Scene activates it, so that every
+/// Awake runs with its fields set.
+/// </summary>
+public class PlayScene
+{
+	public static readonly string[] ItemButtonNames = { "item_hammer", "item_spreader_brush", "item_honey_stick", "item_magic_wand", "item_mystic_powder", "item_change_lollipop" };
+	static readonly GAME_ITEM[] ItemTypes = { GAME_ITEM.HAMMER, GAME_ITEM.HONEY_BRUSH, GAME_ITEM.HONEY_STICK, GAME_ITEM.MAGIC_WAND, GAME_ITEM.MYSTIC_POWDER, GAME_ITEM.CHANGE_LOLLIPOP };
+	static readonly string[] Colors = { "red", "yellow", "green", "blue", "purple", "orange" };
+
+	public PlaySceneHandler Handler { get; private set; }
+	public GameManager GM { get; private set; }
+	public PlayOverlayHandler Overlay { get; private set; }
+	public ScoreProgress ScoreBar { get; private set; }
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	static GameObject Prefab(string name)
+	{
+		var go = new GameObject(name);
+		Resources.Register("Prefabs/" + name, go);
+		return go;
+	}
+
+	static Type[] Concrete(Type baseType)
+	{
+		return typeof(GameManager).Assembly.GetTypes().Where(t => t.IsSubclassOf(baseType) && !t.IsAbstract).OrderBy(t => t.Name).ToArray();
+	}
+
+	/// <summary>The prefabs that the pool hands out during play: the pieces and panels by kind, the effects, the goal icons.</summary>
+	public static void RegisterPrefabs()
+	{
+		foreach (var type in Concrete(typeof(PieceDefinition)).Concat(Concrete(typeof(PanelDefinition))))
+		{
+			var go = Prefab(type.Name);
+			go.AddComponent<tk2dSprite>();
+			if (type.IsSubclassOf(typeof(PieceDefinition)))
+			{
+				go.AddComponent<Block>();
+				go.AddComponent<BoxCollider>();
+			}
+		}
+		string[] effects = { "TouchBlock", "SwipeEffect", "Change_block", "Crash_cake", "Hammer_Effect", "Crash_ice", "Crash_blocker",
+			"BombExplosion_L", "BombExplosion_S", "Crash_multiBlocker_1", "Crash_multiBlocker_2", "Spinstar", "Crash_cage", "SmokeEffect",
+			"PuzzlePopLine", "OneLine", "Line_orange", "Crash_bomb", "PopSharkBomb", "Crash_increaser", "Crash_increaserHolder", "PawPang",
+			"Crash_fixedBlocker", "Line_BlueFish", "RainbowRainbowEffect", "StarEffect", "CandyTreeEffect", "SinkerCrash", "MoveAddFive",
+			"MakeLineBreakerV", "MakeTwoTwo" };
+		var names = effects.Concat(Colors.Select(c => "Crash_" + c))
+			.Concat(Enumerable.Range(0, 6).Select(i => "Crash_shade_" + i))
+			.Concat(Enumerable.Range(0, 6).Select(i => "Crash_land_" + i));
+		foreach (var name in names)
+			Effect(name);
+		var twotwo = Effect("Twotwo");
+		Child<tk2dSprite>(twotwo, "Fish");
+		Child<tk2dSprite>(twotwo, "Combo");
+		var gained = Prefab("GainedMissionItem2").AddComponent<tk2dSprite>();
+		Child(gained.gameObject, "Fonduechoco");
+		Prefab("Shaded").AddComponent<Shaded>();
+		Prefab("mask2").AddComponent<tk2dUIMask>();
+		Prefab("ColorSwitcher").AddComponent<tk2dSprite>();
+		foreach (var name in new[] { "BoosterFull", "BoosterArrive", "BoosterGain" })
+			Prefab("Effect_Prefabs/" + name);
+		foreach (var color in Colors)
+		{
+			Child(Prefab("Effect_Prefabs/BoosterBallLarge_" + color), "bubble");
+			Child<SpriteRenderer>(Prefab("Effect_Prefabs/BoosterBallSmall_" + color), "CenterBall");
+		}
+	}
+
+	static GameObject Effect(string name)
+	{
+		var go = Prefab(name);
+		go.AddComponent<DefaultEffect>()._effect = Child<ParticleSystem>(go, "particle");
+		return go;
+	}
+
+	/// <summary>Builds the scene and its overlay (inactive) and registers the overlay with Scene.</summary>
+	public PlayScene()
+	{
+		var root = new GameObject("PlayScene");
+		root.SetActive(false);
+		Handler = root.AddComponent<PlaySceneHandler>();
+		Child<Camera>(root, "Camera");
+
+		var gmObject = Child(root, "GameManager");
+		GM = gmObject.AddComponent<GameManager>();
+		foreach (var type in Concrete(typeof(PieceDefinition)).Concat(Concrete(typeof(PanelDefinition))))
+			gmObject.AddComponent(type);
+
+		var managers = Child(root, "Managers");
+		managers.AddComponent<EffectManager>();
+		managers.AddComponent<MissionCollectManager>();
+
+		ScoreBar = Child<ScoreProgress>(root, "ScoreProgress");
+		ScoreBar.scoreText = Child<TextMeshPro>(ScoreBar.gameObject, "score");
+		ScoreBar.progressFg = Child<tk2dSlicedSprite>(ScoreBar.gameObject, "progressFg");
+		ScoreBar.stars = new tk2dSprite[3];
+		for (int i = 0; i < 3; i++)
+		{
+			ScoreBar.stars[i] = Child<tk2dSprite>(ScoreBar.gameObject, "star" + (i + 1));
+			Child<ParticleSystem>(ScoreBar.stars[i].gameObject, "particle");
+		}
+
+		Overlay = BuildOverlay();
+		Scene.Register("PlayOverlay", Overlay.gameObject);
+		foreach (var name in new[] { "BuyPopup", "PausePopup", "StorePopup" })
+			Popup(name);
+	}
+
+	/// <summary>A popup that the game opens but no file of it defines: a blank view with its close button.</summary>
+	static void Popup(string name)
+	{
+		var view = new GameObject(name);
+		Child<tk2dUIItem>(view, "close").OnClickUIItem += item => Scene.ClosePopup(name);
+		Scene.Register(name, view);
+	}
+
+	static Mission BuildMission(GameObject parent, string name, int slots)
+	{
+		var mission = Child<Mission>(parent, name);
+		mission.icon_SinkerName = Enumerable.Range(1, 5).Select(i => "sinker_" + i).ToArray();
+		mission.multiTargets = new GameObject[slots];
+		for (int i = 0; i < slots; i++)
+		{
+			var slot = Child(mission.gameObject, "Target" + i);
+			Child(Child<tk2dSprite>(slot, "Icon").gameObject, "Fonduechoco");
+			Child<TextMeshPro>(slot, "Count");
+			Child(slot, "CompleteIcon").SetActive(false);
+			slot.SetActive(false);
+			mission.multiTargets[i] = slot;
+		}
+		var progress = Child<BossProgress>(mission.gameObject, "Progress");
+		progress.bar = Child<tk2dSlicedSprite>(progress.gameObject, "bar");
+		progress.healthText = Child<TextMeshPro>(progress.gameObject, "health");
+		return mission;
+	}
+
+	PlayOverlayHandler BuildOverlay()
+	{
+		var view = new GameObject("PlayOverlay");
+		view.SetActive(false);
+		var o = view.AddComponent<PlayOverlayHandler>();
+		o.cam = Child<Camera>(view, "UICamera");
+		o.TopMissionUI = Child(view, "TopMissionUI");
+		o.BottomBarUI = Child(view, "BottomBarUI");
+		o.mission = BuildMission(view, "Mission", 4);
+		o.bossMission = BuildMission(view, "BossMission", 1);
+		o.effects = Child(view, "Effects").transform;
+		o.boardMask = Child(view, "BoardMask");
+		o.boardMask.SetActive(false);
+		o.itemText = Child<TextMeshPro>(view, "ItemText");
+		o.levelNumber = Child<TextMeshPro>(view, "LevelNumber");
+		o.globalLevelNumber = Child<TextMeshPro>(view, "GlobalLevelNumber");
+		o.warningMessage = Child(view, "WarningMessage");
+		o.maskRoot = Child(view, "MaskRoot");
+		o.missionMask = Child<tk2dUIMask>(view, "MissionMask");
+		o.effectPosition = Child(view, "EffectPosition");
+		o.boosterCharicSize = Child(view, "BoosterCharic");
+		o.PosMoveCountObj = Child(view, "PosMoveCount");
+		o.ReadyBoosterEffectStartPoint = Child(view, "ReadyBoosterEffectStartPoint");
+		o.ReadyBoosterEffectStartPoint.SetActive(false);
+		o.targetIcon = Child<tk2dSprite>(view, "TargetIcon");
+
+		o.moveRoot = Child<TimeOrMove>(view, "Moves");
+		o.moveRoot.clearCondition = Child<TextMeshPro>(o.moveRoot.gameObject, "ClearCondition");
+		o.moveRoot.count = Child<TextMeshPro>(o.moveRoot.gameObject, "Count");
+		o.moveRoot.warningMessage = Child(o.moveRoot.gameObject, "Warning");
+		o.moveRoot.warningMessage.SetActive(false);
+		o.moveRoot.bonusEffect = Child<ParticleSystem>(o.moveRoot.gameObject, "BonusEffect");
+
+		var offer = Child<SpecialOfferManager>(view, "SpecialOffer");
+		offer._playOverlayHandler = o;
+		offer.progress = Child<tk2dSlicedSprite>(offer.gameObject, "progress");
+		offer.collectingTargetImg = Child<tk2dSprite>(offer.gameObject, "collectingTarget");
+		offer.howManyTarget = Child<TextMeshPro>(offer.gameObject, "howManyTarget");
+		offer.specialOfferImg = Child<tk2dSprite>(offer.gameObject, "specialOffer");
+		offer.progressText = Child<TextMeshPro>(offer.gameObject, "progressText");
+		offer.BoosterCharicAnimator = Enumerable.Range(0, 3).Select(i => Child<SkeletonAnimation>(offer.gameObject, "charic" + i)).ToArray();
+		offer.AniCharicName = new[] { "penguin", "seal", "bear" };
+		o.specialOfferProgress = offer;
+
+		var items = Child(view, "Items");
+		o.itemButtons = new ItemButton[ItemButtonNames.Length];
+		for (int i = 0; i < ItemButtonNames.Length; i++)
+		{
+			var button = Child<ItemButton>(items, ItemButtonNames[i]);
+			button.itemType = ItemTypes[i];
+			button.countText = Child<TextMeshPro>(button.gameObject, "count");
+			button.lockIcon = Child(button.gameObject, "lock");
+			var toggle = button.gameObject.AddComponent<tk2dUIToggleButton>();
+			// The toggle's message: tk2d's toggle button sends itself to the overlay's OnClickItem.
+			button.gameObject.AddComponent<tk2dUIItem>().OnClickUIItem += item => view.SendMessage("OnClickItem", toggle);
+			o.itemButtons[i] = button;
+		}
+		Button(view, "pause", "OnClickPause");
+		Button(view, "coin", "OnClickCoin");
+		return o;
+	}
+
+	static void Button(GameObject view, string name, string method)
+	{
+		var item = Child<tk2dUIItem>(view, name);
+		item.sendMessageTarget = view;
+		item.SendMessageOnClickMethodName = method;
+	}
+
+	/// <summary>Opens the level: the play scene becomes the current one, the overlay opens and the game starts.</summary>
+	public void Open(Data.Level level)
+	{
+		UnityEngine.Random.InitState(level.GlobalIndex);
+		GM.CurrentLevel = level;
+		Scene.ChangeScene(Handler);
+		Scene.ShowOverlay("PlayOverlay", level);
+		GM.StartGame(level);
+	}
+}
