@@ -35,32 +35,12 @@ public class Host
 		Engine.Step(0);
 	}
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		return Child(parent, name).AddComponent<T>();
-	}
-
-	/// <summary>Makes a prefab under "Prefabs/name": built inactive in Resources, so that only its copies run.</summary>
-	static GameObject Prefab(string name)
-	{
-		var go = new GameObject(name);
-		Resources.Register("Prefabs/" + name, go);
-		return go;
-	}
-
 	static void RegisterPrefabs()
 	{
-		var word = Prefab("WordEffect");
+		var word = PlayScene.Prefab("WordEffect");
 		var effect = word.AddComponent<WordEffect>();
-		effect.image = Child<tk2dSprite>(word, "image");
-		effect.lollipop = Child(word, "lollipop");
+		effect.image = PlayScene.Child<tk2dSprite>(word, "image");
+		effect.lollipop = PlayScene.Child(word, "lollipop");
 		PlayScene.RegisterPrefabs();
 	}
 
@@ -69,14 +49,14 @@ public class Host
 		Chest = new GameObject("TreasureChest");
 		Chest.SetActive(false);
 		var shine = Chest.AddComponent<TreasureCircleAnimation>();
-		shine.circle = Child<tk2dSprite>(Chest, "circle");
-		shine.image = Child<PuddingAnimation>(Chest, "image");
+		shine.circle = PlayScene.Child<tk2dSprite>(Chest, "circle");
+		shine.image = PlayScene.Child<PuddingAnimation>(Chest, "image");
 		Chest.SetActive(true);
 
 		PortalObject = new GameObject("Portal");
 		PortalObject.AddComponent<Portal>();
 		var spin = PortalObject.AddComponent<PortalAnimation>();
-		spin.icon = Child(PortalObject, "icon").transform;
+		spin.icon = PlayScene.Child(PortalObject, "icon").transform;
 
 		Effects = new GameObject("Effects");
 		Play = new PlayScene();

@@ -22,19 +22,20 @@ public class PlayScene
 	public PlayOverlayHandler Overlay { get; private set; }
 	public ScoreProgress ScoreBar { get; private set; }
 
-	static GameObject Child(GameObject parent, string name)
+	internal static GameObject Child(GameObject parent, string name)
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent.transform, false);
 		return go;
 	}
 
-	static T Child<T>(GameObject parent, string name) where T : Component
+	internal static T Child<T>(GameObject parent, string name) where T : Component
 	{
 		return Child(parent, name).AddComponent<T>();
 	}
 
-	static GameObject Prefab(string name)
+	/// <summary>Makes a prefab under "Prefabs/name": kept in Resources out of the scene, so that only its copies run.</summary>
+	internal static GameObject Prefab(string name)
 	{
 		var go = new GameObject(name);
 		Resources.Register("Prefabs/" + name, go);
