@@ -106,6 +106,8 @@ public class PlayScene
 		GM = gmObject.AddComponent<GameManager>();
 		foreach (var type in Concrete(typeof(PieceDefinition)).Concat(Concrete(typeof(PanelDefinition))))
 			gmObject.AddComponent(type);
+		// The TwotwoPiece's flight times, with the component's own values.
+		gmObject.AddComponent<TwotwoSpeedController>();
 
 		var managers = Child(root, "Managers");
 		managers.AddComponent<EffectManager>();

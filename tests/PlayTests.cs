@@ -1,31 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>The play scene's jobs, run through the start on the levels of the data file.</summary>
 public class PlayTests
 {
-	static Host Open(int level)
-	{
-		var host = new Host();
-		Do(host, "level " + level);
-		return host;
-	}
-
-	/// <summary>Runs a command of the start; nothing the game does on the way may throw.</summary>
-	static string Do(Host host, string command)
-	{
-		string screen = host.Execute(command);
-		Assert.DoesNotContain("Exception", screen);
-		return screen;
-	}
-
-	static void Run(float seconds)
-	{
-		Engine.Run(seconds);
-		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
-	}
-
 	static string Cell(Host host, int x, int y)
 	{
 		return Host.CellName(host.Play.GM[x, y]);

@@ -458,6 +458,10 @@ public class Board
 		{
 			MissionCollectManager.ins.CollectBlock(this, piece.PD, piece.ColorIndex);
 		}
+		if (piece.PD is NormalPiece)
+		{
+			SpecialOfferPump.Collect(piece.ColorIndex);
+		}
 		piece.PD.PerformPower(piece);
 
 		if (Panel != null && !Panel.PND.isFront && Panel.IsDestroyable())

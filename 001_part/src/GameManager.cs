@@ -245,9 +245,14 @@ public class GameManager : MonoBehaviour
 				Board b = a[dir];
 				if (b == null || !b.IsPieceMovable) continue;
 				if (a.PD.IsCombinable(a.Piece, b.Piece)) return new[] { a, b };
+				// A trial swap: the cells keep their match-check flags, so that a later match forms its
+				// piece where the pieces really moved.
+				bool checkA = a.IsNeedMatchCheck, checkB = b.IsNeedMatchCheck;
 				Board.SwapPieces(a, b);
 				bool matched = HasMatchAt(a) || HasMatchAt(b);
 				Board.SwapPieces(a, b);
+				a.IsNeedMatchCheck = checkA;
+				b.IsNeedMatchCheck = checkB;
 				if (matched) return new[] { a, b };
 			}
 		}
@@ -287,6 +292,7 @@ public class GameManager : MonoBehaviour
 		movingMoleCount = 0;
 		PuzzleCount = 0;
 		collectedBlockForSpecialOffer = level.collectedBlockForSpecialOffer;
+		SpecialOfferPump.processing = false;
 		colorIndices = Enumerable.Range(0, level.colorCount > 0 ? Mathf.Min(level.colorCount, 6) : 6).ToList();
 
 		BuildBoard(level);

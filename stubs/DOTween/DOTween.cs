@@ -203,11 +203,12 @@ namespace DG.Tweening
 			return t;
 		}
 
-		/// <summary>Places the tween at the given time; the sequence then drives it.</summary>
+		/// <summary>Places the tween at the given time; the sequence then drives it (as in DOTween, a sequenced tween is never speed based).</summary>
 		public static Sequence Insert(this Sequence s, float atPosition, Tween t)
 		{
 			DOTween.Unregister(t);
 			t.parent = s;
+			t.speedBased = false;
 			s.items.Add(new KeyValuePair<float, Tween>(atPosition, t));
 			return s;
 		}

@@ -1,0 +1,207 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+/// <summary>
+/// The play scene's progress jobs, run through the start on levels 7 to 10 of the data file: combo
+/// words, the moves counter, the score bar, the TwotwoPiece's flight and the special offer gauge.
+/// </summary>
+public class ProgressTests
+{
+	/// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
+	static void RunUntil(System.Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += Engine.FrameLength)
+			Run(Engine.FrameLength);
+		Assert.True(condition());
+	}
+
+	static string Cell(Host host, int x, int y)
+	{
+		return Host.CellName(host.Play.GM[x, y]);
+	}
+
+	/// <summary>Runs until the board waits for the player again, or the level is over.</summary>
+	static void Settle(Host host)
+	{
+		var gm = host.Play.GM;
+		RunUntil(() => (gm.Pump == gm.idlePump && gm.IsAllBoardStable) || gm.State == JMF_GAMESTATE.CLEAR || gm.State == JMF_GAMESTATE.FAIL, 10);
+	}
+
+	/// <summary>Swipes the first pair of cells that the game finds would match.</summary>
+	static void SwipeAMatch(Host host)
+	{
+		Board[] move = host.Play.GM.FindMatchableMove();
+		Assert.NotNull(move);
+		Do(host, string.Format("swipe {0} {1} {2}", move[0].X, move[0].Y, move[1].X > move[0].X ? "right" : "up"));
+		Settle(host);
+	}
+
+	/// <summary>Runs frame by frame until a TwotwoPiece lands (its bounce sound); returns the cells being hit then.</summary>
+	static List<Board> RunUntilLanding(Host host)
+	{
+		for (int i = 0; i < 90; i++)
+		{
+			Engine.Log.Clear();
+			Run(Engine.FrameLength);
+			if (Engine.Log.Contains("sound: bounce"))
+				return host.Play.GM.Boards.Where(bd => bd.State == BOARD_STATE.HIT).ToList();
+		}
+		Assert.Fail("no TwotwoPiece landed");
+		return null;
+	}
+
+	static string GoalCount(Host host, int slot)
+	{
+		return host.Play.Overlay.mission.multiTargets[slot].transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text;
+	}
+
+	/// <summary>Whether the moves counter pulses (its scale leaves 1) within the next second.</summary>
+	static bool Pulses(TimeOrMove counter)
+	{
+		bool pulsed = false;
+		for (int i = 0; i < 30; i++)
+		{
+			Run(Engine.FrameLength);
+			pulsed |= counter.count.transform.localScale != Vector3.one;
+		}
+		return pulsed;
+	}
+
+	[Fact]
+	public void ACascadeOfFiveShowsGreatAndRaisesTheBestCombo()
+	{
+		var host = Open(7);
+		var combos = new List<int>();
+		JMFRelay.OnFinishCombo += combo => combos.Add(combo);
+		var record = DataContainer<Data.Root>.Data.gameData.record;
+		Assert.Equal(0, record.BestCombo);
+
+		// The vertical three in column 0 drops a red, a purple, a yellow and a red into rows of three.
+		Do(host, "swipe 1 2 left");
+		RunUntil(() => combos.Count > 0, 6);
+		Assert.Equal(new[] { 5 }, combos);
+		Assert.Equal(5, record.BestCombo);
+		Assert.Contains("word: great", host.Screen());
+	}
+
+	[Fact]
+	public void TheMovesCounterShowsTheMovesLeftWarnsFromFiveAndStopsAtZero()
+	{
+		var host = Open(8);
+		var counter = host.Play.Overlay.moveRoot;
+		Assert.Equal("MOVES", counter.clearCondition.text);
+		Assert.Equal("6", counter.count.text);
+		Assert.False(Pulses(counter));
+
+		for (int left = 5; left >= 0; left--)
+		{
+			SwipeAMatch(host);
+			Run(0.6f);
+			Assert.Equal(left, host.Play.GM.AllowedMoves);
+			Assert.Equal(left.ToString(), counter.count.text);
+			// From five down the counter pulses and turns red; at 0 it stops, back to its own size.
+			Assert.Equal(left > 0, Pulses(counter));
+			if (left > 0)
+				Assert.True(counter.count.color.g < 0.9f);
+		}
+		Assert.Equal(Vector3.one, counter.count.transform.localScale);
+		Assert.Equal(JMF_GAMESTATE.FAIL, host.Play.GM.State);
+	}
+
+	[Fact]
+	public void TheScoreBarWidensWithTheScoreAndLightsEachStarOnce()
+	{
+		var host = Open(8);
+		var bar = host.Play.ScoreBar;
+		var gm = host.Play.GM;
+		Assert.Equal(0f, bar.progressFg.dimensions.x);
+		Assert.All(bar.stars, star => Assert.Equal("obj_star_progress_off", star.spriteName));
+
+		// Stars at 50, 150 and 300: the bar is 172 wide at the third.
+		int starSounds = 0;
+		float width = 0;
+		for (int move = 0; move < 6 && gm.Score < 300; move++)
+		{
+			Board[] next = move == 0 ? new[] { gm[3, 4], gm[4, 4] } : gm.FindMatchableMove();
+			string screen = Do(host, string.Format("swipe {0} {1} {2}", next[0].X, next[0].Y, next[1].X > next[0].X ? "right" : "up"));
+			Settle(host);
+			Run(0.6f);
+			starSounds += screen.Split('\n').Count(line => line == "log: sound: star_c") + Engine.Log.Count(line => line == "sound: star_c");
+			Engine.Log.Clear();
+			Assert.Equal(gm.Score.ToString(), bar.scoreText.text);
+			Assert.Equal(Mathf.Min(172f, 172f * gm.Score / 300), bar.progressFg.dimensions.x, 3);
+			Assert.True(bar.progressFg.dimensions.x > width);
+			width = bar.progressFg.dimensions.x;
+			int stars = new[] { 50, 150, 300 }.Count(s => gm.Score >= s);
+			Assert.Equal(stars, starSounds);
+			Assert.Equal(stars, bar.stars.Count(star => star.spriteName == "obj_star_progress_on"));
+			Assert.All(bar.stars.Take(stars), star => Assert.True(star.GetComponentInChildren<ParticleSystem>().isPlaying));
+		}
+		Assert.True(gm.Score >= 300);
+		Assert.Equal(172f, bar.progressFg.dimensions.x);
+		Assert.Equal(3, starSounds);
+	}
+
+	[Fact]
+	public void ASquareMakesATwotwoPieceThatFliesToAGoalCellOrElseToANormalPiece()
+	{
+		var host = Open(9);
+		var gm = host.Play.GM;
+		Assert.Equal("2", GoalCount(host, 0));
+		Do(host, "swipe 3 2 left");
+		Settle(host);
+		Assert.Equal("Tb", Cell(host, 2, 1));
+
+		// A row of three blues hits it; it flies to the only orange piece, the goal's.
+		Assert.Equal("o", Cell(host, 7, 6));
+		Do(host, "swipe 3 0 up");
+		Assert.Equal(new[] { gm[7, 6] }, RunUntilLanding(host));
+		Settle(host);
+		Assert.DoesNotContain(gm.Boards, bd => bd.ColorIndex == 5);
+		Assert.Equal("1", GoalCount(host, 0));
+
+		// With no goal cell left, the TwotwoPiece laid on the board flies to a normal piece.
+		Assert.Equal("Tg", Cell(host, 7, 1));
+		Do(host, "swipe 8 2 left");
+		var hit = RunUntilLanding(host);
+		Assert.Single(hit);
+		Assert.IsType<NormalPiece>(hit[0].PD);
+		Settle(host);
+		Assert.DoesNotContain(gm.Boards, bd => bd.PD is TwotwoPiece);
+		Assert.Equal("1", GoalCount(host, 0));
+		Assert.Equal(17, gm.AllowedMoves);
+	}
+
+	[Fact]
+	public void TheSpecialOfferGaugeFillsWithRedsAndWhenFullTurnsItsCellIntoAVerticalPiece()
+	{
+		var host = Open(10);
+		var offer = host.Play.Overlay.specialOfferProgress;
+		Assert.True(offer.gameObject.activeInHierarchy);
+		Assert.Equal("block_red", offer.collectingTargetImg.spriteName);
+		Assert.Equal("obj_progress_inner_Yellow", offer.progress.spriteName);
+		Assert.Equal("0/6", offer.progressText.text);
+		Assert.Equal(0f, offer.progress.dimensions.x);
+
+		// Three reds: the gauge is half full (180 wide when full).
+		Do(host, "swipe 3 4 right");
+		Settle(host);
+		Assert.Equal("3/6", offer.progressText.text);
+		Assert.Equal(90f, offer.progress.dimensions.x, 3);
+		Assert.Equal("b", Cell(host, 4, 7));
+
+		// Three more fill it; the bubble turns the receive cell (4, 7), a blue, into a red VerticalPiece and the gauge starts again.
+		Do(host, "swipe 6 1 down");
+		Assert.Equal("6/6", offer.progressText.text);
+		Assert.Equal(180f, offer.progress.dimensions.x, 3);
+		Run(2);
+		Settle(host);
+		Assert.Equal("Vr", Cell(host, 4, 7));
+		Assert.Equal("0/6", offer.progressText.text);
+		Assert.Equal(0f, offer.progress.dimensions.x);
+		Assert.False(SpecialOfferPump.processing);
+	}
+}
