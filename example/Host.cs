@@ -151,7 +151,7 @@ public class Host
 		var gm = Play.GM;
 		var o = Play.Overlay;
 		sb.AppendLine(string.Format("{0} ({1}), state {2}, moves {3} (counter \"{4} {5}\"{6}), score {7} (bar \"{8}\" width {9:F0}, stars {10})",
-			o.levelNumber.gameObject.activeSelf ? o.levelNumber.text : "boss", "global " + Level.GlobalIndex, gm.State, gm.AllowedMoves,
+			o.levelNumber.gameObject.activeSelf ? o.levelNumber.text : "boss", "global " + Level.GlobalIndex, gm.State, gm.RemainMoves,
 			o.moveRoot.clearCondition.text, o.moveRoot.count.text, o.moveRoot.warningMessage.activeSelf ? ", warning" : "", gm.Score,
 			Play.ScoreBar.scoreText.text, Play.ScoreBar.progressFg.dimensions.x, string.Join(" ", Play.ScoreBar.stars.Select(st => st.spriteName.EndsWith("_on") ? "*" : "-"))));
 		var goals = o.mission.multiTargets.Where(t => t.activeSelf).Select(t => string.Format("{0} {1}{2}",

@@ -50,7 +50,7 @@ public class ItemTests
 		Assert.Equal(0, Wallet.GetItemCount("honey_stick"));
 		// The brush spends itself and runs the stick, which is paid and counted too.
 		Assert.Equal(2, host.Play.GM.UseItemCnt);
-		Assert.Equal(20, host.Play.GM.AllowedMoves);
+		Assert.Equal(20, host.Play.GM.RemainMoves);
 		Assert.Equal("", host.Play.Overlay.itemText.text);
 	}
 
@@ -68,7 +68,7 @@ public class ItemTests
 		Assert.Equal(row, Pieces(host, row.Keys));
 		Assert.Equal(0, Wallet.GetItemCount("honey_stick"));
 		Assert.Equal(1, host.Play.GM.UseItemCnt);
-		Assert.Equal(20, host.Play.GM.AllowedMoves);
+		Assert.Equal(20, host.Play.GM.RemainMoves);
 	}
 
 	[Fact]
@@ -125,7 +125,7 @@ public class ItemTests
 		Assert.Equal("r", Host.CellName(gm[8, 8]));
 		Assert.Equal(0, Wallet.GetItemCount("change_lollipop"));
 		Assert.Equal(1, gm.UseItemCnt);
-		Assert.Equal(20, gm.AllowedMoves);
+		Assert.Equal(20, gm.RemainMoves);
 	}
 
 	[Fact]

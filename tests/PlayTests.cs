@@ -42,7 +42,7 @@ public class PlayTests
 		Do(host, "swipe 3 4 right");
 		Run(2);
 		var gm = host.Play.GM;
-		Assert.Equal(19, gm.AllowedMoves);
+		Assert.Equal(19, gm.RemainMoves);
 		Assert.True(gm.Score > 0);
 		// The pieces above x 1..3 fell one row; new ones came in at the top.
 		Assert.Equal(above.Substring(1, 3), Row(host, 4).Substring(1, 3));
@@ -62,7 +62,7 @@ public class PlayTests
 		Do(host, "swipe 8 8 up");
 		Run(1);
 		Assert.Equal(before, string.Join("/", Enumerable.Range(0, 9).Select(y => Row(host, y))));
-		Assert.Equal(20, host.Play.GM.AllowedMoves);
+		Assert.Equal(20, host.Play.GM.RemainMoves);
 		Assert.Equal(0, host.Play.GM.Score);
 	}
 
@@ -102,7 +102,7 @@ public class PlayTests
 		Do(host, "swipe 3 4 right");
 		Run(4);
 		Assert.Equal(JMF_GAMESTATE.FAIL, host.Play.GM.State);
-		Assert.Equal(0, host.Play.GM.AllowedMoves);
+		Assert.Equal(0, host.Play.GM.RemainMoves);
 		Assert.Equal(0, DataContainer<Data.Root>.Data.gameData.record.CurrentClearLevel);
 		Assert.Contains("state FAIL", host.Screen());
 	}
@@ -114,7 +114,7 @@ public class PlayTests
 		Do(host, "swipe 5 4 left");
 		Run(3);
 		Assert.Equal("Tr", Cell(host, 4, 3));
-		Assert.Equal(19, host.Play.GM.AllowedMoves);
+		Assert.Equal(19, host.Play.GM.RemainMoves);
 	}
 
 	[Fact]
@@ -143,7 +143,7 @@ public class PlayTests
 		Assert.Equal("1", host.Play.Overlay.itemButtons[0].countText.text);
 		// The piece at the bottom is gone: the column fell by one.
 		Assert.Equal(column.Substring(1), string.Join("", Enumerable.Range(0, 8).Select(y => Cell(host, 8, y))));
-		Assert.Equal(20, host.Play.GM.AllowedMoves);
+		Assert.Equal(20, host.Play.GM.RemainMoves);
 		Assert.Contains("Hammer", host.Play.Handler.usedItems);
 	}
 

@@ -100,7 +100,7 @@ public class ProgressTests
 		{
 			SwipeAMatch(host);
 			Run(0.6f);
-			Assert.Equal(left, host.Play.GM.AllowedMoves);
+			Assert.Equal(left, host.Play.GM.RemainMoves);
 			Assert.Equal(left.ToString(), counter.count.text);
 			// From five down the counter pulses and turns red; at 0 it stops, back to its own size.
 			Assert.Equal(left > 0, Pulses(counter));
@@ -109,6 +109,22 @@ public class ProgressTests
 		}
 		Assert.Equal(Vector3.one, counter.count.transform.localScale);
 		Assert.Equal(JMF_GAMESTATE.FAIL, host.Play.GM.State);
+	}
+
+	[Fact]
+	public void OnALevelOfTwentyMovesTheBannerSlidesInAtFiveLeft()
+	{
+		var host = Open(11);
+		var warning = host.Play.Overlay.moveRoot.warningMessage;
+		for (int i = 0; i < 20 && host.Play.GM.RemainMoves > 6; i++)
+			SwipeAMatch(host);
+		Assert.False(warning.activeSelf);
+
+		SwipeAMatch(host);
+		Assert.Equal(5, host.Play.GM.RemainMoves);
+		Assert.True(warning.activeSelf);
+		Run(5);
+		Assert.False(warning.activeSelf);
 	}
 
 	[Fact]
@@ -172,7 +188,7 @@ public class ProgressTests
 		Settle(host);
 		Assert.DoesNotContain(gm.Boards, bd => bd.PD is TwotwoPiece);
 		Assert.Equal("1", GoalCount(host, 0));
-		Assert.Equal(17, gm.AllowedMoves);
+		Assert.Equal(17, gm.RemainMoves);
 	}
 
 	[Fact]

@@ -71,6 +71,8 @@ public class GameManager : MonoBehaviour
 	public int ComboCount { get; set; }
 	public int CallJumpCnt { get; set; }
 	public int AllowedMoves { get; set; }
+	/// <summary>The moves left; AllowedMoves is the level's allowance.</summary>
+	public int RemainMoves { get; private set; }
 	public int CurPlayLevel { get; set; }
 	public int BossHealth { get; set; }
 	public int BurstCakeCount { get; set; }
@@ -280,6 +282,7 @@ public class GameManager : MonoBehaviour
 		howManyFlyingTwotwo = 0;
 		reverseGravityY = level.isReverseGravityUseLevel ? 0 : -1;
 		AllowedMoves = level.allowedMoves > 0 ? level.allowedMoves : 20;
+		RemainMoves = AllowedMoves;
 		BlockerCounts = new int[16];
 		JewelMatchCounts = new int[6];
 		SpecialMatchCounts = new int[6];
@@ -462,13 +465,14 @@ public class GameManager : MonoBehaviour
 
 	public bool IsFailLevel()
 	{
-		return AllowedMoves <= 0;
+		return RemainMoves <= 0;
 	}
 
 	public void AddExtraMoves(int count)
 	{
 		AllowedMoves += count;
-		if (JMFRelay.OnChangeRemainMove != null) JMFRelay.OnChangeRemainMove(AllowedMoves);
+		RemainMoves += count;
+		if (JMFRelay.OnChangeRemainMove != null) JMFRelay.OnChangeRemainMove(RemainMoves);
 	}
 
 	/// <summary>Ends the level: raises OnGameOver with the stars and score and saves the record.</summary>
@@ -615,10 +619,10 @@ public class GameManager : MonoBehaviour
 			}
 
 			swapping = false;
-			AllowedMoves--;
+			RemainMoves--;
 			isMoveActionCall = false;
 			if (JMFRelay.OnPlayerMove != null) JMFRelay.OnPlayerMove();
-			if (JMFRelay.OnChangeRemainMove != null) JMFRelay.OnChangeRemainMove(AllowedMoves);
+			if (JMFRelay.OnChangeRemainMove != null) JMFRelay.OnChangeRemainMove(RemainMoves);
 			a.IsNeedMatchCheck = true;
 			b.IsNeedMatchCheck = true;
 			if (combination)
