@@ -12,12 +12,14 @@ using UnityEngine;
 /// </summary>
 public class Host
 {
-	public const string Usage = "commands: level N | swipe X Y up|down|left|right | tap X Y | button NAME | screen | wait SECONDS | word good|great|fantastic|perfect|awesome|crazy|shuffle|bonus | quit";
+	public const string Usage = "commands: map | level N | swipe X Y up|down|left|right | tap X Y | button NAME [N] | screen | wait SECONDS | word good|great|fantastic|perfect|awesome|crazy|shuffle|bonus | quit";
 
 	public GameObject Chest { get; private set; }
 	public GameObject PortalObject { get; private set; }
 	public GameObject Effects { get; private set; }
 	public PlayScene Play { get; private set; }
+	/// <summary>The world map, the first screen.</summary>
+	public WorldScene World { get; private set; }
 	/// <summary>The level open now, or null before the first level command.</summary>
 	public Data.Level Level { get; private set; }
 
@@ -32,6 +34,7 @@ public class Host
 		DataContainer<Data.Root>.Reload();
 		RegisterPrefabs();
 		BuildScene();
+		World.Open(null);
 		Engine.Step(0);
 	}
 
@@ -42,6 +45,7 @@ public class Host
 		effect.image = PlayScene.Child<tk2dSprite>(word, "image");
 		effect.lollipop = PlayScene.Child(word, "lollipop");
 		PlayScene.RegisterPrefabs();
+		WorldScene.RegisterPrefabs();
 	}
 
 	void BuildScene()
@@ -60,6 +64,7 @@ public class Host
 
 		Effects = new GameObject("Effects");
 		Play = new PlayScene();
+		World = new WorldScene();
 	}
 
 	/// <summary>Carries out one command; returns what to print, or null to quit.</summary>
@@ -78,6 +83,15 @@ public class Host
 				if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds) && seconds >= 0)
 				{
 					Engine.Run(seconds);
+					return Screen();
+				}
+				break;
+			case "map":
+				if (words.Length == 1)
+				{
+					Level = null;
+					World.Open(true);
+					Engine.Step(0);
 					return Screen();
 				}
 				break;
@@ -107,9 +121,9 @@ public class Host
 				}
 				break;
 			case "button":
-				if (words.Length == 2)
+				if (words.Length == 2 || (words.Length == 3 && int.TryParse(words[2], out var nth) && nth >= 1))
 				{
-					var button = FindButton(words[1]);
+					var button = FindButton(words[1], words.Length == 3 ? int.Parse(words[2]) : 1);
 					if (button == null)
 						return "no button " + words[1] + "\n" + Screen();
 					button.SimulateClick();
@@ -131,11 +145,13 @@ public class Host
 
 	const string ColorLetters = "rygbpo";
 
-	/// <summary>A cell's short name: "#" a hole, "." no piece, a colour letter for a normal piece, else the kind's letter and colour.</summary>
+	/// <summary>A cell's short name: "#" a hole, a coloured panel holding no piece (a jam jar, a cookie cutter) its kind's small letter and colour, "." no piece, a colour letter for a normal piece, else the kind's letter and colour.</summary>
 	public static string CellName(Board bd)
 	{
 		if (bd == null || bd.PND is EmptyPanel)
 			return "#";
+		if (bd.Piece == null && bd.Panel != null && bd.Panel.ColorIndex >= 0 && bd.Panel.ColorIndex < ColorLetters.Length)
+			return bd.PND.GetType().Name.Substring(0, 1).ToLowerInvariant() + ColorLetters.Substring(bd.Panel.ColorIndex, 1);
 		if (bd.Piece == null)
 			return ".";
 		string color = bd.ColorIndex >= 0 && bd.ColorIndex < ColorLetters.Length ? ColorLetters.Substring(bd.ColorIndex, 1) : "";
@@ -163,6 +179,8 @@ public class Host
 		sb.AppendLine("   " + string.Join(" ", Enumerable.Range(0, GameManager.Width).Select(x => x.ToString().PadRight(2))));
 		for (int y = GameManager.Height - 1; y >= 0; y--)
 			sb.AppendLine(y + "  " + string.Join(" ", Enumerable.Range(0, GameManager.Width).Select(x => CellName(gm[x, y]).PadRight(2))).TrimEnd());
+		foreach (var line in BoardLayers.Describe(gm))
+			sb.AppendLine(line);
 	}
 
 	static Data.Level FindLevel(int number)
@@ -178,8 +196,8 @@ public class Host
 		return i >= 0;
 	}
 
-	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen.</summary>
-	static tk2dUIItem FindButton(string name)
+	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen (the nth of that name on the world map).</summary>
+	tk2dUIItem FindButton(string name, int nth = 1)
 	{
 		var popup = Scene.CurrentPopup();
 		if (popup != null)
@@ -187,6 +205,12 @@ public class Host
 			var inPopup = popup.GetComponentsInChildren<tk2dUIItem>().FirstOrDefault(i => i.name == name);
 			if (inPopup != null)
 				return inPopup;
+		}
+		if (World.IsOpen)
+		{
+			var onMap = World.Overlay.GetComponentsInChildren<tk2dUIItem>().Where(i => i.name == name).ElementAtOrDefault(nth - 1);
+			if (onMap != null)
+				return onMap;
 		}
 		var go = GameObject.Find(name);
 		return go == null ? null : go.GetComponent<tk2dUIItem>();
@@ -211,6 +235,8 @@ public class Host
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "portal: icon turned {0:F0}°", portal.icon.localRotation.eulerAngles.z));
 		if (Level != null)
 			PlayScreen(sb);
+		if (World.IsOpen)
+			World.Describe(sb);
 		var words = Effects.GetComponentsInChildren<WordEffect>();
 		if (Level != null)
 			words = words.Concat(Play.Overlay.effects.GetComponentsInChildren<WordEffect>()).ToArray();

@@ -70,12 +70,13 @@ public class PlayScene
 			.Concat(Enumerable.Range(0, 6).Select(i => "Crash_land_" + i));
 		foreach (var name in names)
 			Effect(name);
+		SpecialEffect();
 		var twotwo = Effect("Twotwo");
 		Child<tk2dSprite>(twotwo, "Fish");
 		Child<tk2dSprite>(twotwo, "Combo");
 		var gained = Prefab("GainedMissionItem2").AddComponent<tk2dSprite>();
 		Child(gained.gameObject, "Fonduechoco");
-		Prefab("Shaded").AddComponent<Shaded>();
+		BoardLayers.Register();
 		Prefab("mask2").AddComponent<tk2dUIMask>();
 		Prefab("ColorSwitcher").AddComponent<tk2dSprite>();
 		foreach (var name in new[] { "BoosterFull", "BoosterArrive", "BoosterGain" })
@@ -85,6 +86,19 @@ public class PlayScene
 			Child(Prefab("Effect_Prefabs/BoosterBallLarge_" + color), "bubble");
 			Child<SpriteRenderer>(Prefab("Effect_Prefabs/BoosterBallSmall_" + color), "CenterBall");
 		}
+	}
+
+	/// <summary>The line and bomb effect of the special pieces: four lines (horizontal, vertical, two diagonals), the brush and four bomb particles.</summary>
+	static void SpecialEffect()
+	{
+		var effect = Prefab("SpecialEffect2").AddComponent<SpecialEffect2>();
+		effect.line = Child(effect.gameObject, "line");
+		effect.lines = Enumerable.Range(0, 4).Select(i => Child<tk2dSlicedSprite>(effect.line, "line" + i)).ToArray();
+		effect.spreaderLine = Child(effect.gameObject, "spreaderLine");
+		effect.spreaderStick = Child<tk2dSprite>(effect.spreaderLine, "stick");
+		effect.spreaderLines = Enumerable.Range(0, 3).Select(i => Child<tk2dSlicedSprite>(effect.spreaderLine, "line" + i)).ToArray();
+		effect.bomb = Child(effect.gameObject, "bomb");
+		effect.bombs = Enumerable.Range(0, 4).Select(i => Child<ParticleSystem>(effect.bomb, "particle" + i)).ToArray();
 	}
 
 	static GameObject Effect(string name)
@@ -104,7 +118,9 @@ public class PlayScene
 
 		var gmObject = Child(root, "GameManager");
 		GM = gmObject.AddComponent<GameManager>();
-		foreach (var type in Concrete(typeof(PieceDefinition)).Concat(Concrete(typeof(PanelDefinition))))
+		// The match stage tries the piece kinds from the last: the five, T and L shapes before the lines and the square.
+		var matchLast = new[] { typeof(TwotwoPiece), typeof(HorizontalPiece), typeof(VerticalPiece), typeof(BombPiece), typeof(XPiece), typeof(SpecialFive) };
+		foreach (var type in Concrete(typeof(PieceDefinition)).OrderBy(t => Array.IndexOf(matchLast, t)).Concat(Concrete(typeof(PanelDefinition))))
 			gmObject.AddComponent(type);
 		// The TwotwoPiece's flight times, with the component's own values.
 		gmObject.AddComponent<TwotwoSpeedController>();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Data;
 using UnityEngine;
 using Xunit;
@@ -20,11 +21,11 @@ public class DataTests
 	{
 		var root = Fresh();
 		int first = root.themes[0].LevelCount;
-		int total = first + root.themes[1].LevelCount;
+		int total = root.themes.Sum( t => t.LevelCount );
 		Assert.Same( root.themes[0], root.GetThemeFromIndex( 1 ) );
 		Assert.Same( root.themes[0], root.GetThemeFromIndex( first ) );
 		Assert.Same( root.themes[1], root.GetThemeFromIndex( first + 1 ) );
-		Assert.Same( root.themes[1], root.GetThemeFromIndex( total ) );
+		Assert.Same( root.themes.Last(), root.GetThemeFromIndex( total ) );
 		Assert.Null( root.GetThemeFromIndex( total + 1 ) );
 	}
 

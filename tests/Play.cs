@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,5 +24,22 @@ public static class Play
 	{
 		Engine.Run(seconds);
 		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+	}
+
+	/// <summary>The short name the start's grid shows for the cell.</summary>
+	public static string Cell(Host host, int x, int y)
+	{
+		return Host.CellName(host.Play.GM[x, y]);
+	}
+
+	public static string Row(Host host, int y)
+	{
+		return string.Join("", Enumerable.Range(0, 9).Select(x => Cell(host, x, y)));
+	}
+
+	/// <summary>The count shown in a goal slot.</summary>
+	public static string GoalCount(Host host, int slot = 0)
+	{
+		return host.Play.Overlay.mission.multiTargets[slot].transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text;
 	}
 }

@@ -6,16 +6,6 @@ using static Play;
 /// <summary>The play scene's jobs, run through the start on the levels of the data file.</summary>
 public class PlayTests
 {
-	static string Cell(Host host, int x, int y)
-	{
-		return Host.CellName(host.Play.GM[x, y]);
-	}
-
-	static string Row(Host host, int y)
-	{
-		return string.Join("", Enumerable.Range(0, 9).Select(x => Cell(host, x, y)));
-	}
-
 	[Fact]
 	public void EnteringALevelShowsItsTitleGoalsAndMoves()
 	{
@@ -91,6 +81,7 @@ public class PlayTests
 		Do(host, "swipe 3 4 right");
 		Run(4);
 		Assert.Equal(JMF_GAMESTATE.CLEAR, host.Play.GM.State);
+		Assert.True(host.Play.Overlay.mission.multiTargets[0].transform.Find("CompleteIcon").gameObject.activeSelf);
 		Assert.Equal(4, DataContainer<Data.Root>.Data.gameData.record.CurrentClearLevel);
 		Assert.Contains("state CLEAR", host.Screen());
 	}

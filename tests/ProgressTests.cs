@@ -18,11 +18,6 @@ public class ProgressTests
 		Assert.True(condition());
 	}
 
-	static string Cell(Host host, int x, int y)
-	{
-		return Host.CellName(host.Play.GM[x, y]);
-	}
-
 	/// <summary>Runs until the board waits for the player again, or the level is over.</summary>
 	static void Settle(Host host)
 	{
@@ -51,11 +46,6 @@ public class ProgressTests
 		}
 		Assert.Fail("no TwotwoPiece landed");
 		return null;
-	}
-
-	static string GoalCount(Host host, int slot)
-	{
-		return host.Play.Overlay.mission.multiTargets[slot].transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text;
 	}
 
 	/// <summary>Whether the moves counter pulses (its scale leaves 1) within the next second.</summary>

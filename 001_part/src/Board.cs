@@ -71,10 +71,10 @@ public class Board
 	/// <summary>Whether a piece can stand on this cell at all.</summary>
 	internal bool IsFillable { get { return Panel != null && Panel.PND.IsFillable(Panel); } }
 
-	/// <summary>Whether the piece may leave the cell (fall or swap).</summary>
+	/// <summary>Whether the piece may leave the cell (fall or swap); a piece waiting for a hit stays.</summary>
 	internal bool IsPieceMovable
 	{
-		get { return Piece != null && !Piece.IsDestroying && Piece.Moving == 0 && Panel.PND.IsStealable(Panel); }
+		get { return Piece != null && !Piece.IsDestroying && Piece.Moving == 0 && pendingHits == 0 && Panel.PND.IsStealable(Panel); }
 	}
 
 	public bool IsMatchable
@@ -85,7 +85,20 @@ public class Board
 	public bool IsNeedMatchCheck { get; set; }
 	public bool IsNeedDropCheck { get; set; }
 	public bool IsStealed { get; set; }
-	public int ShadedDurability { get; set; }
+	int shadedDurability = -1;
+
+	/// <summary>The shaded layer under the piece: the hits it takes beyond the last one (-1: none); UnderLayers shows a hit and counts the last one.</summary>
+	public int ShadedDurability
+	{
+		get { return shadedDurability; }
+		set
+		{
+			int before = shadedDurability;
+			shadedDurability = value;
+			UnderLayers.ShadeChanged(this, before);
+		}
+	}
+
 	public int dropDirection;
 	public GameObject puzzle;
 	public PuzzleControl.Info puzzleInfo;
@@ -152,7 +165,7 @@ public class Board
 		List<Board> boards = new List<Board>();
 		foreach (Board bd in GM.Boards)
 		{
-			if (bd.IsFillable && (bd.Top == null || !bd.Top.IsFillable)) boards.Add(bd);
+			if (bd.IsFillable && (bd.Top == null || !bd.Top.IsFillable) && bd.PortalType != PORTAL_TYPE.IN) boards.Add(bd);
 		}
 		return boards;
 	}
@@ -189,16 +202,28 @@ public class Board
 		return ShadedDurability >= 0;
 	}
 
-	/// <summary>Whether a piece can still come into this cell from above (a spawning cell, or a movable or leaving piece higher up).</summary>
+	/// <summary>The cell this one takes falling pieces from: the one below up to the reverse-gravity line, an IN portal's OUT portal, else the one above.</summary>
+	internal Board Source
+	{
+		get
+		{
+			if (Y <= GameManager.reverseGravityY) return Bottom;
+			return PortalType == PORTAL_TYPE.IN ? PortalA.GetOut(this) : Top;
+		}
+	}
+
+	/// <summary>Whether a piece can still come into this cell (a spawning cell, or a movable or leaving piece on the way to it).</summary>
 	bool CanReceivePiece()
 	{
-		for (Board bd = this; ; bd = bd.Top)
+		for (Board bd = this; ; bd = bd.Source)
 		{
-			if (bd.Top == null || !bd.Top.IsFillable) return GM.spawnableTopBoards != null && GM.spawnableTopBoards.Contains(bd);
-			GamePiece above = bd.Top.Piece;
+			Board source = bd.Source;
+			List<Board> spawning = bd.Y <= GameManager.reverseGravityY ? GM.spawnableBottomBoards : GM.spawnableTopBoards;
+			if (source == null || !source.IsFillable) return spawning != null && spawning.Contains(bd);
+			GamePiece above = source.Piece;
 			if (above == null) continue;
 			if (above.IsDestroying || above.Moving > 0) return true;
-			return above.PD.isFallable && bd.Top.Panel.PND.IsStealable(bd.Top.Panel);
+			return above.PD.isFallable && source.Panel.PND.IsStealable(source.Panel);
 		}
 	}
 
@@ -234,7 +259,7 @@ public class Board
 		{
 			if (bd.IsStealed || bd.Piece != null || bd.pendingHits > 0) continue;
 
-			Board top = bd.Top;
+			Board top = bd.Source;
 			if (top == null || !top.IsFillable)
 			{
 				if (GM.spawnableTopBoards.Contains(bd)) bd.SpawnPiece(JMF_DIRECTION.UP);
@@ -281,6 +306,7 @@ public class Board
 		from.IsStealed = true;
 		IsStealed = true;
 		IsNeedMatchCheck = true;
+		if (from.PortalType == PORTAL_TYPE.OUT && PortalType == PORTAL_TYPE.IN) Piece.GO.transform.position = Position + Vector3.up * GM.Size;
 		MovePiece(Piece, Position, DropTime);
 	}
 
@@ -430,9 +456,10 @@ public class Board
 	}
 
 	/// <summary>
-	/// A cover (a front panel that can be damaged) takes the hit instead of the piece. Otherwise the
-	/// piece is destroyed (its power fires, a goal counts it) and leaves after its destroy effect,
-	/// and a back panel that can be damaged takes a hit too. onComplete runs once the cell is done.
+	/// A cover (a front panel that can be damaged) takes the hit instead of the piece, and a cell of
+	/// the boss costs the boss one health. Otherwise the piece is destroyed (its power fires, a goal
+	/// counts it) and leaves after its destroy effect, and a back panel that can be damaged takes a
+	/// hit too. onComplete runs once the cell is done.
 	/// </summary>
 	int HitNow(bool isByMatch, bool isShowEffect, PieceDefinition hitPD, Action onComplete)
 	{
@@ -445,8 +472,20 @@ public class Board
 			return score;
 		}
 
+		if (Panel != null && Panel.PND is BossPanel)
+		{
+			GM.HitBoss();
+			if (onComplete != null) onComplete();
+			return score;
+		}
+
 		if (Piece == null || !Piece.IsDestroyable())
 		{
+			if (Piece == null && IsShaded())
+			{
+				ShadedDurability--;
+				score += GM.backlayersScore;
+			}
 			if (onComplete != null) onComplete();
 			return score;
 		}

@@ -66,6 +66,12 @@ public abstract class ColorPiePanel : PanelDefinition
 		return bp.Durability == 0;
 	}
 
+	/// <summary>A filled pie takes no more hits: PiePump bursts it.</summary>
+	public override bool IsDestroyable(BoardPanel bp)
+	{
+		return bp.Durability > 0;
+	}
+
 	public void ShowRainbowEffect(Board bd)
 	{
 		EffectManager.ins.ShowRainbowRainbowEffect(bd.Position);

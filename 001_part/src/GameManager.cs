@@ -236,7 +236,10 @@ public class GameManager : MonoBehaviour
 			|| (isTwoTwoAvailiable && GetSquareMatchableBoards(bd, bd).Count == 4);
 	}
 
-	/// <summary>A pair of neighbouring cells whose swap would match or combine, or null when there is none.</summary>
+	/// <summary>
+	/// A pair of neighbouring cells whose swap would match, or null when there is none. Combinations are
+	/// left out: IsCombinable readies the pieces' powers, so it is asked only when a pair is really swapped.
+	/// </summary>
 	public Board[] FindMatchableMove()
 	{
 		foreach (Board a in Boards)
@@ -246,7 +249,6 @@ public class GameManager : MonoBehaviour
 			{
 				Board b = a[dir];
 				if (b == null || !b.IsPieceMovable) continue;
-				if (a.PD.IsCombinable(a.Piece, b.Piece)) return new[] { a, b };
 				// A trial swap: the cells keep their match-check flags, so that a later match forms its
 				// piece where the pieces really moved.
 				bool checkA = a.IsNeedMatchCheck, checkB = b.IsNeedMatchCheck;
@@ -280,7 +282,6 @@ public class GameManager : MonoBehaviour
 		CallJumpCnt = 0;
 		UseItemCnt = 0;
 		howManyFlyingTwotwo = 0;
-		reverseGravityY = level.isReverseGravityUseLevel ? 0 : -1;
 		AllowedMoves = level.allowedMoves > 0 ? level.allowedMoves : 20;
 		RemainMoves = AllowedMoves;
 		BlockerCounts = new int[16];
@@ -299,7 +300,13 @@ public class GameManager : MonoBehaviour
 		colorIndices = Enumerable.Range(0, level.colorCount > 0 ? Mathf.Min(level.colorCount, 6) : 6).ToList();
 
 		BuildBoard(level);
+		Drops.Lay(this, level);
+		UnderLayers.Lay(this, level);
 		hasPortalLevel = Boards.Any(bd => bd.PortalType != PORTAL_TYPE.NONE);
+		// The boss stands on the board as its panels, whose durability is its health.
+		List<Board> boss = GetBoards<BossPanel>();
+		BossHealth = boss.Count > 0 ? boss.Max(bd => bd.Panel.Durability) : 0;
+		if (boss.Count > 0) DataBuilderTypes.Boss.Current = new DataBuilderTypes.Boss { type = ((BossPanel)boss[0].PND).BossType };
 
 		if (JMFRelay.OnGameReady != null) JMFRelay.OnGameReady();
 		State = JMF_GAMESTATE.PLAY;
@@ -312,9 +319,11 @@ public class GameManager : MonoBehaviour
 	/// "piece" or "piece/panel". A piece is "." (a normal piece of a random colour), "-" (none), a
 	/// colour letter r y g b p o (a normal piece of that colour) or a kind's name without "Piece"
 	/// with an optional ":colour" (for example "Vertical:r"). A panel is a kind's name without "Panel"
-	/// with an optional durability and ":colour" (for example "Cage1", "JamJar3:b"). "x" is an empty
-	/// cell (EmptyPanel, no piece). Without a layout every cell is a basic panel with a random normal
-	/// piece. Random pieces never make a line of three.
+	/// with an optional durability (after "_" when the name ends in a digit) and ":colour" (for example
+	/// "Cage1", "JamJar3:b", "ColorPie5_4"). "x" is an empty cell (EmptyPanel, no piece). Without a
+	/// layout every cell is a basic panel with a random normal piece. Random pieces never make a line
+	/// of three. A token may end in "/ShadedN", a shaded layer under the cell that takes N hits beyond
+	/// the last (for example "r/Shaded1", "./Cage1/Shaded").
 	/// </summary>
 	void BuildBoard(Level level)
 	{
@@ -342,6 +351,13 @@ public class GameManager : MonoBehaviour
 
 	void BuildCell(Board bd, string token)
 	{
+		int shade = token.IndexOf("/Shaded");
+		if (shade >= 0)
+		{
+			string life = token.Substring(shade + "/Shaded".Length);
+			bd.ShadedDurability = life.Length > 0 ? int.Parse(life) : 0;
+			token = token.Substring(0, shade);
+		}
 		if (token == "x")
 		{
 			bd.ResetPanel(GetPanelType<EmptyPanel>(), -1, -1);
@@ -353,8 +369,9 @@ public class GameManager : MonoBehaviour
 		{
 			string name = parts[1];
 			int colorIndex = SplitColor(ref name);
-			string digits = new string(name.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
-			name = name.Substring(0, name.Length - digits.Length);
+			int separator = name.IndexOf('_');
+			string digits = separator >= 0 ? name.Substring(separator + 1) : new string(name.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+			name = separator >= 0 ? name.Substring(0, separator) : name.Substring(0, name.Length - digits.Length);
 			PanelDefinition pnd = PanelTypes.First(p => p.GetType().Name == name + "Panel" || p.GetType().Name == name);
 			bd.ResetPanel(pnd, digits.Length > 0 ? int.Parse(digits) : 0, colorIndex);
 		}
@@ -454,6 +471,16 @@ public class GameManager : MonoBehaviour
 			hasGoal = true;
 			met &= movingMoleCount >= level.movingMoleTargetCount;
 		}
+		if (level.isClearUnderLayerGame)
+		{
+			hasGoal = true;
+			met &= UnderLayerCount <= 0;
+		}
+		if (level.puzzleInfos != null)
+		{
+			hasGoal = true;
+			met &= PuzzleCount <= 0;
+		}
 		if (level.isBossGame)
 		{
 			hasGoal = true;
@@ -543,7 +570,7 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>The matched boards hit their splash-hitable neighbours (blockers beside a match).</summary>
+	/// <summary>The matched boards hit their splash-hitable neighbours (blockers and the boss beside a match).</summary>
 	public void SplashHit(List<Board> boards, int colorIndex)
 	{
 		HashSet<Board> hit = new HashSet<Board>();
@@ -552,10 +579,19 @@ public class GameManager : MonoBehaviour
 			foreach (JMF_DIRECTION dir in new[] { JMF_DIRECTION.UP, JMF_DIRECTION.DOWN, JMF_DIRECTION.LEFT, JMF_DIRECTION.RIGHT })
 			{
 				Board next = bd[dir];
-				if (next == null || boards.Contains(next) || next.PD == null || !next.PD.isSplashHitable) continue;
+				if (next == null || boards.Contains(next)) continue;
+				if (!(next.PND is BossPanel) && (next.PD == null || !next.PD.isSplashHitable)) continue;
 				if (hit.Add(next)) next.Hit();
 			}
 		}
+	}
+
+	/// <summary>A hit on a cell of the boss: it loses one health (not below 0), and its panels show what is left.</summary>
+	internal void HitBoss()
+	{
+		if (BossHealth <= 0) return;
+		BossHealth--;
+		foreach (Board bd in GetBoards<BossPanel>()) bd.Panel.Durability = BossHealth;
 	}
 
 	public void SetAvailableDestroyForBoss()

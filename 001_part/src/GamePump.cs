@@ -782,6 +782,7 @@ public class PiePump : GamePump
                     newlyLinked.Add(distLinked[n]);
 
                 }
+                foreach (Board bd in newlyLinked) bd.Hit(i * 0.1f);
                 firstLinked.AddRange(distLinked);
             }
         }

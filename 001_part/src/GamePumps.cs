@@ -24,7 +24,7 @@ public class IdlePump : GamePump
 }
 
 /// <summary>
-/// The puzzle stage: a puzzle whose cells are all uncovered is collected; then the pies.
+/// The puzzle stage: a puzzle whose cells are all uncovered (no shade, no cover) is collected; then the pies.
 /// </summary>
 public class PuzzlePump : GamePump
 {
@@ -35,7 +35,7 @@ public class PuzzlePump : GamePump
 		foreach (Board bd in GM.Boards)
 		{
 			if (bd.puzzle == null || !bd.puzzle.activeSelf) continue;
-			if (GM.GetBoardsBelongedToPuzzle(bd).Exists(b => b.PND != null && b.PND.isFront)) continue;
+			if (GM.GetBoardsBelongedToPuzzle(bd).Exists(b => b.IsShaded() || (b.PND != null && b.PND.isFront))) continue;
 
 			MissionCollectManager.ins.CollectPuzzle(bd);
 			foreach (Board part in GM.GetBoardsBelongedToPuzzle(bd)) part.puzzle = null;

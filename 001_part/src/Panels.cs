@@ -84,6 +84,20 @@ public class JamJarPanel : PanelDefinition
 {
 	const float burstTime = 0.3f;
 
+	/// <summary>The jar fills its cell: no piece stands on it until it bursts.</summary>
+	public override bool IsFillable(BoardPanel bp)
+	{
+		return false;
+	}
+
+	/// <summary>The jar takes as many pieces as the panel's durability.</summary>
+	protected override void OnPanelCreate(BoardPanel bp)
+	{
+		JamJar jar = bp.GO.GetComponent<JamJar>() ?? bp.GO.AddComponent<JamJar>();
+		jar.Durability = bp.Durability;
+		jar.SetSprite();
+	}
+
 	/// <summary>
 	/// Plays the full jar's burst and then calls onComplete (the pump then removes the panel).
 	/// </summary>
@@ -103,6 +117,11 @@ public class JamJarPanel : PanelDefinition
 /// </summary>
 public class CookieCutterPanel : PanelDefinition
 {
+	/// <summary>The cutter fills its cell: no piece stands on it until it breaks.</summary>
+	public override bool IsFillable(BoardPanel bp)
+	{
+		return false;
+	}
 }
 
 public class ColorChangerPanel : PanelDefinition
@@ -138,14 +157,6 @@ public class LockedPanel : PanelDefinition
 }
 
 public class PancakeFountainPlatePanel : PanelDefinition
-{
-}
-
-public class PortalA : PanelDefinition
-{
-}
-
-public class PortalB : PanelDefinition
 {
 }
 

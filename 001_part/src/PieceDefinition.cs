@@ -55,10 +55,16 @@ public class PieceDefinition : MonoBehaviour
 	{
 	}
 
-	/// <summary>Called when a piece of this kind is destroyed; returns the score it gives.</summary>
+	/// <summary>Called when a piece of this kind is destroyed; returns the score it gives. A shaded layer under it loses one life and gives its bonus (as VerticalPiece does).</summary>
 	protected virtual int OnPieceDestroy(GamePiece gp, bool isByMatch)
 	{
-		return destroyScore;
+		int score = destroyScore;
+		if (gp.Owner.ShadedDurability >= 0)
+		{
+			gp.Owner.ShadedDurability--;
+			score += GM.backlayersScore;
+		}
+		return score;
 	}
 
 	/// <summary>

@@ -33,6 +33,13 @@ namespace PriveLio
 			Change(itemId, count);
 		}
 
+		/// <summary>Gains every reward of the shop item.</summary>
+		public static void Gain(ShopItem shopItem, string from)
+		{
+			foreach (var reward in shopItem.rewards)
+				Gain(reward.itemId, reward.count, from);
+		}
+
 		/// <summary>Spends the items; a use of more than the wallet holds spends nothing.</summary>
 		public static void Use(string itemId, int count, string reason = null)
 		{

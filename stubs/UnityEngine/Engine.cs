@@ -36,15 +36,16 @@ namespace UnityEngine
 			CurrentTime += seconds;
 			FrameCount++;
 			behaviours.RemoveAll(b => b.destroyed);
+			// As Unity's player loop: every Start due this frame runs before the first Update.
 			foreach (var b in behaviours.ToList())
 			{
-				if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) continue;
-				if (!b.started)
-				{
-					b.started = true;
-					b.SendLifeMessage("Start");
-				}
-				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) b.SendLifeMessage("Update");
+				if (b.started || b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) continue;
+				b.started = true;
+				b.SendLifeMessage("Start");
+			}
+			foreach (var b in behaviours.ToList())
+			{
+				if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) b.SendLifeMessage("Update");
 			}
 			foreach (var b in behaviours.ToList())
 				foreach (var co in b.running.ToList())

@@ -1,6 +1,7 @@
 // Stand-in for the 2D Toolkit (tk2d) UI: an item that is tapped (as tk2d's own SimulateClick, it raises
-// its event and sends its message to its target), toggle buttons, masks, the scrollable area and pages.
+// its event and sends its message to its target), toggle buttons, masks, the scrollable area and pages that slide.
 using System;
+using Holoville.HOTween;
 using UnityEngine;
 
 public class tk2dUIBaseItemControl : MonoBehaviour
@@ -50,9 +51,40 @@ public class tk2dUIScrollableArea : MonoBehaviour
 	public float Value { get; set; }
 }
 
+/// <summary>Pages side by side in the content, pageWidth apart: a page change slides the content to the page, then tells onChangedPage.</summary>
 public class tk2dUIScrollPage : MonoBehaviour
 {
+	public Transform content;
+	public GameObject[] pages = new GameObject[0];
+	public float pageWidth = 10;
+	/// <summary>Told when the view has come to a page: the page's handler (an IScrollPage's OnChangedPage).</summary>
+	public Action<tk2dUIScrollPage, GameObject, int> onChangedPage;
+
 	public int CurrentPage { get; private set; }
 
-	public void ChangePage(int pageIndex, bool immediately, float duration) { CurrentPage = pageIndex; }
+	public void ChangePage(int pageIndex, bool immediately, float duration)
+	{
+		CurrentPage = pageIndex;
+		GameObject page = pageIndex >= 0 && pageIndex < pages.Length ? pages[pageIndex] : null;
+		if (content == null)
+		{
+			Changed(page, pageIndex);
+			return;
+		}
+		var target = new Vector3(-pageWidth * pageIndex, content.localPosition.y, content.localPosition.z);
+		HOTween.Kill(content);
+		if (immediately || duration <= 0)
+		{
+			content.localPosition = target;
+			Changed(page, pageIndex);
+			return;
+		}
+		HOTween.To(content, duration, new TweenParms().Prop("localPosition", target).Ease(EaseType.EaseOutQuad).OnComplete(() => Changed(page, pageIndex)));
+	}
+
+	void Changed(GameObject page, int pageIndex)
+	{
+		if (onChangedPage != null)
+			onChangedPage(this, page, pageIndex);
+	}
 }
