@@ -12,7 +12,7 @@ using UnityEngine;
 /// </summary>
 public class Host
 {
-	public const string Usage = "commands: map | level N | swipe X Y up|down|left|right | tap X Y | button NAME [N] | screen | wait SECONDS | word good|great|fantastic|perfect|awesome|crazy|shuffle|bonus | quit";
+	public const string Usage = "commands: map | level N | swipe X Y up|down|left|right | tap X Y | button NAME [N] | scroll VALUE | escape | screen | wait SECONDS | word good|great|fantastic|perfect|awesome|crazy|shuffle|bonus | quit";
 
 	public GameObject Chest { get; private set; }
 	public GameObject PortalObject { get; private set; }
@@ -140,6 +140,9 @@ public class Host
 				}
 				break;
 		}
+		string store = StoreScene.Execute(this, words);
+		if (store != null)
+			return store;
 		return "unknown command: " + line.Trim() + "\n" + Usage;
 	}
 

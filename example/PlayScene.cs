@@ -34,6 +34,15 @@ public class PlayScene
 		return Child(parent, name).AddComponent<T>();
 	}
 
+	/// <summary>A button: a tap sends its message to the target, as the scene's tk2d items do.</summary>
+	internal static tk2dUIItem Button(GameObject parent, string name, GameObject target, string method)
+	{
+		var item = Child<tk2dUIItem>(parent, name);
+		item.sendMessageTarget = target;
+		item.SendMessageOnClickMethodName = method;
+		return item;
+	}
+
 	/// <summary>Makes a prefab under "Prefabs/name": kept in Resources out of the scene, so that only its copies run.</summary>
 	internal static GameObject Prefab(string name)
 	{

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using static PlayScene;
 
 /// <summary>
 /// The world scene as the game's scene file would hold it, built in code: the scene root with its
@@ -16,8 +17,7 @@ using UnityEngine;
 public class WorldScene
 {
 	/// <summary>Popups that the world map opens and whose handlers are not here: blank views with a close button.</summary>
-	static readonly string[] Popups = { "ReadyPopup", "DailySpinPopup", "QuestBossRewardPopup", "StarterPackPopup", "StarterPackBPopup",
-		"CoinsSalePackPopup", "SpecialOfferPopup", "SpecialBundlePopup", "SettingPopup", "GameServicePopup", "HeartRefillPopup", "QuitPopup" };
+	static readonly string[] Popups = { "ReadyPopup", "DailySpinPopup", "QuestBossRewardPopup", "SpecialOfferPopup", "SpecialBundlePopup", "SettingPopup", "GameServicePopup", "HeartRefillPopup", "QuitPopup" };
 	static readonly string[] PageNames = { "shop", "main", "quests" };
 
 	public WorldMapSceneHandler Handler { get; private set; }
@@ -25,17 +25,6 @@ public class WorldScene
 	public QuestBoss Boss { get; private set; }
 	public RefreshTimer Timer { get; private set; }
 	public StoreHandler Store { get; private set; }
-
-	static GameObject Child(GameObject parent, string name) { return PlayScene.Child(parent, name); }
-	static T Child<T>(GameObject parent, string name) where T : Component { return PlayScene.Child<T>(parent, name); }
-
-	static tk2dUIItem Button(GameObject parent, string name, GameObject target, string method)
-	{
-		var item = Child<tk2dUIItem>(parent, name);
-		item.sendMessageTarget = target;
-		item.SendMessageOnClickMethodName = method;
-		return item;
-	}
 
 	static void SetPrivate(object target, string field, object value)
 	{
@@ -91,6 +80,7 @@ public class WorldScene
 			Child<tk2dUIItem>(view, "close").OnClickUIItem += item => Scene.ClosePopup(popup);
 			Scene.Register(name, view);
 		}
+		StoreScene.RegisterPopups();
 	}
 
 	WorldOverlayHandler BuildOverlay()
@@ -135,7 +125,8 @@ public class WorldScene
 		// The pages, side by side: the store, the main page, the daily quests.
 		o.mainlist = Child<tk2dUIScrollPage>(view, "MainList");
 		o.mainlist.content = Child(o.mainlist.gameObject, "Pages").transform;
-		o.contentShop = BuildStore(o.mainlist.content.gameObject);
+		Store = StoreScene.BuildStore(o.mainlist.content.gameObject);
+		o.contentShop = Store.gameObject;
 		o.contentMain = Child(o.mainlist.content.gameObject, "ContentMain");
 		var quests = Child(o.mainlist.content.gameObject, "ContentQuest");
 		o.mainlist.pages = new[] { o.contentShop, o.contentMain, quests };
@@ -169,39 +160,6 @@ public class WorldScene
 		o.questWarnning = Child(o.BottomSlideButton.buttons[2], "warning");
 		o.questWarnningCount = Child<TextMeshPro>(o.questWarnning, "count");
 		return o;
-	}
-
-	/// <summary>The store page: its sections, top tabs and price texts.</summary>
-	GameObject BuildStore(GameObject parent)
-	{
-		var page = Child(parent, "ContentShop");
-		Store = page.AddComponent<StoreHandler>();
-		Store.cam = Child<Camera>(page, "Camera");
-		Store.coin = Child<TextMeshPro>(page, "coin");
-		Store.scroll = Child<tk2dUIScrollableArea>(page, "scroll");
-		Store.scroll.ContentLength = 30;
-		Store.scroll.VisibleAreaLength = 10;
-		Store.bundlesPos = Child(page, "bundles").transform;
-		Store.livesPos = Child(page, "lives").transform;
-		Store.livesPos.localPosition = new Vector3(0, -8, 0);
-		Store.coinPos = Child(page, "coins").transform;
-		Store.coinPos.localPosition = new Vector3(0, -16, 0);
-		Store.removeAds = Child(page, "removeAds");
-		Store.removeAdsDisable = Child(page, "removeAdsDisable");
-		Store.topButtons = new List<GameObject>();
-		foreach (var name in new[] { "TabBundles", "TabLives", "TabCoins" })
-		{
-			var tab = Child(page, name);
-			Child(tab, "on");
-			Child(tab, "off");
-			Store.topButtons.Add(tab);
-		}
-		Store.BundlePrice = Enumerable.Range(0, 4).Select(i => Child<TextMeshPro>(Store.bundlesPos.gameObject, "price" + i)).ToArray();
-		Store.LivesPrice = Enumerable.Range(0, 2).Select(i => Child<TextMeshPro>(Store.livesPos.gameObject, "price" + i)).ToArray();
-		Store.CoinPrice = Enumerable.Range(0, 7).Select(i => Child<TextMeshPro>(Store.coinPos.gameObject, "price" + i)).ToArray();
-		Store.AdFreePrice = Child<TextMeshPro>(Store.removeAds, "price");
-		SetPrivate(Store, "restoreBtn", Child(page, "restore"));
-		return page;
 	}
 
 	/// <summary>Opens the world map: the world scene becomes the current one and its overlay opens. Like a scene load, the quest rows of an earlier visit go back to the pool.</summary>
@@ -256,6 +214,7 @@ public class WorldScene
 		}
 		if (!o.questReadyForm.activeSelf)
 			sb.AppendLine("quest boss: " + (Boss.playingUI.activeSelf ? "tracking" : Boss.achievedUI.activeSelf ? "achieved (BossClaimBtn)" : "rewarded"));
+		StoreScene.Describe(Store, o.mainlist.CurrentPage == 0, sb);
 		var popup = Scene.CurrentPopup();
 		if (popup != null && popup.name == "ReadyPopup" && WorldMapSceneHandler.LastLevel() != null)
 			sb.AppendLine("ready popup: level " + WorldMapSceneHandler.LastLevel().GlobalIndex);

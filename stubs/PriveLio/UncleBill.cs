@@ -1,35 +1,36 @@
-// Stand-in for PriveLio's billing client (UncleBill): the shop's catalogue, and billing that answers every purchase unpaid.
+// Stand-in for PriveLio's billing client (UncleBill): the shop's catalogue, read from shop.json shipped beside the program,
+// and billing that answers every purchase unpaid and restores nothing.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
 
 namespace PriveLio
 {
 	public class UncleBill
 	{
-		readonly List<ShopItem> items = new List<ShopItem>();
-
-		/// <summary>The items of the store page with the prices of its default price tables; coin packs give their coins, adsfree removes ads.</summary>
-		public UncleBill()
+		class Catalogue
 		{
-			string[] bundles = { "babysharksbundle", "belletrosbundle", "daddysharksbundle", "mommysharksbundle" };
-			string[] bundlePrices = { "1.99", "6.99", "15.99", "26.99" };
-			for (int i = 0; i < bundles.Length; i++)
-				Add(bundles[i], bundlePrices[i], true, null, 0);
-			Add("heart24hfree", "3.99", true, null, 0);
-			Add("heart72hfree", "6.99", true, null, 0);
-			int[] coins = { 40, 130, 240, 510, 1100, 2900, 6200 };
-			string[] coinPrices = { "0.99", "2.99", "4.99", "9.99", "19.99", "49.99", "99.99" };
-			for (int i = 0; i < coins.Length; i++)
-				Add(coins[i] + "coins", coinPrices[i], true, "coin", coins[i]);
-			Add("adsfree", "1.99", false, "adsfree", 1);
+			public List<ShopItem> items = new List<ShopItem>();
 		}
 
-		void Add(string id, string price, bool consumable, string rewardId, int rewardCount)
+		/// <summary>Where the catalogue ships: PriveLio/shop.json beside the program.</summary>
+		public static string CataloguePath
 		{
-			var item = new ShopItem { id = id, price = price, consumable = consumable };
-			if (rewardId != null)
-				item.rewards = new[] { new ShopItem.Package { itemId = rewardId, count = rewardCount } };
-			items.Add(item);
+			get { return Path.Combine(AppContext.BaseDirectory, "PriveLio", "shop.json"); }
+		}
+
+		static bool payNext;
+		static string[] restoreNext;
+
+		readonly List<ShopItem> items;
+
+		/// <summary>Reads the catalogue; a missing or broken file is an install fault and throws.</summary>
+		public UncleBill()
+		{
+			var options = new JsonSerializerOptions { IncludeFields = true };
+			items = JsonSerializer.Deserialize<Catalogue>(File.ReadAllText(CataloguePath), options).items;
 		}
 
 		/// <summary>The catalogue's item of that id, or null.</summary>
@@ -43,18 +44,59 @@ namespace PriveLio
 			return items.Find(item => item.GetPriceID() == priceId);
 		}
 
-		/// <summary>Asks billing to buy the item: no billing here, so the answer is unpaid.</summary>
+		/// <summary>Asks billing to buy the item. The store's dialog answers on the next frame: unpaid, as no billing is here.</summary>
 		public void AskForBuy(string priceId, bool consumable, Action<bool> callback)
 		{
-			if (callback != null)
-				callback(false);
+			bool paid = payNext;
+			payNext = false;
+			Answer(delegate
+			{
+				Debug.Log("billing: " + priceId + (paid ? " paid (test)" : " unpaid"));
+				if (callback != null)
+					callback(paid);
+			});
 		}
 
-		/// <summary>Asks billing for the purchases to restore: none.</summary>
+		/// <summary>Asks billing for the purchases to restore; it answers on the next frame: none.</summary>
 		public void RestoreAllPurchases(Action<string[]> callback)
 		{
-			if (callback != null)
-				callback(new string[0]);
+			string[] restored = restoreNext ?? new string[0];
+			restoreNext = null;
+			Answer(delegate
+			{
+				Debug.Log("billing: restore " + restored.Length + " item(s)");
+				if (callback != null)
+					callback(restored);
+			});
+		}
+
+		static void Answer(Action answer)
+		{
+			new GameObject("BillingDialog").AddComponent<BillingDialog>().answer = answer;
+		}
+
+		/// <summary>Test hook, never called by the game: the next purchase asked for answers paid.</summary>
+		public static void PayNextPurchaseForTest()
+		{
+			payNext = true;
+		}
+
+		/// <summary>Test hook, never called by the game: the next restore answers these price ids.</summary>
+		public static void RestoreNextForTest(params string[] priceIds)
+		{
+			restoreNext = priceIds;
+		}
+
+		/// <summary>The store's dialog while billing answers: it gives the answer on its first frame and goes.</summary>
+		class BillingDialog : MonoBehaviour
+		{
+			public Action answer;
+
+			void Update()
+			{
+				Destroy(gameObject);
+				answer();
+			}
 		}
 	}
 }
