@@ -115,7 +115,8 @@ public class Host
 			case "tap":
 				if (Level != null && words.Length == 3 && int.TryParse(words[1], out var tx) && int.TryParse(words[2], out var ty))
 				{
-					Play.GM.Tap(new Point(tx, ty));
+					if (!TutorialScene.Tap(Play.Tutorial, new Point(tx, ty)))
+						Play.GM.Tap(new Point(tx, ty));
 					Engine.Run(0.2f);
 					return Screen();
 				}
@@ -126,7 +127,8 @@ public class Host
 					var button = FindButton(words[1], words.Length == 3 ? int.Parse(words[2]) : 1);
 					if (button == null)
 						return "no button " + words[1] + "\n" + Screen();
-					button.SimulateClick();
+					if (Level == null || !TutorialScene.Press(Play.Tutorial, button))
+						button.SimulateClick();
 					Engine.Step(0);
 					return Screen();
 				}
@@ -184,6 +186,7 @@ public class Host
 			sb.AppendLine(y + "  " + string.Join(" ", Enumerable.Range(0, GameManager.Width).Select(x => CellName(gm[x, y]).PadRight(2))).TrimEnd());
 		foreach (var line in BoardLayers.Describe(gm))
 			sb.AppendLine(line);
+		TutorialScene.Describe(Play, sb);
 	}
 
 	static Data.Level FindLevel(int number)

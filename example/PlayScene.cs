@@ -21,6 +21,7 @@ public class PlayScene
 	public GameManager GM { get; private set; }
 	public PlayOverlayHandler Overlay { get; private set; }
 	public ScoreProgress ScoreBar { get; private set; }
+	public TutorialOverlayHandler Tutorial { get; private set; }
 
 	internal static GameObject Child(GameObject parent, string name)
 	{
@@ -150,6 +151,7 @@ public class PlayScene
 
 		Overlay = BuildOverlay();
 		Scene.Register("PlayOverlay", Overlay.gameObject);
+		Tutorial = TutorialScene.Build(this);
 		foreach (var name in new[] { "BuyPopup", "PausePopup", "StorePopup" })
 			Popup(name);
 	}
@@ -231,6 +233,8 @@ public class PlayScene
 		for (int i = 0; i < ItemButtonNames.Length; i++)
 		{
 			var button = Child<ItemButton>(items, ItemButtonNames[i]);
+			// The item buttons stand in a row along the bottom of the screen.
+			button.transform.localPosition = new Vector3(-3.75f + 1.5f * i, -5.2f, 0f);
 			button.itemType = ItemTypes[i];
 			button.countText = Child<TextMeshPro>(button.gameObject, "count");
 			button.lockIcon = Child(button.gameObject, "lock");

@@ -38,6 +38,8 @@ public class GameManager : MonoBehaviour
 	public List<Board> spawnableTopBoards = new List<Board>();
 	public List<Board> spawnableBottomBoards = new List<Board>();
 	public GameDayQuestData gameDayQuestData = new GameDayQuestData();
+	/// <summary>The dashed frame aligned with the board, whose place the tutorial's frame takes.</summary>
+	public DashBound bound;
 	public Action<Vector3, JMF_DIRECTION> OnSwipeEffect;
 	public Action<Vector3> OnChangeNormalToSpecial;
 

@@ -7,6 +7,12 @@ namespace PriveLio
 		public void Stop()
 		{
 		}
+
+		/// <summary>The height of the banner ad at the screen's bottom, in pixels: a 50-point banner at 2x while one shows, else 0.</summary>
+		public static float GetBannerHeightInPixel()
+		{
+			return BannerAnchor.BannerActive ? 100f : 0f;
+		}
 	}
 
 	public static class BannerAnchor
