@@ -75,6 +75,16 @@ public class SpecialPieceTests
 		Fire(host, "swipe 4 2 up", Pieces(host, (x, y) => host.Play.GM[x, y].ColorIndex == colour), new List<GamePiece>());
 	}
 
+	[Fact]
+	public void APieceDraggedOntoARainbowCombinesAsTheRainbowDraggedOntoIt()
+	{
+		var host = Open(17);
+		Do(host, "swipe 4 1 up");
+		Run(2);
+		int colour = host.Play.GM[4, 3].ColorIndex;
+		Fire(host, "swipe 4 3 down", Pieces(host, (x, y) => host.Play.GM[x, y].ColorIndex == colour), new List<GamePiece>());
+	}
+
 	static bool Diagonal(int dx, int dy)
 	{
 		return Math.Abs(dx) == Math.Abs(dy);

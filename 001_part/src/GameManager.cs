@@ -640,7 +640,10 @@ public class GameManager : MonoBehaviour
 		StopSuggestPiece();
 		if (OnSwipeEffect != null) OnSwipeEffect(a.Position, dir);
 		GamePiece ga = a.Piece, gb = b.Piece;
+		// A swap goes both ways: when the dragged piece doesn't combine with the other, the other may.
 		bool combination = ga.PD.IsCombinable(ga, gb);
+		bool reversed = !combination && gb.PD.IsCombinable(gb, ga);
+		combination |= reversed;
 		Board.SwapPieces(a, b);
 		bool matched = combination || HasMatchAt(a) || HasMatchAt(b);
 		swapping = true;
@@ -665,7 +668,8 @@ public class GameManager : MonoBehaviour
 			b.IsNeedMatchCheck = true;
 			if (combination)
 			{
-				ga.PD.PerformCombinationPower(a, b, ga, gb);
+				if (reversed) gb.PD.PerformCombinationPower(b, a, gb, ga);
+				else ga.PD.PerformCombinationPower(a, b, ga, gb);
 				SetPump(dropPump);
 			}
 			else
