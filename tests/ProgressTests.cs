@@ -210,4 +210,26 @@ public class ProgressTests
 		Assert.Equal(0f, offer.progress.dimensions.x);
 		Assert.False(SpecialOfferPump.processing);
 	}
+
+	[Fact]
+	public void YellowPiecesAndXBreakersUsedInPlayCountTowardTheDailyQuests()
+	{
+		var host = Open(13);
+		var record = DataContainer<Data.Root>.Data.gameData.record;
+		for (int i = 0; i < 10 && record.Quest_YellowPieceCount == 0; i++)
+			SwipeAMatch(host);
+		// Level 13's second goal slot counts its five yellow pieces down.
+		Assert.InRange(record.Quest_YellowPieceCount, 1, 5);
+		Assert.Equal((5 - record.Quest_YellowPieceCount).ToString(), GoalCount(host, 1));
+		Assert.Equal(record.Quest_YellowPieceCount + "/40", new Yellow40pieces().GetProgress());
+
+		host = Open(16);
+		record = DataContainer<Data.Root>.Data.gameData.record;
+		Do(host, "swipe 4 2 up");
+		Run(2);
+		Assert.Equal(0, record.Quest_UseXBreakerCount);
+		Do(host, "swipe 7 3 left");
+		Run(3);
+		Assert.Equal(1, record.Quest_UseXBreakerCount);
+	}
 }

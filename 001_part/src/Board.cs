@@ -500,6 +500,9 @@ public class Board
 		if (piece.PD is NormalPiece)
 		{
 			SpecialOfferPump.Collect(piece.ColorIndex);
+			// Yellow pieces count toward the daily yellow piece quests.
+			if (piece.ColorIndex == (int)COLOR_TYPE.YELLOW)
+				DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount++;
 		}
 		piece.PD.PerformPower(piece);
 

@@ -274,6 +274,13 @@ public class XPiece : SpecialPiece
 	protected override SJ_COMBINE_TYPE CombineType { get { return SJ_COMBINE_TYPE.X; } }
 	protected override TwotwoPiece.Combination_type TwotwoComboType { get { return TwotwoPiece.Combination_type.X_; } }
 
+	/// <summary>A used X breaker counts toward the daily X breaker quests.</summary>
+	protected override int OnPieceDestroy(GamePiece gp, bool isByMatch)
+	{
+		DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount++;
+		return base.OnPieceDestroy(gp, isByMatch);
+	}
+
 	protected override bool IsShape(Board bd, List<Board> linkX, List<Board> linkY)
 	{
 		return linkX.Count >= 2 && linkY.Count >= 2 && (IsBetween(bd, linkX) || IsBetween(bd, linkY));
