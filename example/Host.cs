@@ -107,6 +107,8 @@ public class Host
 			case "swipe":
 				if (Level != null && words.Length == 4 && int.TryParse(words[1], out var sx) && int.TryParse(words[2], out var sy) && TryDirection(words[3], out var dir))
 				{
+					if (TutorialScene.CoversSwap(Play.Tutorial, new Point(sx, sy), dir))
+						return Covered + Screen();
 					bool moved = Play.GM.Swipe(new Point(sx, sy), dir);
 					Engine.Run(moved ? 0.5f : 0.3f);
 					return Screen();
@@ -116,7 +118,11 @@ public class Host
 				if (Level != null && words.Length == 3 && int.TryParse(words[1], out var tx) && int.TryParse(words[2], out var ty))
 				{
 					if (!TutorialScene.Tap(Play.Tutorial, new Point(tx, ty)))
+					{
+						if (TutorialScene.CoversCells(Play.Tutorial))
+							return Covered + Screen();
 						Play.GM.Tap(new Point(tx, ty));
+					}
 					Engine.Run(0.2f);
 					return Screen();
 				}
@@ -128,7 +134,11 @@ public class Host
 					if (button == null)
 						return "no button " + words[1] + "\n" + Screen();
 					if (Level == null || !TutorialScene.Press(Play.Tutorial, button))
+					{
+						if (Level != null && TutorialScene.Covers(Play.Tutorial, button))
+							return Covered + Screen();
 						button.SimulateClick();
+					}
 					Engine.Step(0);
 					return Screen();
 				}
@@ -147,6 +157,9 @@ public class Host
 			return store;
 		return "unknown command: " + line.Trim() + "\n" + Usage;
 	}
+
+	/// <summary>The line for a touch that the open lesson's curtain covers.</summary>
+	const string Covered = "covered by the lesson\n";
 
 	const string ColorLetters = "rygbpo";
 

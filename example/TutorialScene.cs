@@ -10,7 +10,7 @@ using static PlayScene;
 /// The tutorial overlay of the play scene, built in code as its prefab would hold it: its camera, the
 /// curtain, the dashed frame, the hand, the message board with its text, the Skip/Next/Done buttons
 /// and the hole (mask) prefab; the board's own dashed frame on the GameManager. Also what the screen
-/// shows of an open lesson, and a tap on a hole of the curtain.
+/// shows of an open lesson, a tap on a hole of the curtain, and what the curtain covers.
 /// </summary>
 public static class TutorialScene
 {
@@ -100,7 +100,7 @@ public static class TutorialScene
 	/// <summary>
 	/// A tap on a button of the screen while a lesson is open: when a hole of the curtain lies over it,
 	/// the hole catches the tap (and the lesson passes it on to the button). Returns false when no hole
-	/// lies over it, and the button takes the tap as without the lesson.
+	/// lies over it: the lesson's own buttons then take the tap, others lie under the curtain.
 	/// </summary>
 	public static bool Press(TutorialOverlayHandler t, tk2dUIItem button)
 	{
@@ -133,7 +133,7 @@ public static class TutorialScene
 	/// <summary>
 	/// A tap on a board cell while a lesson is open: a hole over the cell catches it (its item is
 	/// tapped), and one with a PieceTracker passes it on to the board. Returns false when no hole lies
-	/// there, and the tap goes to the board as without the lesson.
+	/// there (the curtain covers the cell while a lesson is open, else the tap goes to the board).
 	/// </summary>
 	public static bool Tap(TutorialOverlayHandler t, Point pt)
 	{
@@ -149,6 +149,39 @@ public static class TutorialScene
 		if (item != null)
 			item.SimulateClick();
 		return true;
+	}
+
+	/// <summary>
+	/// Whether the open lesson's curtain covers a swap from the cell toward the direction: it lets
+	/// through only a swap that starts on a hole whose piece may move and ends on a hole it frames.
+	/// </summary>
+	public static bool CoversSwap(TutorialOverlayHandler t, Point from, JMF_DIRECTION dir)
+	{
+		if (!IsOpen(t))
+			return false;
+		var to = new Point(from.X + (dir == JMF_DIRECTION.RIGHT ? 1 : dir == JMF_DIRECTION.LEFT ? -1 : 0),
+			from.Y + (dir == JMF_DIRECTION.UP ? 1 : dir == JMF_DIRECTION.DOWN ? -1 : 0));
+		var hole = HoleAt(t, from);
+		return hole == null || hole.GetComponent<PieceTracker>() == null || HoleAt(t, to) == null;
+	}
+
+	/// <summary>Whether the open lesson's curtain covers the button: any button of the screen but the lesson's own (Skip, Next, Done).</summary>
+	public static bool Covers(TutorialOverlayHandler t, tk2dUIItem button)
+	{
+		if (!IsOpen(t))
+			return false;
+		for (var up = button.transform; up != null; up = up.parent)
+		{
+			if (up == t.transform)
+				return false;
+		}
+		return true;
+	}
+
+	/// <summary>Whether a lesson is open: its curtain covers the cells outside its holes.</summary>
+	public static bool CoversCells(TutorialOverlayHandler t)
+	{
+		return IsOpen(t);
 	}
 
 	static string Cell(Vector2 c)

@@ -10,6 +10,7 @@ public class BossTests
 	public void ABossLevelShowsTheBossGoalWhoseHealthHitsLowerUntilItClears()
 	{
 		var host = Open(12);
+		CloseLesson(host);
 		Run(1);
 		var o = host.Play.Overlay;
 		var gm = host.Play.GM;

@@ -10,6 +10,7 @@ public class DropTests
 	public void OnAReverseGravityLevelPiecesRiseAndNewOnesComeInAtTheBottom()
 	{
 		var host = Open(25);
+		CloseLesson(host);
 		string below = Row(host, 3), above = Row(host, 5);
 		Do(host, "swipe 3 4 right");
 		Run(2);
@@ -24,6 +25,7 @@ public class DropTests
 	public void DropDirectionsSplitTheBoardAtTheReverseGravityLine()
 	{
 		var host = Open(27);
+		CloseLesson(host);
 		var gm = host.Play.GM;
 		Assert.Equal(1, gm[4, 0].dropDirection);
 		Assert.Equal(0, gm[4, 8].dropDirection);
@@ -40,6 +42,7 @@ public class DropTests
 	public void OnAPortalLevelPiecesLeaveAtTheOutPortalsAndComeInAtTheirInPortals()
 	{
 		var host = Open(26);
+		Do(host, "button Skip");
 		Assert.True(host.Play.GM.hasPortalLevel);
 		Assert.Contains("portals (out -> in): 0,5 -> 7,3, 1,5 -> 8,3", host.Screen());
 		string out0 = Cell(host, 0, 5), out1 = Cell(host, 1, 5), above0 = Cell(host, 0, 6);
@@ -56,6 +59,7 @@ public class DropTests
 	public void APuzzleIsCollectedOnceTheShadesOverItAreGone()
 	{
 		var host = Open(28);
+		Do(host, "button Skip");
 		var gm = host.Play.GM;
 		var picture = gm[1, 4].puzzle;
 		Assert.Same(picture, gm[2, 4].puzzle);

@@ -38,6 +38,7 @@ public class ItemTests
 	public void TheHoneyBrushClearsTheRowAndThroughTheHoneyStickTheColumn()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Wallet.Gain("honey_brush", 2, "test");
 		Wallet.Gain("honey_stick", 1, "test");
 		var cross = Pieces(host, Row(4).Concat(Column(4)).Distinct());
@@ -58,6 +59,7 @@ public class ItemTests
 	public void TheHoneyStickClearsTheColumn()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Wallet.Gain("honey_stick", 1, "test");
 		var column = Pieces(host, Column(4));
 		var row = Pieces(host, Row(4).Where(pt => pt.X != 4));
@@ -75,6 +77,7 @@ public class ItemTests
 	public void TheMagicWandClearsEveryMatchablePieceOfTheTappedColour()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Wallet.Gain("magic_wand", 1, "test");
 		var all = host.Play.GM.Boards.ToDictionary(bd => bd.Piece, bd => Host.CellName(bd));
 		Do(host, "button item_magic_wand");
@@ -92,6 +95,7 @@ public class ItemTests
 	public void TheMysticPowderHitsTheCellsItIsGiven()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Wallet.Gain("mystic_powder", 1, "test");
 		// The cells it is given: the tapped one and the eight around it.
 		var square = Pieces(host, from y in Enumerable.Range(3, 3) from x in Enumerable.Range(3, 3) select new Point(x, y));
@@ -109,6 +113,7 @@ public class ItemTests
 	public void TheChangeLollipopSwapsTwoPieces()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Wallet.Gain("change_lollipop", 1, "test");
 		var gm = host.Play.GM;
 		var a = gm[0, 0].Piece;
@@ -136,6 +141,7 @@ public class ItemTests
 		var level = DataContainer<Data.Root>.Data.themes.SelectMany(t => t.episodes).SelectMany(e => e.levels).First(l => l.GlobalIndex == 1);
 		level.layout[8] = "x" + level.layout[8].Substring(1);
 		Do(host, "level 1");
+		CloseLesson(host);
 		Wallet.Gain("hammer", 1, "test");
 		var gm = host.Play.GM;
 		Assert.Equal("#", Host.CellName(gm[0, 0]));

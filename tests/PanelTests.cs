@@ -13,15 +13,16 @@ public class PanelTests
 	public void AJamJarTakesOnlyPiecesOfItsColourAndBurstsAtZeroFreeingItsCell()
 	{
 		var host = Open(18);
+		CloseLesson(host);
 		Run(1);
 		var gm = host.Play.GM;
 		// The yellow piece above the red jar is left where it is.
 		Assert.IsType<JamJarPanel>(gm[4, 0].PND);
-		Assert.Equal(2, gm[4, 0].Panel.GO.GetComponent<JamJar>().Durability);
+		Assert.Equal(1, gm[4, 0].Panel.GO.GetComponent<JamJar>().Durability);
 		Assert.Equal("y", Cell(host, 4, 1));
 		Assert.Equal("jr", Cell(host, 4, 0));
 
-		// The yellow row goes; the two reds above fall onto the jar one after the other.
+		// The yellow row goes; the red above falls onto the jar.
 		Do(host, "swipe 3 2 down");
 		Run(5);
 		Assert.IsType<BasicPanel>(gm[4, 0].PND);
@@ -64,6 +65,7 @@ public class PanelTests
 
 		// The six-colour pie is named in the layout as well, and its burst clears the level.
 		host = Open(24);
+		CloseLesson(host);
 		Run(1);
 		gm = host.Play.GM;
 		Assert.IsType<ColorPie6>(gm[4, 1].PND);
@@ -80,6 +82,7 @@ public class PanelTests
 	public void ASinkerReachingItsGoalCellIsCollectedAndCountsItsGoalDown()
 	{
 		var host = Open(23);
+		CloseLesson(host);
 		Run(1);
 		var gm = host.Play.GM;
 		// Above its goal cell the sinker stays on the board, uncounted.

@@ -12,6 +12,14 @@ public static class Play
 		return host;
 	}
 
+	/// <summary>Closes the lesson open on the level as its Skip button does, for a test that plays past it (its curtain covers the rest).</summary>
+	public static void CloseLesson(Host host)
+	{
+		Assert.True(host.Play.Tutorial.gameObject.activeSelf);
+		TutorialOverlayHandler.Deactivate();
+		Run(0);
+	}
+
 	/// <summary>Runs a command of the start and returns the screen.</summary>
 	public static string Do(Host host, string command)
 	{

@@ -27,6 +27,7 @@ public class PlayTests
 	public void AMatchingSwipeRemovesTheRowScoresCostsAMoveAndRefills()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Assert.Equal("brryrbpry", Row(host, 4));
 		string above = Row(host, 5);
 		Do(host, "swipe 3 4 right");
@@ -45,6 +46,7 @@ public class PlayTests
 	public void ANonMatchingSwipeOrOneOffTheBoardChangesNothing()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		string before = string.Join("/", Enumerable.Range(0, 9).Select(y => Row(host, y)));
 		Do(host, "swipe 0 0 up");
 		Run(1);
@@ -60,9 +62,10 @@ public class PlayTests
 	public void AFourInARowMakesAVerticalPieceThatClearsItsColumnWhenHit()
 	{
 		var host = Open(2);
-		Do(host, "swipe 2 5 down");
-		Run(2);
-		Assert.Contains(host.Play.GM.Boards, bd => bd.PD is VerticalPiece && bd.Y >= 4);
+		CloseLesson(host);
+		Do(host, "swipe 4 4 down");
+		Run(4);
+		Assert.Contains(host.Play.GM.Boards, bd => bd.PD is VerticalPiece && bd.Y >= 3);
 
 		Assert.Equal("Vy", Cell(host, 7, 1));
 		string column = string.Join("", Enumerable.Range(0, 9).Select(y => Cell(host, 7, y)));
@@ -78,7 +81,8 @@ public class PlayTests
 	public void ALevelClearsWhenItsGoalIsMetAndTheRecordKeepsIt()
 	{
 		var host = Open(4);
-		Do(host, "swipe 3 4 right");
+		CloseLesson(host);
+		Do(host, "swipe 1 1 down");
 		Run(4);
 		Assert.Equal(JMF_GAMESTATE.CLEAR, host.Play.GM.State);
 		Assert.True(host.Play.Overlay.mission.multiTargets[0].transform.Find("CompleteIcon").gameObject.activeSelf);
@@ -90,6 +94,7 @@ public class PlayTests
 	public void ALevelFailsWhenTheMovesRunOut()
 	{
 		var host = Open(5);
+		CloseLesson(host);
 		Do(host, "swipe 3 4 right");
 		Run(4);
 		Assert.Equal(JMF_GAMESTATE.FAIL, host.Play.GM.State);
@@ -102,9 +107,10 @@ public class PlayTests
 	public void ASquareOfFourMakesATwotwoPiece()
 	{
 		var host = Open(3);
-		Do(host, "swipe 5 4 left");
+		CloseLesson(host);
+		Do(host, "swipe 2 2 right");
 		Run(3);
-		Assert.Equal("Tr", Cell(host, 4, 3));
+		Assert.Equal("Tr", Cell(host, 3, 2));
 		Assert.Equal(19, host.Play.GM.RemainMoves);
 	}
 
@@ -123,6 +129,7 @@ public class PlayTests
 	public void TheHammerPaidFromTheWalletSmashesOnePiece()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		PriveLio.Wallet.Gain("hammer", 2, "test");
 		Do(host, "button item_hammer");
 		Assert.Equal("2", host.Play.Overlay.itemButtons[0].countText.text);
@@ -142,6 +149,7 @@ public class PlayTests
 	public void AnItemTheWalletLacksOpensTheBuyPopupAndClosingItResumes()
 	{
 		var host = Open(1);
+		CloseLesson(host);
 		Assert.Contains("popup: BuyPopup", Do(host, "button item_hammer"));
 		Assert.Equal(JMF_GAMESTATE.PAUSE, host.Play.GM.State);
 		Assert.DoesNotContain("popup:", Do(host, "button close"));

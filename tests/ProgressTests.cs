@@ -64,6 +64,7 @@ public class ProgressTests
 	public void ACascadeOfFiveShowsGreatAndRaisesTheBestCombo()
 	{
 		var host = Open(7);
+		CloseLesson(host);
 		var combos = new List<int>();
 		JMFRelay.OnFinishCombo += combo => combos.Add(combo);
 		var record = DataContainer<Data.Root>.Data.gameData.record;
@@ -81,6 +82,7 @@ public class ProgressTests
 	public void TheMovesCounterShowsTheMovesLeftWarnsFromFiveAndStopsAtZero()
 	{
 		var host = Open(8);
+		CloseLesson(host);
 		var counter = host.Play.Overlay.moveRoot;
 		Assert.Equal("MOVES", counter.clearCondition.text);
 		Assert.Equal("6", counter.count.text);
@@ -105,6 +107,8 @@ public class ProgressTests
 	public void OnALevelOfTwentyMovesTheBannerSlidesInAtFiveLeft()
 	{
 		var host = Open(11);
+		Do(host, "button Done");
+		Run(1);
 		var warning = host.Play.Overlay.moveRoot.warningMessage;
 		for (int i = 0; i < 20 && host.Play.GM.RemainMoves > 6; i++)
 			SwipeAMatch(host);
@@ -121,6 +125,7 @@ public class ProgressTests
 	public void TheScoreBarWidensWithTheScoreAndLightsEachStarOnce()
 	{
 		var host = Open(8);
+		CloseLesson(host);
 		var bar = host.Play.ScoreBar;
 		var gm = host.Play.GM;
 		Assert.Equal(0f, bar.progressFg.dimensions.x);
@@ -185,6 +190,7 @@ public class ProgressTests
 	public void TheSpecialOfferGaugeFillsWithRedsAndWhenFullTurnsItsCellIntoAVerticalPiece()
 	{
 		var host = Open(10);
+		Do(host, "button Skip");
 		var offer = host.Play.Overlay.specialOfferProgress;
 		Assert.True(offer.gameObject.activeInHierarchy);
 		Assert.Equal("block_red", offer.collectingTargetImg.spriteName);

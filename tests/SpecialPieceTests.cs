@@ -46,6 +46,7 @@ public class SpecialPieceTests
 	public void AnLShapedMatchMakesABombThatClearsTheCellsAroundIt()
 	{
 		var host = Open(15);
+		CloseLesson(host);
 		Do(host, "swipe 3 4 left");
 		Run(2);
 		Assert.Equal("Br", Cell(host, 2, 4));
@@ -68,6 +69,7 @@ public class SpecialPieceTests
 	public void FiveInARowMakesARainbowThatClearsEveryPieceOfTheColourItIsSwappedWith()
 	{
 		var host = Open(17);
+		CloseLesson(host);
 		Do(host, "swipe 4 1 up");
 		Run(2);
 		Assert.Equal("Sr", Cell(host, 4, 2));
@@ -79,6 +81,7 @@ public class SpecialPieceTests
 	public void APieceDraggedOntoARainbowCombinesAsTheRainbowDraggedOntoIt()
 	{
 		var host = Open(17);
+		CloseLesson(host);
 		Do(host, "swipe 4 1 up");
 		Run(2);
 		int colour = host.Play.GM[4, 3].ColorIndex;
@@ -117,6 +120,8 @@ public class SpecialPieceTests
 	public void TwoSpecialsSwappedIntoEachOtherCombine(int level, int x, int y, string pair, string branch)
 	{
 		var host = Open(level);
+		if (level == 21)
+			Do(host, "button Done");
 		Run(1);
 		var gm = host.Play.GM;
 		Assert.Equal(pair.Replace(" ", ""), gm[x, y].PD.GetType().Name.Replace("Piece", "") + "+" + gm[x + 1, y].PD.GetType().Name.Replace("Piece", ""));

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The tutorial's lessons, run through the start: level 1's swap lesson and level 10's hammer lesson.</summary>
+/// <summary>The tutorial's lessons, run through the start: level 1's swap lesson, the swaps that the other lessons show, the curtain, and level 10's hammer lesson.</summary>
 public class TutorialTests
 {
 	static bool LessonOpen(Host host)
@@ -29,8 +29,8 @@ public class TutorialTests
 		Assert.InRange(ys.Min(), gm[2, 4].Position.y - 0.01f, gm[2, 4].Position.y + 0.2f);
 		Assert.InRange(ys.Max(), gm[2, 5].Position.y - 0.2f, gm[2, 5].Position.y + 0.01f);
 
-		// A swap that makes no match is no move: the lesson waits on.
-		Do(host, "swipe 0 0 up");
+		// A swap through the holes that makes no match is no move: the lesson waits on.
+		Do(host, "swipe 2 5 right");
 		Run(1);
 		Assert.True(LessonOpen(host));
 		Assert.Equal(20, gm.RemainMoves);
@@ -43,6 +43,63 @@ public class TutorialTests
 		Assert.True(gm.IsAllBoardStable);
 		Assert.False(LessonOpen(host));
 		Assert.Equal("9", GoalCount(host));
+	}
+
+	[Theory]
+	[InlineData(2, "Hy", 2, 4, "1 6 right", "2 6 up", "4 3 up")]
+	[InlineData(3, "Vb", 4, 4, "4 4 up")]
+	[InlineData(4, "Xy", 4, 3, "4 2 up", "4 3 up")]
+	[InlineData(7, "Tg", 4, 4, "4 5 up", "3 4 right", "3 6 right")]
+	[InlineData(8, "Sg", 4, 4, "4 4 up", "4 4 down")]
+	[InlineData(23, "Tg", 7, 7, "6 8 right")]
+	[InlineData(25, "Ty", 7, 6, "7 6 right")]
+	[InlineData(12, null, 0, 0, "2 2 up")]
+	[InlineData(17, null, 0, 0, "4 3 up", "4 0 up")]
+	[InlineData(18, null, 0, 0, "4 2 up")]
+	[InlineData(24, null, 0, 0, "6 8 down")]
+	public void EachLessonsShownSwapsMakeWhatItTeachesAndTheLessonCloses(int level, string made, int x, int y, params string[] swaps)
+	{
+		var host = Open(level);
+		var gm = host.Play.GM;
+		Assert.True(LessonOpen(host));
+		foreach (string swap in swaps)
+		{
+			int moves = gm.RemainMoves;
+			Assert.DoesNotContain("covered", Do(host, "swipe " + swap));
+			Assert.Equal(moves - 1, gm.RemainMoves);
+			Run(2);
+			// The first swap makes the lesson's piece: the line, X, pilot fish, rainbow ...
+			if (made != null && swap == swaps[0])
+				Assert.Equal(made, Cell(host, x, y));
+		}
+		Run(2);
+		Assert.False(LessonOpen(host));
+	}
+
+	[Fact]
+	public void TheLessonsCurtainRefusesTouchesOutsideItsHoles()
+	{
+		var host = Open(1);
+		var gm = host.Play.GM;
+		string board = string.Join("/", Enumerable.Range(0, 9).Select(y => Row(host, y)));
+		// A matching swap under the curtain, a swap from a hole onto a covered cell, a tap and a button.
+		Assert.StartsWith("covered by the lesson", Do(host, "swipe 3 4 right"));
+		Assert.StartsWith("covered by the lesson", Do(host, "swipe 2 4 left"));
+		Assert.StartsWith("covered by the lesson", Do(host, "tap 4 4"));
+		Assert.StartsWith("covered by the lesson", Do(host, "button pause"));
+		Run(1);
+		Assert.Equal(board, string.Join("/", Enumerable.Range(0, 9).Select(y => Row(host, y))));
+		Assert.Equal(20, gm.RemainMoves);
+		Assert.Equal(JMF_GAMESTATE.PLAY, gm.State);
+		Assert.True(LessonOpen(host));
+
+		// Level 10's hole is over the hammer: the cells are covered, the lesson's own Skip is not.
+		Do(host, "level 10");
+		Assert.StartsWith("covered by the lesson", Do(host, "tap 2 2"));
+		Do(host, "button Skip");
+		Assert.False(LessonOpen(host));
+		Assert.DoesNotContain("covered", Do(host, "swipe 3 4 right"));
+		Assert.Equal(19, gm.RemainMoves);
 	}
 
 	[Fact]

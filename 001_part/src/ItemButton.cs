@@ -46,7 +46,9 @@ public class ItemButton : MonoBehaviour
 	private void OnClickPanel(Point pt)
 	{
 		PlayOverlayHandler overlay = GetOverlay();
-		if (overlay.equipment == itemType)
+		// Only the button switched on takes the tap: two buttons may carry the same item once the
+		// buttons are rearranged, and the tap must be used once.
+		if (overlay.equipment == itemType && GetComponent<tk2dUIToggleButton>().IsOn)
 		{
 			ItemUseManager.Use(overlay, pt);
 		}
