@@ -93,9 +93,9 @@ public class PlayTests
 	[Fact]
 	public void ALevelFailsWhenTheMovesRunOut()
 	{
-		var host = Open(5);
-		CloseLesson(host);
-		Do(host, "swipe 3 4 right");
+		var host = Open(30);
+		Board[] move = host.Play.GM.FindMatchableMove();
+		Do(host, string.Format("swipe {0} {1} {2}", move[0].X, move[0].Y, move[1].X > move[0].X ? "right" : "up"));
 		Run(4);
 		Assert.Equal(JMF_GAMESTATE.FAIL, host.Play.GM.State);
 		Assert.Equal(0, host.Play.GM.RemainMoves);
