@@ -66,6 +66,11 @@ public class WorldTests
 		Assert.Equal("0", host.World.Overlay.coinCount.text);
 		host = Map(3, coins: 1234567);
 		Assert.Equal("1,234,567", host.World.Overlay.coinCount.text);
+		// A gain that the map is told of (as a claimed quest tells it) counts up, separators kept.
+		Wallet.Gain("coin", 1000, "test");
+		Scene.SendMessage<WorldOverlayHandler>("SetCurrentCoin");
+		Run(1);
+		Assert.Equal("1,235,567", host.World.Overlay.coinCount.text);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 
@@ -26,7 +27,9 @@ namespace PriveLio
 			int id;
 			counter.latest.TryGetValue(text, out id);
 			counter.latest[text] = ++id;
-			counter.StartCoroutine(Count(text, id, Parse(text.text), targetNumber, duration, onComplete));
+			// A number shown with thousands separators keeps them while it counts.
+			string format = text.text.Contains(",") ? "#,0" : "0";
+			counter.StartCoroutine(Count(text, id, Parse(text.text), targetNumber, format, duration, onComplete));
 		}
 
 		static int Parse(string shown)
@@ -38,7 +41,7 @@ namespace PriveLio
 			return (int)Math.Min(number, int.MaxValue);
 		}
 
-		static IEnumerator Count(TextMeshPro text, int id, int from, int to, float duration, Action onComplete)
+		static IEnumerator Count(TextMeshPro text, int id, int from, int to, string format, float duration, Action onComplete)
 		{
 			var owner = counter;
 			for (float elapsed = 0; elapsed < duration; )
@@ -48,9 +51,9 @@ namespace PriveLio
 					yield break;
 				elapsed += Time.deltaTime;
 				if (elapsed < duration)
-					text.text = ((int)Math.Round(from + (to - from) * (double)(elapsed / duration))).ToString();
+					text.text = ((int)Math.Round(from + (to - from) * (double)(elapsed / duration))).ToString(format, CultureInfo.InvariantCulture);
 			}
-			text.text = to.ToString();
+			text.text = to.ToString(format, CultureInfo.InvariantCulture);
 			if (onComplete != null)
 				onComplete();
 		}
