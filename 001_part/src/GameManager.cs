@@ -423,73 +423,37 @@ public class GameManager : MonoBehaviour
 	{
 		bool hasGoal = false;
 		bool met = true;
-		if (level.isClearNormalBlockGame && level.numToGet != null)
+		// A goal the level sets counts toward "met"; a level with none clears on the first star.
+		Action<bool, bool> goal = (isSet, reached) =>
 		{
+			if (!isSet) return;
 			hasGoal = true;
-			for (int i = 0; i < level.numToGet.Length; ++i) met &= JewelMatchCounts[i] >= level.numToGet[i];
-		}
-		if (level.isClearBlockerGame && level.blockers != null)
-		{
-			hasGoal = true;
-			for (int i = 0; i < level.blockers.Length; ++i) met &= BlockerCounts[i] >= level.blockers[i];
-		}
-		if (level.isCollectSinkerGame && level.sinkers != null)
-		{
-			hasGoal = true;
-			for (int i = 0; i < level.sinkers.Length; ++i) met &= TreasureCounts[i] >= level.sinkers[i];
-		}
-		if (level.isCollectBoosterGame && level.specialPieces != null)
-		{
-			hasGoal = true;
-			for (int i = 0; i < level.specialPieces.Length; ++i) met &= SpecialMatchCounts[i] >= level.specialPieces[i];
-		}
-		if (level.isTwoTwoGame)
-		{
-			hasGoal = true;
-			met &= twotwoCount >= level.twoTwoPieceCount;
-		}
-		if (level.isClearChameleonGame)
-		{
-			hasGoal = true;
-			met &= ChameleonCount >= level.chameleonTargetCount;
-		}
-		if (level.isClearMultiColorBlocker)
-		{
-			hasGoal = true;
-			met &= multiColorBlockerMatchCount >= level.multiColorBlockerTargetCount;
-		}
-		if (level.isClearFixedMultiBlocker)
-		{
-			hasGoal = true;
-			met &= fixedMultiBlockerCount >= level.fixedMultiBlockerTargetCount;
-		}
-		if (level.isClearHiddenPiece)
-		{
-			hasGoal = true;
-			met &= collectHiddenBlockCount >= level.hiddnePieceTargetCount;
-		}
-		if (level.isMovingMoleGame)
-		{
-			hasGoal = true;
-			met &= movingMoleCount >= level.movingMoleTargetCount;
-		}
-		if (level.isClearUnderLayerGame)
-		{
-			hasGoal = true;
-			met &= UnderLayerCount <= 0;
-		}
-		if (level.puzzleInfos != null)
-		{
-			hasGoal = true;
-			met &= PuzzleCount <= 0;
-		}
-		if (level.isBossGame)
-		{
-			hasGoal = true;
-			met &= BossHealth <= 0;
-		}
+			met &= reached;
+		};
+		goal(level.isClearNormalBlockGame && level.numToGet != null, Reached(JewelMatchCounts, level.numToGet));
+		goal(level.isClearBlockerGame && level.blockers != null, Reached(BlockerCounts, level.blockers));
+		goal(level.isCollectSinkerGame && level.sinkers != null, Reached(TreasureCounts, level.sinkers));
+		goal(level.isCollectBoosterGame && level.specialPieces != null, Reached(SpecialMatchCounts, level.specialPieces));
+		goal(level.isTwoTwoGame, twotwoCount >= level.twoTwoPieceCount);
+		goal(level.isClearChameleonGame, ChameleonCount >= level.chameleonTargetCount);
+		goal(level.isClearMultiColorBlocker, multiColorBlockerMatchCount >= level.multiColorBlockerTargetCount);
+		goal(level.isClearFixedMultiBlocker, fixedMultiBlockerCount >= level.fixedMultiBlockerTargetCount);
+		goal(level.isClearHiddenPiece, collectHiddenBlockCount >= level.hiddnePieceTargetCount);
+		goal(level.isMovingMoleGame, movingMoleCount >= level.movingMoleTargetCount);
+		goal(level.isClearUnderLayerGame, UnderLayerCount <= 0);
+		goal(level.puzzleInfos != null, PuzzleCount <= 0);
+		goal(level.isBossGame, BossHealth <= 0);
 		if (!hasGoal) return level.scoreToReach != null && level.scoreToReach.Length > 0 && Score >= level.scoreToReach[0];
 		return met;
+	}
+
+	/// <summary>Whether each count has reached its target (no targets: nothing to reach).</summary>
+	static bool Reached(int[] counts, int[] targets)
+	{
+		if (targets == null) return true;
+		for (int i = 0; i < targets.Length; ++i)
+			if (counts[i] < targets[i]) return false;
+		return true;
 	}
 
 	public bool IsFailLevel()
