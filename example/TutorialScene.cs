@@ -104,13 +104,8 @@ public static class TutorialScene
 	/// </summary>
 	public static bool Press(TutorialOverlayHandler t, tk2dUIItem button)
 	{
-		if (!IsOpen(t))
+		if (!Covers(t, button))
 			return false;
-		for (var up = button.transform; up != null; up = up.parent)
-		{
-			if (up == t.transform)
-				return false;
-		}
 		var hole = HoleOver(t, button.gameObject);
 		var item = hole == null ? null : hole.GetComponent<tk2dUIItem>();
 		if (item == null)
