@@ -39,12 +39,16 @@ public static class BoardLayers
 		return effect.gameObject;
 	}
 
-	/// <summary>The shaded cells with their lives, the portal pairs, the puzzles left and the reverse-gravity line, a line each.</summary>
+	/// <summary>The shaded cells with their lives, the panels (other than plain floors, holes and portals) with theirs, the portal pairs, the puzzles left and the reverse-gravity line, a line each.</summary>
 	public static IEnumerable<string> Describe(GameManager gm)
 	{
 		var shaded = gm.Boards.Where(bd => bd.IsShaded()).Select(bd => string.Format("{0},{1} life {2}", bd.X, bd.Y, bd.ShadedDurability + 1)).ToList();
 		if (shaded.Count > 0)
 			yield return "shaded: " + string.Join(", ", shaded);
+		var panels = gm.Boards.Where(bd => !(bd.PND is BasicPanel) && !(bd.PND is EmptyPanel) && bd.PortalType == PORTAL_TYPE.NONE)
+			.Select(bd => string.Format("{0},{1} {2} life {3}", bd.X, bd.Y, bd.PND.GetType().Name, bd.Panel.Durability + 1)).ToList();
+		if (panels.Count > 0)
+			yield return "panels: " + string.Join(", ", panels);
 		var portals = gm.GetBoards<PortalA>().Select(i =>
 		{
 			Board o = PortalA.GetOut(i);

@@ -1,9 +1,8 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The goals that the overlay shows: the boss goal on a boss level, and at most four slots.</summary>
+/// <summary>The boss goal on a boss level: its health, one hit a turn, and the items that reach it.</summary>
 public class BossTests
 {
 	[Fact]
@@ -23,31 +22,41 @@ public class BossTests
 		Assert.Equal("4", progress.healthText.text);
 		Assert.Equal(progress.fullWidth, progress.bar.dimensions.x);
 
-		// A row of three right below the boss hits three of its cells.
+		// A row of three right below the boss hits three of its cells, but the boss takes one hit a turn.
 		Do(host, "swipe 5 5 right");
 		Run(2);
-		Assert.Equal(1, gm.BossHealth);
-		Assert.Equal("1", progress.healthText.text);
-		Assert.Equal(progress.fullWidth / 4, progress.bar.dimensions.x, 3);
+		Assert.Equal(3, gm.BossHealth);
+		Assert.Equal("3", progress.healthText.text);
+		Assert.Equal(progress.fullWidth * 3 / 4, progress.bar.dimensions.x, 3);
 		Assert.Equal(JMF_GAMESTATE.PLAY, gm.State);
-
-		// A column of three beside it takes its last health: the level is cleared.
-		Do(host, "swipe 1 7 right");
-		Run(3);
-		Assert.Equal(0, gm.BossHealth);
-		Assert.Equal("0", progress.healthText.text);
-		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
 	}
 
 	[Fact]
-	public void ALevelWithFiveGoalsShowsOnlyFourSlots()
+	public void TheHammerAndTheMysticPowderHitTheBossOnceAUseAndItsLastHealthClearsTheLevel()
 	{
-		var host = Open(13);
+		var host = Open(12);
+		CloseLesson(host);
 		Run(1);
-		var targets = host.Play.Overlay.mission.multiTargets.Where(t => t.activeSelf).ToArray();
-		Assert.Equal(4, targets.Length);
-		Assert.Equal(new[] { "block_red", "block_yellow", "block_green", "block_blue" },
-			targets.Select(t => t.transform.Find("Icon").GetComponent<tk2dSprite>().spriteName));
-		Assert.Contains("goals: block_red 5, block_yellow 5, block_green 5, block_blue 5\n", host.Screen().Replace("\r", ""));
+		var gm = host.Play.GM;
+		PriveLio.Wallet.Gain("hammer", 1, "test");
+		PriveLio.Wallet.Gain("mystic_powder", 2, "test");
+		// The hammer on a cell of the boss, where no piece stands.
+		Do(host, "button item_hammer");
+		Do(host, "tap 4 7");
+		Run(3);
+		Assert.Equal(3, gm.BossHealth);
+		Assert.Equal(0, PriveLio.Wallet.GetItemCount("hammer"));
+		// The powder's nine cells are all the boss's: one hit.
+		Do(host, "button item_mystic_powder");
+		Do(host, "tap 4 7");
+		Run(3);
+		Assert.Equal(2, gm.BossHealth);
+		// At the boss's edge the powder hits pieces too; the board settles and the level is checked.
+		gm.BossHealth = 1;
+		Do(host, "button item_mystic_powder");
+		Do(host, "tap 6 7");
+		Run(3);
+		Assert.Equal(0, gm.BossHealth);
+		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
 	}
 }

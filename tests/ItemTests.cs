@@ -161,4 +161,26 @@ public class ItemTests
 		// The hammer stays selected.
 		Assert.Equal("Hammer", host.Play.Overlay.itemText.text);
 	}
+
+	[Fact]
+	public void AnItemTappedWhileThePumpsGoFromADropToAMatchIsRefused()
+	{
+		var host = Open(14);
+		var gm = host.Play.GM;
+		Wallet.Gain("honey_brush", 1, "test");
+		Wallet.Gain("honey_stick", 2, "test");
+		Do(host, "button item_spreader_brush");
+		Do(host, "tap 4 4");
+		// The brush's row and column have refilled: the drop stage hands the settled board to the match stage.
+		RunUntil(() => gm.Pump == gm.dropPump && gm.IsAllBoardStable, 5);
+		Do(host, "button item_honey_stick");
+		Do(host, "tap 2 2");
+		Assert.Equal(1, Wallet.GetItemCount("honey_stick"));
+		// Once the game waits for the player, the stick still selected takes the tap and the board refills.
+		Run(2);
+		Do(host, "tap 2 2");
+		Assert.Equal(0, Wallet.GetItemCount("honey_stick"));
+		RunUntil(() => gm.Pump == gm.idlePump, 10);
+		Assert.DoesNotContain(gm.Boards, bd => bd.Piece == null);
+	}
 }

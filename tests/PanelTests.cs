@@ -5,7 +5,8 @@ using static Play;
 
 /// <summary>
 /// The panels that the pumps run and the sinkers, through the start on levels 18, 19, 20, 23 and 24: the jam
-/// jar, the cookie cutter, the colour pies and the sinker goal.
+/// jar, the cookie cutter, the colour pies and the sinker goal; and the panel goals of the trial levels 31 to
+/// 34: cages, cakes, caramel, icing and snow.
 /// </summary>
 public class PanelTests
 {
@@ -96,6 +97,67 @@ public class PanelTests
 		Assert.DoesNotContain(gm.Boards, bd => bd.PD is TreasurePiece);
 		Assert.NotEqual(".", Cell(host, 4, 0));
 		Assert.Equal("0", GoalCount(host));
+		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
+	}
+
+	[Fact]
+	public void CagesTakeTheHitsForTheirPiecesAndTheCageGoalCountsThemToAClear()
+	{
+		var host = Open(31);
+		Run(1);
+		var gm = host.Play.GM;
+		Assert.Equal("2", GoalCount(host));
+		Do(host, "swipe 3 5 down");
+		Run(3);
+		// The two caged reds of the row stay; their cages are gone.
+		Assert.IsType<BasicPanel>(gm[1, 4].PND);
+		Assert.IsType<BasicPanel>(gm[2, 4].PND);
+		Assert.Equal("rr", Cell(host, 1, 4) + Cell(host, 2, 4));
+		Assert.Equal("0", GoalCount(host));
+		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
+	}
+
+	[Fact]
+	public void ACakeTakesEveryHitOnAQuarterAndGoesWithAllFourAndItsGoalCountsIt()
+	{
+		// The lesson's column of four hits two quarters of the burst cake: two of its three hits.
+		var host = Open(32);
+		var gm = host.Play.GM;
+		Assert.Equal("icon_goal_burstcake", host.Play.Overlay.mission.multiTargets[0].transform.Find("Icon").GetComponent<tk2dSprite>().spriteName);
+		Assert.Equal("1", GoalCount(host));
+		Do(host, "swipe 5 5 left");
+		Run(3);
+		Assert.All(new[] { gm[4, 4], gm[5, 4], gm[4, 3], gm[5, 3] }, bd => Assert.Equal(0, bd.Panel.Durability));
+		Assert.Equal("1", GoalCount(host));
+		Do(host, "swipe 6 2 up");
+		Run(6);
+		Assert.Empty(gm.GetBoards<CakePanel>());
+		Assert.Equal(0, gm.BurstCakeCount);
+		Assert.Equal("0", GoalCount(host));
+		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
+
+		// A cake (not a burst cake) has a goal of its own.
+		host = Open(33);
+		gm = host.Play.GM;
+		Assert.Equal("icon_goal_icecreamcake", host.Play.Overlay.mission.multiTargets[0].transform.Find("Icon").GetComponent<tk2dSprite>().spriteName);
+		Do(host, "swipe 3 5 down");
+		Run(3);
+		Assert.Empty(gm.GetBoards<CakePanel>());
+		Assert.Equal("0", GoalCount(host));
+		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
+	}
+
+	[Fact]
+	public void CaramelIcingAndSnowHitUnderTheirPiecesCountTheirGoals()
+	{
+		var host = Open(34);
+		Run(1);
+		var gm = host.Play.GM;
+		Assert.Equal(new[] { "1", "1", "1" }, Enumerable.Range(0, 3).Select(i => GoalCount(host, i)));
+		Do(host, "swipe 3 5 down");
+		Run(3);
+		Assert.Equal(1, gm.fixedMultiBlockerCount);
+		Assert.Equal(new[] { "0", "0", "0" }, Enumerable.Range(0, 3).Select(i => GoalCount(host, i)));
 		Assert.Equal(JMF_GAMESTATE.CLEAR, gm.State);
 	}
 }

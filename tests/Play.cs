@@ -34,6 +34,14 @@ public static class Play
 		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
 	}
 
+	/// <summary>Runs frame by frame until the condition holds (at most that long).</summary>
+	public static void RunUntil(System.Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += Engine.FrameLength)
+			Run(Engine.FrameLength);
+		Assert.True(condition());
+	}
+
 	/// <summary>The short name the start's grid shows for the cell.</summary>
 	public static string Cell(Host host, int x, int y)
 	{

@@ -78,9 +78,10 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void ALevelClearsWhenItsGoalIsMetAndTheRecordKeepsIt()
+	public void ALevelClearsWhenItsGoalIsMetAndTheRecordKeepsItWithOneMoreWinInTheStreak()
 	{
 		var host = Open(4);
+		DataContainer<Data.Root>.Data.gameData.record.StraightWinCount = 2;
 		CloseLesson(host);
 		Do(host, "swipe 1 1 down");
 		Run(4);
@@ -88,18 +89,21 @@ public class PlayTests
 		Assert.True(host.Play.Overlay.mission.multiTargets[0].transform.Find("CompleteIcon").gameObject.activeSelf);
 		Assert.Equal(4, DataContainer<Data.Root>.Data.gameData.record.CurrentClearLevel);
 		Assert.Contains("state CLEAR", host.Screen());
+		Assert.Contains("win streak 3", host.Screen());
 	}
 
 	[Fact]
-	public void ALevelFailsWhenTheMovesRunOut()
+	public void ALevelFailsWhenTheMovesRunOutAndTheWinStreakEnds()
 	{
 		var host = Open(30);
+		DataContainer<Data.Root>.Data.gameData.record.StraightWinCount = 2;
 		Board[] move = host.Play.GM.FindMatchableMove();
 		Do(host, string.Format("swipe {0} {1} {2}", move[0].X, move[0].Y, move[1].X > move[0].X ? "right" : "up"));
 		Run(4);
 		Assert.Equal(JMF_GAMESTATE.FAIL, host.Play.GM.State);
 		Assert.Equal(0, host.Play.GM.RemainMoves);
 		Assert.Equal(0, DataContainer<Data.Root>.Data.gameData.record.CurrentClearLevel);
+		Assert.Equal(0, DataContainer<Data.Root>.Data.gameData.record.StraightWinCount);
 		Assert.Contains("state FAIL", host.Screen());
 	}
 

@@ -10,14 +10,6 @@ using static Play;
 /// </summary>
 public class ProgressTests
 {
-	/// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
-	static void RunUntil(System.Func<bool> condition, float seconds)
-	{
-		for (float t = 0; t < seconds && !condition(); t += Engine.FrameLength)
-			Run(Engine.FrameLength);
-		Assert.True(condition());
-	}
-
 	/// <summary>Runs until the board waits for the player again, or the level is over.</summary>
 	static void Settle(Host host)
 	{
@@ -198,15 +190,17 @@ public class ProgressTests
 		Assert.Equal("0/6", offer.progressText.text);
 		Assert.Equal(0f, offer.progress.dimensions.x);
 
-		// Three reds: the gauge is half full (180 wide when full).
+		// Three reds: their bubbles fly to the gauge, which is then half full (180 wide when full).
 		Do(host, "swipe 3 4 right");
 		Settle(host);
+		Run(1);
 		Assert.Equal("3/6", offer.progressText.text);
 		Assert.Equal(90f, offer.progress.dimensions.x, 3);
 		Assert.Equal("b", Cell(host, 4, 7));
 
 		// Three more fill it; the bubble turns the receive cell (4, 7), a blue, into a red VerticalPiece and the gauge starts again.
 		Do(host, "swipe 6 1 down");
+		Run(0.5f);
 		Assert.Equal("6/6", offer.progressText.text);
 		Assert.Equal(180f, offer.progress.dimensions.x, 3);
 		Run(2);

@@ -352,12 +352,16 @@ public class Board
 
 	#region Pieces and panels
 
-	/// <summary>Puts a new piece of that kind and colour on the cell, in place of the one there.</summary>
+	/// <summary>
+	/// Puts a new piece of that kind and colour on the cell, in place of the one there. In play a new special
+	/// piece (from a match, a rainbow or the special offer) raises OnChangeNormalToSpecial.
+	/// </summary>
 	public void ResetPiece(PieceDefinition pd, int colorIndex)
 	{
 		if (Piece != null) Piece.Release();
 		Piece = new GamePiece(this, pd, colorIndex);
 		IsNeedMatchCheck = true;
+		if (!(pd is NormalPiece) && GM.State == JMF_GAMESTATE.PLAY && GM.OnChangeNormalToSpecial != null) GM.OnChangeNormalToSpecial(Position);
 	}
 
 	/// <summary>Puts a new panel of that kind on the cell, in place of the one there.</summary>
@@ -457,7 +461,7 @@ public class Board
 
 	/// <summary>
 	/// A cover (a front panel that can be damaged) takes the hit instead of the piece, and a cell of
-	/// the boss costs the boss one health. Otherwise the piece is destroyed (its power fires, a goal
+	/// the boss costs the boss one health, once a turn. Otherwise the piece is destroyed (its power fires, a goal
 	/// counts it) and leaves after its destroy effect, and a back panel that can be damaged takes a
 	/// hit too. onComplete runs once the cell is done.
 	/// </summary>
@@ -466,15 +470,15 @@ public class Board
 		int score = 0;
 		if (Panel != null && Panel.PND.isFront && Panel.IsDestroyable())
 		{
-			score += Panel.PND.destroyScore;
-			Panel.Destroy(isByMatch, isShowEffect, ColorIndex, null);
+			score += Panel.PND.HitPanel(Panel, isByMatch, isShowEffect, ColorIndex);
 			if (onComplete != null) onComplete();
 			return score;
 		}
 
 		if (Panel != null && Panel.PND is BossPanel)
 		{
-			GM.HitBoss();
+			// The boss takes one hit a turn (GameManager.SetAvailableDestroyForBoss).
+			if (GM.TakeAvailableDestroy(Panel.PND.GetType())) GM.HitBoss();
 			if (onComplete != null) onComplete();
 			return score;
 		}
@@ -499,7 +503,7 @@ public class Board
 		}
 		if (piece.PD is NormalPiece)
 		{
-			SpecialOfferPump.Collect(piece.ColorIndex);
+			SpecialOfferPump.Collect(PT, piece.ColorIndex);
 			// Yellow pieces count toward the daily yellow piece quests.
 			if (piece.ColorIndex == (int)COLOR_TYPE.YELLOW)
 				DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount++;
@@ -508,8 +512,7 @@ public class Board
 
 		if (Panel != null && !Panel.PND.isFront && Panel.IsDestroyable())
 		{
-			score += Panel.PND.destroyScore;
-			Panel.Destroy(isByMatch, isShowEffect, piece.ColorIndex, null);
+			score += Panel.PND.HitPanel(Panel, isByMatch, isShowEffect, piece.ColorIndex);
 		}
 
 		float effectTime = isShowEffect ? piece.PD.ShowDestroyEffect(piece, hitPD) : 0f;

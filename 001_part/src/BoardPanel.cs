@@ -66,8 +66,8 @@ public class BoardPanel
 			return;
 		}
 
-		PND.PanelDestroyed(this, isByMatch);
 		Owner.ResetPanel(Owner.GM.GetPanelType<BasicPanel>(), -1, -1);
+		PND.PanelDestroyed(this, isByMatch);
 		if (onComplete != null) onComplete(true);
 	}
 

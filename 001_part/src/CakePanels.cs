@@ -3,26 +3,11 @@ using UnityEngine;
 // The panels that cover several cells or hold several parts: cakes (2x2, in quarters A top-left, B top-right,
 // C bottom-left, D bottom-right), burst cakes (the same) and colour pies.
 
-public class CakePanelA : PanelDefinition
-{
-}
-
-public class CakePanelB : PanelDefinition
-{
-}
-
-public class CakePanelC : PanelDefinition
-{
-}
-
-public class CakePanelD : PanelDefinition
-{
-}
-
 /// <summary>
-/// A burst cake quarter; the four quarters make one cake.
+/// A cake: its four quarters stand as one. A hit on any quarter is a hit on the whole cake (all four take it),
+/// and the spent cake goes with its four quarters and counts down its goal (CakeCount or BurstCakeCount).
 /// </summary>
-public abstract class BurstCakePanel : PanelDefinition
+public abstract class CakePanel : PanelDefinition
 {
 	/// <summary>
 	/// The cell of the cake's A quarter (top left), which stands for the whole cake.
@@ -30,10 +15,64 @@ public abstract class BurstCakePanel : PanelDefinition
 	public Board GetRootCake(BoardPanel bp)
 	{
 		Board root = bp.Owner;
-		if (this is BurstCakePanelB || this is BurstCakePanelD) root = root.Left;
-		if (this is BurstCakePanelC || this is BurstCakePanelD) root = root.Top;
+		if (this is BurstCakePanelB || this is BurstCakePanelD || this is CakePanelB || this is CakePanelD) root = root.Left;
+		if (this is BurstCakePanelC || this is BurstCakePanelD || this is CakePanelC || this is CakePanelD) root = root.Top;
 		return root;
 	}
+
+	public override int HitPanel(BoardPanel bp, bool isByMatch, bool isShowEffect, int colorIndex)
+	{
+		Board root = GetRootCake(bp);
+		foreach (Board quarter in new[] { root, root.Right, root.Bottom, root.Bottom.Right })
+		{
+			quarter.Panel.Destroy(isByMatch, isShowEffect, colorIndex, null);
+		}
+		return destroyScore;
+	}
+
+	/// <summary>The A quarter, spent, counts the cake down and flies it to the goal.</summary>
+	protected override void OnPanelDestroy(BoardPanel bp, bool isByMatch)
+	{
+		if (this is BurstCakePanelA)
+		{
+			int remainCount = --GM.BurstCakeCount;
+			MissionCollectManager.ins.AnimateGainETC(bp, "BurstCake", () =>
+			{
+				if (JMFRelay.OnChangeRemainBurstCake != null) JMFRelay.OnChangeRemainBurstCake(remainCount);
+			});
+		}
+		else if (this is CakePanelA)
+		{
+			int remainCount = --GM.CakeCount;
+			MissionCollectManager.ins.AnimateGainETC(bp, "Cake", () =>
+			{
+				if (JMFRelay.OnChangeRemainCake != null) JMFRelay.OnChangeRemainCake(remainCount);
+			});
+		}
+	}
+}
+
+public class CakePanelA : CakePanel
+{
+}
+
+public class CakePanelB : CakePanel
+{
+}
+
+public class CakePanelC : CakePanel
+{
+}
+
+public class CakePanelD : CakePanel
+{
+}
+
+/// <summary>
+/// A burst cake quarter; the four quarters make one cake.
+/// </summary>
+public abstract class BurstCakePanel : CakePanel
+{
 }
 
 public class BurstCakePanelA : BurstCakePanel
@@ -70,6 +109,13 @@ public abstract class ColorPiePanel : PanelDefinition
 	public override bool IsDestroyable(BoardPanel bp)
 	{
 		return bp.Durability > 0;
+	}
+
+	/// <summary>A hit fills a slice; the pie's score comes with its burst (PiePump).</summary>
+	public override int HitPanel(BoardPanel bp, bool isByMatch, bool isShowEffect, int colorIndex)
+	{
+		base.HitPanel(bp, isByMatch, isShowEffect, colorIndex);
+		return 0;
 	}
 
 	public void ShowRainbowEffect(Board bd)

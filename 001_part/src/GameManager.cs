@@ -305,6 +305,10 @@ public class GameManager : MonoBehaviour
 		Drops.Lay(this, level);
 		UnderLayers.Lay(this, level);
 		hasPortalLevel = Boards.Any(bd => bd.PortalType != PORTAL_TYPE.NONE);
+		// A cake stands on the board as its four quarters; its A quarter counts it.
+		CakeCount = GetBoards<CakePanelA>().Count;
+		BurstCakeCount = GetBoards<BurstCakePanelA>().Count;
+		isBurstCakeLevel = BurstCakeCount > 0;
 		// The boss stands on the board as its panels, whose durability is its health.
 		List<Board> boss = GetBoards<BossPanel>();
 		BossHealth = boss.Count > 0 ? boss.Max(bd => bd.Panel.Durability) : 0;
@@ -437,6 +441,10 @@ public class GameManager : MonoBehaviour
 		goal(level.isTwoTwoGame, twotwoCount >= level.twoTwoPieceCount);
 		goal(level.isClearChameleonGame, ChameleonCount >= level.chameleonTargetCount);
 		goal(level.isClearMultiColorBlocker, multiColorBlockerMatchCount >= level.multiColorBlockerTargetCount);
+		goal(level.isClearCageGame, CagePanel.TotalCount <= 0);
+		goal(level.isClearBigBlokcerGame, CakeCount + BurstCakeCount <= 0);
+		goal(level.isClearIncreaserGame, CaramelPanel.TotalCount <= 0);
+		goal(level.isClearColorMatchBlocker, ColorIcingPanel.TotalCount <= 0);
 		goal(level.isClearFixedMultiBlocker, fixedMultiBlockerCount >= level.fixedMultiBlockerTargetCount);
 		goal(level.isClearHiddenPiece, collectHiddenBlockCount >= level.hiddnePieceTargetCount);
 		goal(level.isMovingMoleGame, movingMoleCount >= level.movingMoleTargetCount);
@@ -468,7 +476,7 @@ public class GameManager : MonoBehaviour
 		if (JMFRelay.OnChangeRemainMove != null) JMFRelay.OnChangeRemainMove(RemainMoves);
 	}
 
-	/// <summary>Ends the level: raises OnGameOver with the stars and score and saves the record.</summary>
+	/// <summary>Ends the level: saves the record and the win streak and raises OnGameOver with the stars and score.</summary>
 	internal void EndGame(bool isWin)
 	{
 		State = isWin ? JMF_GAMESTATE.CLEAR : JMF_GAMESTATE.FAIL;
@@ -480,7 +488,8 @@ public class GameManager : MonoBehaviour
 			int index = CurrentLevel.GlobalIndex - 1;
 			record.LevelStars[index] = Mathf.Max(record.LevelStars[index], Mathf.Max(Stars, 1));
 		}
-		DataContainer<Root>.Data.gameData.SaveContext();
+		// A cleared level adds one to the win streak and a failed one ends it; the record saves on the set.
+		DataContainer<Root>.Data.StraightWinCount = isWin ? DataContainer<Root>.Data.StraightWinCount + 1 : 0;
 		if (JMFRelay.OnGameOver != null) JMFRelay.OnGameOver(isWin, Stars, (int)Score);
 	}
 
@@ -644,9 +653,10 @@ public class GameManager : MonoBehaviour
 		return matched;
 	}
 
-	/// <summary>A tap on a cell: fires OnClickPanel, and OnClickPiece when a piece stands there.</summary>
+	/// <summary>A tap on a cell, taken only while the game waits for the player (as Swipe): fires OnClickPanel, and OnClickPiece when a piece stands there.</summary>
 	public void Tap(Point pt)
 	{
+		if (State != JMF_GAMESTATE.PLAY || pump != idlePump || swapping || !IsAllBoardStable) return;
 		Board bd = GetBoard(pt.X, pt.Y);
 		if (bd == null) return;
 		StopSuggestPiece();

@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// The taps of the items that PlayOverlayHandler.OnClickPanel leaves to others: the hammer smashes the
-/// tapped piece, the mystic powder hits the tapped cell and the eight around it, and the change lollipop
-/// picks a piece (shown by the colour switcher) and swaps it with the next piece tapped. Each is paid
-/// from the wallet by the overlay's Use method. The wallet's ids of the six items are here too.
+/// tapped piece (or hits the boss on its cell), the mystic powder hits the tapped cell and the eight around
+/// it, and the change lollipop picks a piece (shown by the colour switcher) and swaps it with the next piece
+/// tapped. Each is paid from the wallet by the overlay's Use method. The wallet's ids of the six items are
+/// here too.
 /// </summary>
 public static class ItemUseManager
 {
@@ -52,7 +53,7 @@ public static class ItemUseManager
 		switch (overlay.equipment)
 		{
 		case GAME_ITEM.HAMMER:
-			if (bd.IsFilled)
+			if (bd.IsFilled || bd.PND is BossPanel)
 			{
 				overlay.UseHammer(pt);
 			}

@@ -50,6 +50,13 @@ public class PanelDefinition : MonoBehaviour
 		return bp.Durability >= 0;
 	}
 
+	/// <summary>A hit that reaches the panel: it takes one hit (BoardPanel.Destroy) and gives its destroyScore.</summary>
+	public virtual int HitPanel(BoardPanel bp, bool isByMatch, bool isShowEffect, int colorIndex)
+	{
+		bp.Destroy(isByMatch, isShowEffect, colorIndex, null);
+		return destroyScore;
+	}
+
 	internal void PanelCreated(BoardPanel bp)
 	{
 		OnPanelCreate(bp);
@@ -65,7 +72,7 @@ public class PanelDefinition : MonoBehaviour
 	{
 	}
 
-	/// <summary>Called when a panel of this kind is removed from its cell (its last durability is gone).</summary>
+	/// <summary>Called when a panel of this kind has been removed from its cell (its last durability is gone; the cell has a basic panel now).</summary>
 	protected virtual void OnPanelDestroy(BoardPanel bp, bool isByMatch)
 	{
 	}

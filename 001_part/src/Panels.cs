@@ -46,6 +46,15 @@ public class CagePanel : PanelDefinition
 	{
 		get { return JMFUtils.GM.GetBoards<CagePanel>().Count; }
 	}
+
+	/// <summary>A spent cage flies to the cage goal, which then shows the cages left.</summary>
+	protected override void OnPanelDestroy(BoardPanel bp, bool isByMatch)
+	{
+		MissionCollectManager.ins.AnimateGainETC(bp, "Cage", () =>
+		{
+			if (JMFRelay.OnChangeRemainCage != null) JMFRelay.OnChangeRemainCage(TotalCount);
+		});
+	}
 }
 
 /// <summary>
@@ -60,6 +69,12 @@ public class CaramelPanel : PanelDefinition
 	{
 		get { return JMFUtils.GM.GetBoards<CaramelPanel>().Count; }
 	}
+
+	/// <summary>A spent caramel tells the increaser goal the caramels left.</summary>
+	protected override void OnPanelDestroy(BoardPanel bp, bool isByMatch)
+	{
+		if (JMFRelay.OnChangeRemainCaramel != null) JMFRelay.OnChangeRemainCaramel(TotalCount);
+	}
 }
 
 /// <summary>
@@ -73,6 +88,15 @@ public class ColorIcingPanel : PanelDefinition
 	public static int TotalCount
 	{
 		get { return JMFUtils.GM.GetBoards<ColorIcingPanel>().Count; }
+	}
+
+	/// <summary>A spent icing flies to the colour blocker goal, which then shows the icings left.</summary>
+	protected override void OnPanelDestroy(BoardPanel bp, bool isByMatch)
+	{
+		MissionCollectManager.ins.AnimateGainColorBlocker(bp, MISSION_TYPE.COLOR_BLOCKER.ToString(), () =>
+		{
+			if (JMFRelay.OnChangeRemainIcing != null) JMFRelay.OnChangeRemainIcing(TotalCount);
+		});
 	}
 }
 
@@ -132,8 +156,16 @@ public class FactoryPanel : PanelDefinition
 {
 }
 
+/// <summary>
+/// Ice over a piece.
+/// </summary>
 public class FrostPanel : PanelDefinition
 {
+	/// <summary>The spent ice is crushed.</summary>
+	protected override void OnPanelDestroy(BoardPanel bp, bool isByMatch)
+	{
+		if (Board.OnCrushGlassOrIce != null) Board.OnCrushGlassOrIce(bp.Owner.Position);
+	}
 }
 
 public class GlazerPanel : PanelDefinition
@@ -144,8 +176,15 @@ public class LandPanel : PanelDefinition
 {
 }
 
+/// <summary>
+/// The lava cake's plate: it takes one hit a turn (GameManager.SetAvailableDestroyForLavaCake).
+/// </summary>
 public class LavaCakePlatePanel : PanelDefinition
 {
+	public override int HitPanel(BoardPanel bp, bool isByMatch, bool isShowEffect, int colorIndex)
+	{
+		return GM.TakeAvailableDestroy(GetType()) ? base.HitPanel(bp, isByMatch, isShowEffect, colorIndex) : 0;
+	}
 }
 
 public class LockedChestPanel : PanelDefinition
@@ -156,15 +195,26 @@ public class LockedPanel : PanelDefinition
 {
 }
 
+/// <summary>
+/// The pancake fountain's plate: it takes one hit a turn (GameManager.SetAvailableDestroyForPancakeFountain).
+/// </summary>
 public class PancakeFountainPlatePanel : PanelDefinition
 {
+	public override int HitPanel(BoardPanel bp, bool isByMatch, bool isShowEffect, int colorIndex)
+	{
+		return GM.TakeAvailableDestroy(GetType()) ? base.HitPanel(bp, isByMatch, isShowEffect, colorIndex) : 0;
+	}
 }
 
 /// <summary>
-/// Snow (the fixed multi blocker).
+/// Snow (the fixed multi blocker); the fixed multi blocker goal counts the spent ones.
 /// </summary>
 public class SnowPanel : PanelDefinition
 {
+	protected override void OnPanelDestroy(BoardPanel bp, bool isByMatch)
+	{
+		MissionCollectManager.ins.CollectFixedMultiBlocker(bp.Owner.Position);
+	}
 }
 
 public class StarFruitTreePanel : PanelDefinition

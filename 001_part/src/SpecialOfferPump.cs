@@ -8,9 +8,9 @@ public static class SpecialOfferPump
 	public static bool processing;
 
 	/// <summary>
-	/// Called by the board for every normal piece it collects.
+	/// Called by the board for every normal piece it collects, at its cell: the gauge's bubble flies from there.
 	/// </summary>
-	public static void Collect(int colorIndex)
+	public static void Collect(Point pt, int colorIndex)
 	{
 		SpecialOfferManager so = SpecialOfferManager.SO;
 		if (processing || so == null || !so.gameObject.activeInHierarchy || colorIndex != SpecialOfferManager.collectingColor)
@@ -18,7 +18,7 @@ public static class SpecialOfferPump
 			return;
 		}
 		so.currentCollectingBlockNumberForSpecialOffer++;
-		so.UpdateProgress();
+		so.SendSmallBubbleToOverayBoard(pt, colorIndex);
 		if (so.currentCollectingBlockNumberForSpecialOffer >= JMFUtils.GM.CurrentLevel.howManyTargetBlockForSpecialOffer)
 		{
 			processing = true;

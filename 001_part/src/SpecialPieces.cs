@@ -143,11 +143,13 @@ public abstract class SpecialPiece : PieceDefinition
 			return other.PD.PerformCombinationPower(from, to, other, gp);
 		}
 
-		from.RemovePiece(startDelay);
+		// A normal piece stays to be hit with the rest of its colour (SpecialFive.Combine), and scores by that hit.
+		bool hitOther = other.PD is NormalPiece;
+		if (!hitOther) from.RemovePiece(startDelay);
 		to.RemovePiece(startDelay);
 		Combine(to, gp, other);
 		MissionCollectManager.ins.CollectBoosterBlock(to, gp.PD, CombineType);
-		GM.IncreaseScore(gp.PD.destroyScore + other.PD.destroyScore, to.PT, gp.ColorIndex);
+		GM.IncreaseScore(gp.PD.destroyScore + (hitOther ? 0 : other.PD.destroyScore), to.PT, gp.ColorIndex);
 		return startDelay;
 	}
 
@@ -370,7 +372,7 @@ public class SpecialFive : SpecialPiece
 		}
 
 		ShowSpecialEffect(to).ShowEffectRainbowBomb();
-		List<Board> targets = GM.Boards.Where(b => b != to && b.Piece != other && b.ColorIndex == other.ColorIndex
+		List<Board> targets = GM.Boards.Where(b => b != to && (b.Piece != other || other.PD is NormalPiece) && b.ColorIndex == other.ColorIndex
 			&& (b.PD is NormalPiece || b.PD == other.PD)).ToList();
 		if (!(other.PD is NormalPiece))
 		{

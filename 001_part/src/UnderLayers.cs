@@ -48,14 +48,19 @@ public static class UnderLayers
 		}
 	}
 
-	/// <summary>A shade that lost a life shows its crush and its new sprite; gone, it counts the under-layer goal.</summary>
+	/// <summary>A shade that lost a life shows its crush (glass or cocoa) and its new sprite; gone, it counts the under-layer goal.</summary>
 	internal static void ShadeChanged(Board bd, int before)
 	{
 		int life = bd.ShadedDurability;
 		Shaded shaded;
 		if (before < 0 || life >= before || !shades.TryGetValue(bd, out shaded)) return;
 
-		if (Board.OnCrushChocoShade != null) Board.OnCrushChocoShade(bd.Position, life);
+		// The shade is glass on a puzzle level (as Shaded's sprites are), cocoa on others.
+		if (bd.GM.CurrentLevel.puzzleInfos != null)
+		{
+			if (Board.OnCrushGlassOrIce != null) Board.OnCrushGlassOrIce(bd.Position);
+		}
+		else if (Board.OnCrushChocoShade != null) Board.OnCrushChocoShade(bd.Position, life);
 		if (life >= 0)
 		{
 			shaded.SetSprite(life);
