@@ -51,13 +51,13 @@ public class tk2dUIScrollableArea : MonoBehaviour
 	public float Value { get; set; }
 }
 
-/// <summary>Pages side by side in the content, pageWidth apart: a page change slides the content to the page, then tells onChangedPage.</summary>
+/// <summary>Pages side by side in the content, pageWidth apart: a page change tells onChangedPage at once, then slides the content to the page.</summary>
 public class tk2dUIScrollPage : MonoBehaviour
 {
 	public Transform content;
 	public GameObject[] pages = new GameObject[0];
 	public float pageWidth = 10;
-	/// <summary>Told when the view has come to a page: the page's handler (an IScrollPage's OnChangedPage).</summary>
+	/// <summary>Told of the page as soon as it is asked for, before the view slides to it: the page's handler (an IScrollPage's OnChangedPage).</summary>
 	public Action<tk2dUIScrollPage, GameObject, int> onChangedPage;
 
 	public int CurrentPage { get; private set; }
@@ -65,26 +65,15 @@ public class tk2dUIScrollPage : MonoBehaviour
 	public void ChangePage(int pageIndex, bool immediately, float duration)
 	{
 		CurrentPage = pageIndex;
-		GameObject page = pageIndex >= 0 && pageIndex < pages.Length ? pages[pageIndex] : null;
+		if (onChangedPage != null)
+			onChangedPage(this, pageIndex >= 0 && pageIndex < pages.Length ? pages[pageIndex] : null, pageIndex);
 		if (content == null)
-		{
-			Changed(page, pageIndex);
 			return;
-		}
 		var target = new Vector3(-pageWidth * pageIndex, content.localPosition.y, content.localPosition.z);
 		HOTween.Kill(content);
 		if (immediately || duration <= 0)
-		{
 			content.localPosition = target;
-			Changed(page, pageIndex);
-			return;
-		}
-		HOTween.To(content, duration, new TweenParms().Prop("localPosition", target).Ease(EaseType.EaseOutQuad).OnComplete(() => Changed(page, pageIndex)));
-	}
-
-	void Changed(GameObject page, int pageIndex)
-	{
-		if (onChangedPage != null)
-			onChangedPage(this, page, pageIndex);
+		else
+			HOTween.To(content, duration, new TweenParms().Prop("localPosition", target).Ease(EaseType.EaseOutQuad));
 	}
 }
