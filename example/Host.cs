@@ -17,11 +17,16 @@ public class Host
 	public GameObject Chest { get; private set; }
 	public GameObject PortalObject { get; private set; }
 	public GameObject Effects { get; private set; }
+	/// <summary>The play scene last loaded, or null before the first level.</summary>
 	public PlayScene Play { get; private set; }
 	/// <summary>The world map, the first screen.</summary>
 	public WorldScene World { get; private set; }
-	/// <summary>The level open now, or null before the first level command.</summary>
-	public Data.Level Level { get; private set; }
+
+	/// <summary>The level open now: the play scene's, while it is the current scene; else null.</summary>
+	public Data.Level Level
+	{
+		get { return Play != null && Scene.CurrentScene() == Play.Handler ? Play.GM.CurrentLevel : null; }
+	}
 
 	/// <summary>Starts the engine afresh and builds the scene. A save file, when named, keeps progress between runs.</summary>
 	public Host(string saveFile = null)
@@ -63,8 +68,17 @@ public class Host
 		spin.icon = PlayScene.Child(PortalObject, "icon").transform;
 
 		Effects = new GameObject("Effects");
-		Play = new PlayScene();
 		World = new WorldScene();
+		Scene.RegisterScene("PlayScene", LoadPlay);
+	}
+
+	/// <summary>Loads the play scene afresh, as a scene load does: the objects of the last one go.</summary>
+	MonoBehaviour LoadPlay()
+	{
+		if (Play != null)
+			Play.Destroy();
+		Play = new PlayScene();
+		return Play.Handler;
 	}
 
 	/// <summary>Carries out one command; returns what to print, or null to quit.</summary>
@@ -89,7 +103,6 @@ public class Host
 			case "map":
 				if (words.Length == 1)
 				{
-					Level = null;
 					World.Open(true);
 					Engine.Step(0);
 					return Screen();
@@ -98,8 +111,7 @@ public class Host
 			case "level":
 				if (words.Length == 2 && int.TryParse(words[1], out var number) && FindLevel(number) != null)
 				{
-					Level = FindLevel(number);
-					Play.Open(Level);
+					PlaySceneHandler.OpenLevel(FindLevel(number));
 					Engine.Run(0.5f);
 					return Screen();
 				}

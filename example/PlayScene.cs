@@ -8,8 +8,8 @@ using UnityEngine;
 /// The play scene as the game's scene file would hold it, built in code: the scene root with its
 /// handler and camera, the GameManager with one component of every piece and panel kind, the
 /// EffectManager and MissionCollectManager, and the PlayOverlay view with its goals, items, moves
-/// counter, score bar and special offer gauge. Built inactive; Scene activates it, so that every
-/// Awake runs with its fields set.
+/// counter, score bar and special offer gauge. Built afresh, inactive, each time Scene loads the
+/// play scene; Scene activates it, so that every Awake runs with its fields set.
 /// </summary>
 public class PlayScene
 {
@@ -152,16 +152,14 @@ public class PlayScene
 		Overlay = BuildOverlay();
 		Scene.Register("PlayOverlay", Overlay.gameObject);
 		Tutorial = TutorialScene.Build(this);
-		foreach (var name in new[] { "BuyPopup", "PausePopup", "StorePopup" })
-			Popup(name);
 	}
 
-	/// <summary>A popup that the game opens but no file of it defines: a blank view with its close button.</summary>
-	static void Popup(string name)
+	/// <summary>Unloads the scene, as loading another does: its objects and its overlays go.</summary>
+	public void Destroy()
 	{
-		var view = new GameObject(name);
-		Child<tk2dUIItem>(view, "close").OnClickUIItem += item => Scene.ClosePopup(name);
-		Scene.Register(name, view);
+		UnityEngine.Object.Destroy(Handler.gameObject);
+		UnityEngine.Object.Destroy(Overlay.gameObject);
+		UnityEngine.Object.Destroy(Tutorial.gameObject);
 	}
 
 	static Mission BuildMission(GameObject parent, string name, int slots)
@@ -253,15 +251,5 @@ public class PlayScene
 		var item = Child<tk2dUIItem>(view, name);
 		item.sendMessageTarget = view;
 		item.SendMessageOnClickMethodName = method;
-	}
-
-	/// <summary>Opens the level: the play scene becomes the current one, the overlay opens and the game starts.</summary>
-	public void Open(Data.Level level)
-	{
-		UnityEngine.Random.InitState(level.GlobalIndex);
-		GM.CurrentLevel = level;
-		Scene.ChangeScene(Handler);
-		Scene.ShowOverlay("PlayOverlay", level);
-		GM.StartGame(level);
 	}
 }

@@ -16,8 +16,8 @@ using static PlayScene;
 /// </summary>
 public class WorldScene
 {
-	/// <summary>Popups that the world map opens and whose handlers are not here: blank views with a close button.</summary>
-	static readonly string[] Popups = { "ReadyPopup", "DailySpinPopup", "QuestBossRewardPopup", "SpecialOfferPopup", "SpecialBundlePopup", "SettingPopup", "GameServicePopup", "HeartRefillPopup", "QuitPopup" };
+	/// <summary>Popups that the game opens (on the world map and in a level) and whose handlers are not here: blank views with a close button.</summary>
+	static readonly string[] Popups = { "DailySpinPopup", "QuestBossRewardPopup", "SpecialOfferPopup", "SpecialBundlePopup", "SettingPopup", "GameServicePopup", "HeartRefillPopup", "QuitPopup", "BuyPopup", "PausePopup", "StorePopup" };
 	static readonly string[] PageNames = { "shop", "main", "quests" };
 
 	public WorldMapSceneHandler Handler { get; private set; }
@@ -81,6 +81,12 @@ public class WorldScene
 			Scene.Register(name, view);
 		}
 		StoreScene.RegisterPopups();
+		var ready = new GameObject("ReadyPopup");
+		ready.SetActive(false);
+		ready.AddComponent<ReadyPopupHandler>().levelNumber = Child<TextMeshPro>(ready, "levelNumber");
+		Button(ready, "play", ready, "OnClickPlay");
+		Button(ready, "close", ready, "OnClickClose");
+		Scene.Register("ReadyPopup", ready);
 	}
 
 	WorldOverlayHandler BuildOverlay()
@@ -216,7 +222,7 @@ public class WorldScene
 			sb.AppendLine("quest boss: " + (Boss.playingUI.activeSelf ? "tracking" : Boss.achievedUI.activeSelf ? "achieved (BossClaimBtn)" : "rewarded"));
 		StoreScene.Describe(Store, o.mainlist.CurrentPage == 0, sb);
 		var popup = Scene.CurrentPopup();
-		if (popup != null && popup.name == "ReadyPopup" && WorldMapSceneHandler.LastLevel() != null)
-			sb.AppendLine("ready popup: level " + WorldMapSceneHandler.LastLevel().GlobalIndex);
+		if (popup != null && popup.GetComponent<ReadyPopupHandler>() != null)
+			sb.AppendLine("ready popup: level " + popup.GetComponent<ReadyPopupHandler>().levelNumber.text);
 	}
 }

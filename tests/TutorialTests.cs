@@ -99,7 +99,7 @@ public class TutorialTests
 		Do(host, "button Skip");
 		Assert.False(LessonOpen(host));
 		Assert.DoesNotContain("covered", Do(host, "swipe 3 4 right"));
-		Assert.Equal(19, gm.RemainMoves);
+		Assert.Equal(19, host.Play.GM.RemainMoves);
 	}
 
 	[Fact]

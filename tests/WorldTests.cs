@@ -190,6 +190,18 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void TheReadyPopupsPlayOpensItsLevel()
+	{
+		var host = Map(20);
+		Do(host, "button PlayBtn");
+		Run(0.2f);
+		string screen = Do(host, "button play");
+		Assert.Null(Scene.CurrentPopup());
+		Assert.False(host.World.IsOpen);
+		Assert.Contains("(global 21), state PLAY", screen);
+	}
+
+	[Fact]
 	public void TheQuestBossIsAchievedAtThreeRewardedPaysOnceAndStaysRewarded()
 	{
 		var host = Map(20, yellow: 500, xBreaker: 500);

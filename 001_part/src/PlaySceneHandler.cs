@@ -18,6 +18,16 @@ public class PlaySceneHandler : MonoBehaviour
 	/// <summary>The last step asked for a lesson, so that each step is asked once.</summary>
 	int askedStep;
 
+	/// <summary>Opens the level in a fresh play scene: the random is seeded with the level, the play scene loads, its overlay opens and the game starts.</summary>
+	public static void OpenLevel(Data.Level level)
+	{
+		Random.InitState(level.GlobalIndex);
+		Scene.LoadScene("PlayScene");
+		JMFUtils.GM.CurrentLevel = level;
+		Scene.ShowOverlay("PlayOverlay", level);
+		JMFUtils.GM.StartGame(level);
+	}
+
 	void OnEnable()
 	{
 		JMFRelay.OnGameReady += OnGameReady;

@@ -23,6 +23,7 @@ public static class Scene
 	static readonly List<string> overlays = new List<string>();
 	static readonly List<Popup> popups = new List<Popup>();
 	static readonly Queue<Popup> queue = new Queue<Popup>();
+	static readonly Dictionary<string, Func<MonoBehaviour>> scenes = new Dictionary<string, Func<MonoBehaviour>>();
 	static MonoBehaviour scene;
 
 	/// <summary>The lock's message while the screen is locked, else null.</summary>
@@ -37,6 +38,7 @@ public static class Scene
 		overlays.Clear();
 		popups.Clear();
 		queue.Clear();
+		scenes.Clear();
 		scene = null;
 		LockMessage = null;
 		root = new GameObject("Scene");
@@ -64,10 +66,35 @@ public static class Scene
 		return view;
 	}
 
+	/// <summary>Keeps how the scene of that name is built (what its scene file would hold): the builder returns its handler, the scene inactive.</summary>
+	public static void RegisterScene(string name, Func<MonoBehaviour> build)
+	{
+		Sync();
+		scenes[name] = build;
+	}
+
+	/// <summary>Loads the scene of that name afresh, as a scene load does: what is open closes, then the scene is built anew and becomes the current one.</summary>
+	public static void LoadScene(string name)
+	{
+		Sync();
+		CloseAll();
+		ChangeScene(scenes[name]());
+	}
+
 	/// <summary>Makes the scene of this handler the current one; the overlays and popups of the old one close.</summary>
 	public static void ChangeScene(MonoBehaviour handler)
 	{
 		Sync();
+		CloseAll();
+		if (scene && scene != handler)
+			scene.gameObject.SetActive(false);
+		scene = handler;
+		scene.gameObject.SetActive(true);
+	}
+
+	/// <summary>Closes the open popups and overlays; the queued popups are dropped.</summary>
+	static void CloseAll()
+	{
 		queue.Clear();
 		foreach (var popup in popups.ToArray())
 		{
@@ -79,10 +106,6 @@ public static class Scene
 		}
 		foreach (var name in overlays.ToArray())
 			CloseOverlay(name);
-		if (scene && scene != handler)
-			scene.gameObject.SetActive(false);
-		scene = handler;
-		scene.gameObject.SetActive(true);
 	}
 
 	public static MonoBehaviour CurrentScene()
