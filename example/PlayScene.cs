@@ -13,8 +13,9 @@ using UnityEngine;
 /// </summary>
 public class PlayScene
 {
-	public static readonly string[] ItemButtonNames = { "item_hammer", "item_spreader_brush", "item_honey_stick", "item_magic_wand", "item_mystic_powder", "item_change_lollipop" };
-	static readonly GAME_ITEM[] ItemTypes = { GAME_ITEM.HAMMER, GAME_ITEM.HONEY_BRUSH, GAME_ITEM.HONEY_STICK, GAME_ITEM.MAGIC_WAND, GAME_ITEM.MYSTIC_POWDER, GAME_ITEM.CHANGE_LOLLIPOP };
+	/// <summary>The item buttons in the order that PlayOverlayHandler.ArrangeItemButtons gives the first three their items.</summary>
+	public static readonly string[] ItemButtonNames = { "item_hammer", "item_spreader_brush", "item_change_lollipop", "item_honey_stick", "item_magic_wand", "item_mystic_powder" };
+	static readonly GAME_ITEM[] ItemTypes = { GAME_ITEM.HAMMER, GAME_ITEM.HONEY_BRUSH, GAME_ITEM.CHANGE_LOLLIPOP, GAME_ITEM.HONEY_STICK, GAME_ITEM.MAGIC_WAND, GAME_ITEM.MYSTIC_POWDER };
 	static readonly string[] Colors = { "red", "yellow", "green", "blue", "purple", "orange" };
 
 	public PlaySceneHandler Handler { get; private set; }
