@@ -121,8 +121,8 @@ public class Host
 				{
 					if (TutorialScene.CoversSwap(Play.Tutorial, new Point(sx, sy), dir))
 						return Covered + Screen();
-					bool moved = Play.GM.Swipe(new Point(sx, sy), dir);
-					Engine.Run(moved ? 0.5f : 0.3f);
+					Play.GM.Swipe(new Point(sx, sy), dir);
+					RunUntilInput();
 					return Screen();
 				}
 				break;
@@ -172,6 +172,14 @@ public class Host
 
 	/// <summary>The line for a touch that the open lesson's curtain covers.</summary>
 	const string Covered = "covered by the lesson\n";
+
+	/// <summary>Runs frames until the game takes input again: the level is no longer in play, or the pumps are idle on a settled board.</summary>
+	void RunUntilInput()
+	{
+		var gm = Play.GM;
+		for (int frame = 0; frame < 300 && gm.State == JMF_GAMESTATE.PLAY && (gm.Pump != gm.idlePump || !gm.IsAllBoardStable); frame++)
+			Engine.Step(Engine.FrameLength);
+	}
 
 	const string ColorLetters = "rygbpo";
 
