@@ -119,6 +119,8 @@ public class Host
 			case "swipe":
 				if (Level != null && words.Length == 4 && int.TryParse(words[1], out var sx) && int.TryParse(words[2], out var sy) && TryDirection(words[3], out var dir))
 				{
+					if (Cover() != null)
+						return Cover() + Screen();
 					if (TutorialScene.CoversSwap(Play.Tutorial, new Point(sx, sy), dir))
 						return Covered + Screen();
 					Play.GM.Swipe(new Point(sx, sy), dir);
@@ -129,6 +131,8 @@ public class Host
 			case "tap":
 				if (Level != null && words.Length == 3 && int.TryParse(words[1], out var tx) && int.TryParse(words[2], out var ty))
 				{
+					if (Cover() != null)
+						return Cover() + Screen();
 					if (!TutorialScene.Tap(Play.Tutorial, new Point(tx, ty)))
 					{
 						if (TutorialScene.CoversCells(Play.Tutorial))
@@ -145,6 +149,8 @@ public class Host
 					var button = FindButton(words[1], words.Length == 3 ? int.Parse(words[2]) : 1);
 					if (button == null)
 						return "no button " + words[1] + "\n" + Screen();
+					if (Cover() != null && (Scene.IsLocked || !Scene.CurrentPopup().GetComponentsInChildren<tk2dUIItem>().Contains(button)))
+						return Cover() + Screen();
 					if (Level == null || !TutorialScene.Press(Play.Tutorial, button))
 					{
 						if (Level != null && TutorialScene.Covers(Play.Tutorial, button))
@@ -172,6 +178,12 @@ public class Host
 
 	/// <summary>The line for a touch that the open lesson's curtain covers.</summary>
 	const string Covered = "covered by the lesson\n";
+
+	/// <summary>The line for a touch that a lock or the popup on top covers (only the popup's buttons take touches), else null.</summary>
+	static string Cover()
+	{
+		return Scene.IsLocked ? "screen locked\n" : Scene.CurrentPopup() != null ? "covered by the popup\n" : null;
+	}
 
 	/// <summary>Runs frames until the game takes input again: the level is no longer in play, or the pumps are idle on a settled board.</summary>
 	void RunUntilInput()
