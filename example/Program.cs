@@ -20,5 +20,7 @@ public static class Program
 				break;
 			Console.WriteLine(output);
 		}
+		// As the Unity player does when the application quits: PlayerPrefs are written.
+		UnityEngine.PlayerPrefs.Save();
 	}
 }
