@@ -106,6 +106,8 @@ public class WorldScene
 		Button(view, "Setting", view, "OnClickSetting");
 		Button(view, "GameService", view, "OnClickGameService");
 		Button(view, "GoToLastLevel", view, "OnClickGoToLastLevel");
+		Button(view, "Revive", view, "OnClickRevive");
+		Button(view, "AdButton", view, "OnClickAdButton");
 
 		o.notiDailySpin = Child(view, "notiDailySpin");
 		o.dailySpin = Button(view, "DailySpin", view, "OnClickDailySpin").gameObject;
