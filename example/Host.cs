@@ -16,6 +16,8 @@ public class Host
 
 	public GameObject Chest { get; private set; }
 	public GameObject PortalObject { get; private set; }
+	public GameObject Kunai { get; private set; }
+	public GameObject BackShine { get; private set; }
 	public GameObject Effects { get; private set; }
 	/// <summary>The play scene last loaded, or null before the first level.</summary>
 	public PlayScene Play { get; private set; }
@@ -66,6 +68,14 @@ public class Host
 		PortalObject.AddComponent<Portal>();
 		var spin = PortalObject.AddComponent<PortalAnimation>();
 		spin.icon = PlayScene.Child(PortalObject, "icon").transform;
+
+		Kunai = new GameObject("Kunai");
+		Kunai.AddComponent<KunaiRotation>().zSpeed = 90f;
+
+		BackShine = new GameObject("BackShine");
+		BackShine.SetActive(false);
+		BackShine.AddComponent<BackShiningAnimation>().circle = PlayScene.Child<tk2dSprite>(BackShine, "circle");
+		BackShine.SetActive(true);
 
 		Effects = new GameObject("Effects");
 		World = new WorldScene();
@@ -284,6 +294,9 @@ public class Host
 			shine.circle.gameObject.activeSelf ? "on" : "off", shine.circle.color.a, shine.circle.transform.localRotation.eulerAngles.z, shine.image.enabled ? "on" : "off"));
 		var portal = PortalObject.GetComponent<PortalAnimation>();
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "portal: icon turned {0:F0}°", portal.icon.localRotation.eulerAngles.z));
+		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "kunai: turned {0:F0}°", Kunai.transform.localRotation.eulerAngles.z));
+		var backShine = BackShine.GetComponent<BackShiningAnimation>().circle;
+		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "back shine: alpha {0:F2}, turned {1:F0}°", backShine.color.a, backShine.transform.localRotation.eulerAngles.z));
 		if (Level != null)
 			PlayScreen(sb);
 		if (World.IsOpen)

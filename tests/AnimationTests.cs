@@ -6,12 +6,11 @@ public class AnimationTests
 	[Fact]
 	public void KunaiTurnsByItsSpeedsPerSecond()
 	{
-		Engine.Reset();
-		var kunai = new GameObject("kunai").AddComponent<KunaiRotation>();
-		kunai.zSpeed = 90;
+		var host = new Host();
 		Engine.Run(1);
-		Assert.Equal(90, kunai.transform.localRotation.eulerAngles.z, 1);
-		Assert.Equal(0, kunai.transform.localRotation.eulerAngles.x, 1);
+		Assert.Equal(90, host.Kunai.transform.localRotation.eulerAngles.z, 1);
+		Assert.Equal(0, host.Kunai.transform.localRotation.eulerAngles.x, 1);
+		Assert.Contains("kunai: turned 90°", host.Screen());
 	}
 
 	[Fact]
@@ -63,12 +62,8 @@ public class AnimationTests
 	[Fact]
 	public void BackShineRunsTheSameCycleAndStopsWhenDisabled()
 	{
-		Engine.Reset();
-		var go = new GameObject("shine");
-		go.SetActive(false);
-		var shine = go.AddComponent<BackShiningAnimation>();
-		shine.circle = new GameObject("circle").AddComponent<tk2dSprite>();
-		go.SetActive(true);
+		var host = new Host();
+		var shine = host.BackShine.GetComponent<BackShiningAnimation>();
 		Engine.Run(5);
 		Assert.InRange(shine.circle.color.a, 0.55f, 0.65f);
 		Assert.InRange(shine.circle.transform.localRotation.eulerAngles.z, 40, 50);
@@ -76,7 +71,7 @@ public class AnimationTests
 		Assert.Equal(0, shine.circle.color.a, 2);
 
 		Engine.Run(4.3f);
-		go.SetActive(false);
+		host.BackShine.SetActive(false);
 		float alpha = shine.circle.color.a;
 		Engine.Run(6);
 		Assert.Equal(alpha, shine.circle.color.a, 3);
