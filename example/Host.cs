@@ -230,9 +230,12 @@ public class Host
 			o.levelNumber.gameObject.activeSelf ? o.levelNumber.text : "boss", "global " + Level.GlobalIndex, gm.State, gm.RemainMoves,
 			o.moveRoot.clearCondition.text, o.moveRoot.count.text, o.moveRoot.warningMessage.activeSelf ? ", warning" : "", gm.Score,
 			Play.ScoreBar.scoreText.text, Play.ScoreBar.progressFg.dimensions.x, string.Join(" ", Play.ScoreBar.stars.Select(st => st.spriteName.EndsWith("_on") ? "*" : "-"))));
-		var goals = o.mission.multiTargets.Where(t => t.activeSelf).Select(t => string.Format("{0} {1}{2}",
+		bool boss = o.bossMission.gameObject.activeSelf;
+		var goals = (boss ? o.bossMission : o.mission).multiTargets.Where(t => t.activeSelf).Select(t => string.Format("{0} {1}{2}",
 			t.transform.Find("Icon").GetComponent<tk2dSprite>().spriteName, t.transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text,
 			t.transform.Find("CompleteIcon").gameObject.activeSelf ? " (complete)" : ""));
+		if (boss)
+			goals = goals.Concat(new[] { "boss health " + o.bossMission.GetComponentInChildren<BossProgress>().healthText.text });
 		sb.AppendLine("goals: " + string.Join(", ", goals));
 		sb.AppendLine("items: " + string.Join(", ", o.itemButtons.Select(b => b.name.Substring(5) + " " + (b.isLocked ? "locked" : b.countText.text)
 			+ (b.GetComponent<tk2dUIToggleButton>().IsOn ? " (on)" : ""))) + (o.itemText.text != "" ? "; selected " + o.itemText.text : ""));
