@@ -260,7 +260,7 @@ public class Host
 		return i >= 0;
 	}
 
-	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen (the nth of that name on the world map).</summary>
+	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen (the nth of that name on the world map; none when fewer).</summary>
 	tk2dUIItem FindButton(string name, int nth = 1)
 	{
 		var popup = Scene.CurrentPopup();
@@ -276,7 +276,7 @@ public class Host
 			if (onMap != null)
 				return onMap;
 		}
-		var go = GameObject.Find(name);
+		var go = nth == 1 ? GameObject.Find(name) : null;
 		return go == null ? null : go.GetComponent<tk2dUIItem>();
 	}
 
