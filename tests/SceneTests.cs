@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using PriveLio;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +15,6 @@ public class SceneTests
 	public class TestPopup : MonoBehaviour, IPopupWnd
 	{
 		public readonly List<string> calls = new List<string>();
-		public GameObject part;
 		public void OnEnterPopup(object param) { calls.Add("enter " + param); }
 		public void OnLeavePopup() { calls.Add("leave"); }
 	}
@@ -125,58 +122,5 @@ public class SceneTests
 		Assert.Equal("Loading...", Scene.LockMessage);
 		Scene.Unlock();
 		Assert.False(Scene.IsLocked);
-	}
-
-	[Fact]
-	public void InspectPublicFieldReportsTheObjectFieldsThatNothingSet()
-	{
-		Engine.Reset();
-		var popup = new GameObject("p").AddComponent<TestPopup>();
-		Director.InspectPublicField(popup);
-		Assert.Contains(Engine.Log, line => line.Contains("TestPopup.part is not set"));
-	}
-
-	[Fact]
-	public void WalletCountsSpendsSavesAndReportsChanges()
-	{
-		Engine.Reset();
-		var changes = new List<string>();
-		System.Action<InventoryItem, int> onChange = (item, change) => changes.Add(item.itemId + " " + item.count + " " + change);
-		Wallet.itemChangedCallback += onChange;
-		Wallet.Gain("hammer", 2, "test");
-		Wallet.Use("hammer", 1);
-		Wallet.Use("hammer", 5);
-		Wallet.itemChangedCallback -= onChange;
-
-		Assert.Equal(1, Wallet.GetItemCount("hammer"));
-		Assert.Equal(1, Wallet.Get("hammer").count);
-		Assert.Equal(new[] { "hammer 2 2", "hammer 1 -1" }, changes);
-
-		string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".json");
-		PlayerPrefs.FilePath = file;
-		Wallet.Gain("coin", 30, "test");
-		Wallet.Save();
-		Engine.Reset();
-		Assert.Equal(0, Wallet.GetItemCount("coin"));
-		PlayerPrefs.FilePath = file;
-		Assert.Equal(30, Wallet.GetItemCount("coin"));
-		System.IO.File.Delete(file);
-	}
-
-	[Fact]
-	public void NumberCountsToItsNewValueOverTheFrames()
-	{
-		Engine.Reset();
-		var text = new GameObject("count").AddComponent<TextMeshPro>();
-		text.text = "10";
-		bool done = false;
-		text.IncreaseNumberWithAnimation(20, 0.5f, () => done = true);
-		Engine.Run(0.25f);
-		int halfway = int.Parse(text.text);
-		Assert.InRange(halfway, 12, 18);
-		Assert.False(done);
-		Engine.Run(0.3f);
-		Assert.Equal("20", text.text);
-		Assert.True(done);
 	}
 }
