@@ -16,12 +16,19 @@ public class Host
 
 	public GameObject Chest { get; private set; }
 	public GameObject PortalObject { get; private set; }
+	public GameObject Kunai { get; private set; }
+	public GameObject BackShine { get; private set; }
 	public GameObject Effects { get; private set; }
+	/// <summary>The play scene last loaded, or null before the first level.</summary>
 	public PlayScene Play { get; private set; }
 	/// <summary>The world map, the first screen.</summary>
 	public WorldScene World { get; private set; }
-	/// <summary>The level open now, or null before the first level command.</summary>
-	public Data.Level Level { get; private set; }
+
+	/// <summary>The level open now: the play scene's, while it is the current scene; else null.</summary>
+	public Data.Level Level
+	{
+		get { return Play != null && Scene.CurrentScene() == Play.Handler ? Play.GM.CurrentLevel : null; }
+	}
 
 	/// <summary>Starts the engine afresh and builds the scene. A save file, when named, keeps progress between runs.</summary>
 	public Host(string saveFile = null)
@@ -62,9 +69,26 @@ public class Host
 		var spin = PortalObject.AddComponent<PortalAnimation>();
 		spin.icon = PlayScene.Child(PortalObject, "icon").transform;
 
+		Kunai = new GameObject("Kunai");
+		Kunai.AddComponent<KunaiRotation>().zSpeed = 90f;
+
+		BackShine = new GameObject("BackShine");
+		BackShine.SetActive(false);
+		BackShine.AddComponent<BackShiningAnimation>().circle = PlayScene.Child<tk2dSprite>(BackShine, "circle");
+		BackShine.SetActive(true);
+
 		Effects = new GameObject("Effects");
-		Play = new PlayScene();
 		World = new WorldScene();
+		Scene.RegisterScene("PlayScene", LoadPlay);
+	}
+
+	/// <summary>Loads the play scene afresh, as a scene load does: the objects of the last one go.</summary>
+	MonoBehaviour LoadPlay()
+	{
+		if (Play != null)
+			Play.Destroy();
+		Play = new PlayScene();
+		return Play.Handler;
 	}
 
 	/// <summary>Carries out one command; returns what to print, or null to quit.</summary>
@@ -89,7 +113,6 @@ public class Host
 			case "map":
 				if (words.Length == 1)
 				{
-					Level = null;
 					World.Open(true);
 					Engine.Step(0);
 					return Screen();
@@ -98,8 +121,7 @@ public class Host
 			case "level":
 				if (words.Length == 2 && int.TryParse(words[1], out var number) && FindLevel(number) != null)
 				{
-					Level = FindLevel(number);
-					Play.Open(Level);
+					PlaySceneHandler.OpenLevel(FindLevel(number));
 					Engine.Run(0.5f);
 					return Screen();
 				}
@@ -107,16 +129,20 @@ public class Host
 			case "swipe":
 				if (Level != null && words.Length == 4 && int.TryParse(words[1], out var sx) && int.TryParse(words[2], out var sy) && TryDirection(words[3], out var dir))
 				{
+					if (Cover() != null)
+						return Cover() + Screen();
 					if (TutorialScene.CoversSwap(Play.Tutorial, new Point(sx, sy), dir))
 						return Covered + Screen();
-					bool moved = Play.GM.Swipe(new Point(sx, sy), dir);
-					Engine.Run(moved ? 0.5f : 0.3f);
+					Play.GM.Swipe(new Point(sx, sy), dir);
+					RunUntilInput();
 					return Screen();
 				}
 				break;
 			case "tap":
 				if (Level != null && words.Length == 3 && int.TryParse(words[1], out var tx) && int.TryParse(words[2], out var ty))
 				{
+					if (Cover() != null)
+						return Cover() + Screen();
 					if (!TutorialScene.Tap(Play.Tutorial, new Point(tx, ty)))
 					{
 						if (TutorialScene.CoversCells(Play.Tutorial))
@@ -133,6 +159,8 @@ public class Host
 					var button = FindButton(words[1], words.Length == 3 ? int.Parse(words[2]) : 1);
 					if (button == null)
 						return "no button " + words[1] + "\n" + Screen();
+					if (Cover() != null && (Scene.IsLocked || !Scene.CurrentPopup().GetComponentsInChildren<tk2dUIItem>().Contains(button)))
+						return Cover() + Screen();
 					if (Level == null || !TutorialScene.Press(Play.Tutorial, button))
 					{
 						if (Level != null && TutorialScene.Covers(Play.Tutorial, button))
@@ -161,6 +189,20 @@ public class Host
 	/// <summary>The line for a touch that the open lesson's curtain covers.</summary>
 	const string Covered = "covered by the lesson\n";
 
+	/// <summary>The line for a touch that a lock or the popup on top covers (only the popup's buttons take touches), else null.</summary>
+	static string Cover()
+	{
+		return Scene.IsLocked ? "screen locked\n" : Scene.CurrentPopup() != null ? "covered by the popup\n" : null;
+	}
+
+	/// <summary>Runs frames until the game takes input again: the level is no longer in play, or the pumps are idle on a settled board.</summary>
+	void RunUntilInput()
+	{
+		var gm = Play.GM;
+		for (int frame = 0; frame < 300 && gm.State == JMF_GAMESTATE.PLAY && (gm.Pump != gm.idlePump || !gm.IsAllBoardStable); frame++)
+			Engine.Step(Engine.FrameLength);
+	}
+
 	const string ColorLetters = "rygbpo";
 
 	/// <summary>A cell's short name: "#" a hole, a coloured panel holding no piece (a jam jar, a cookie cutter) its kind's small letter and colour, "." no piece, a colour letter for a normal piece, else the kind's letter and colour.</summary>
@@ -188,9 +230,12 @@ public class Host
 			o.levelNumber.gameObject.activeSelf ? o.levelNumber.text : "boss", "global " + Level.GlobalIndex, gm.State, gm.RemainMoves,
 			o.moveRoot.clearCondition.text, o.moveRoot.count.text, o.moveRoot.warningMessage.activeSelf ? ", warning" : "", gm.Score,
 			Play.ScoreBar.scoreText.text, Play.ScoreBar.progressFg.dimensions.x, string.Join(" ", Play.ScoreBar.stars.Select(st => st.spriteName.EndsWith("_on") ? "*" : "-"))));
-		var goals = o.mission.multiTargets.Where(t => t.activeSelf).Select(t => string.Format("{0} {1}{2}",
+		bool boss = o.bossMission.gameObject.activeSelf;
+		var goals = (boss ? o.bossMission : o.mission).multiTargets.Where(t => t.activeSelf).Select(t => string.Format("{0} {1}{2}",
 			t.transform.Find("Icon").GetComponent<tk2dSprite>().spriteName, t.transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text,
 			t.transform.Find("CompleteIcon").gameObject.activeSelf ? " (complete)" : ""));
+		if (boss)
+			goals = goals.Concat(new[] { "boss health " + o.bossMission.GetComponentInChildren<BossProgress>().healthText.text });
 		sb.AppendLine("goals: " + string.Join(", ", goals));
 		sb.AppendLine("items: " + string.Join(", ", o.itemButtons.Select(b => b.name.Substring(5) + " " + (b.isLocked ? "locked" : b.countText.text)
 			+ (b.GetComponent<tk2dUIToggleButton>().IsOn ? " (on)" : ""))) + (o.itemText.text != "" ? "; selected " + o.itemText.text : ""));
@@ -215,7 +260,7 @@ public class Host
 		return i >= 0;
 	}
 
-	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen (the nth of that name on the world map).</summary>
+	/// <summary>The active tk2dUIItem of that name: in the popup on top first, else anywhere on the screen (the nth of that name on the world map; none when fewer).</summary>
 	tk2dUIItem FindButton(string name, int nth = 1)
 	{
 		var popup = Scene.CurrentPopup();
@@ -231,7 +276,7 @@ public class Host
 			if (onMap != null)
 				return onMap;
 		}
-		var go = GameObject.Find(name);
+		var go = nth == 1 ? GameObject.Find(name) : null;
 		return go == null ? null : go.GetComponent<tk2dUIItem>();
 	}
 
@@ -252,6 +297,9 @@ public class Host
 			shine.circle.gameObject.activeSelf ? "on" : "off", shine.circle.color.a, shine.circle.transform.localRotation.eulerAngles.z, shine.image.enabled ? "on" : "off"));
 		var portal = PortalObject.GetComponent<PortalAnimation>();
 		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "portal: icon turned {0:F0}°", portal.icon.localRotation.eulerAngles.z));
+		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "kunai: turned {0:F0}°", Kunai.transform.localRotation.eulerAngles.z));
+		var backShine = BackShine.GetComponent<BackShiningAnimation>().circle;
+		sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "back shine: alpha {0:F2}, turned {1:F0}°", backShine.color.a, backShine.transform.localRotation.eulerAngles.z));
 		if (Level != null)
 			PlayScreen(sb);
 		if (World.IsOpen)
