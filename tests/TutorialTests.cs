@@ -49,6 +49,7 @@ public class TutorialTests
 	[InlineData(2, "Hy", 2, 4, "1 6 right", "2 6 up", "4 3 up")]
 	[InlineData(3, "Vb", 4, 4, "4 4 up")]
 	[InlineData(4, "Xy", 4, 3, "4 2 up", "4 3 up")]
+	[InlineData(5, "By", 3, 3, "4 5 left", "3 3 up", "5 5 down")]
 	[InlineData(7, "Tg", 4, 4, "4 5 up", "3 4 right", "3 6 right")]
 	[InlineData(8, "Sg", 4, 4, "4 4 up", "4 4 down")]
 	[InlineData(23, "Tg", 7, 7, "6 8 right")]
