@@ -461,9 +461,9 @@ public class Board
 
 	/// <summary>
 	/// A cover (a front panel that can be damaged) takes the hit instead of the piece, and a cell of
-	/// the boss costs the boss one health, once a turn. Otherwise the piece is destroyed (its power fires, a goal
-	/// counts it) and leaves after its destroy effect, and a back panel that can be damaged takes a
-	/// hit too. onComplete runs once the cell is done.
+	/// the boss costs the boss one health, once a turn. Otherwise the piece is destroyed (its power
+	/// fires, a goal counts it) and leaves after its destroy effect, and a back panel that can be
+	/// damaged takes a hit too. onComplete runs once the cell is done.
 	/// </summary>
 	int HitNow(bool isByMatch, bool isShowEffect, PieceDefinition hitPD, Action onComplete)
 	{
