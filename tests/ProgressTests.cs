@@ -26,6 +26,21 @@ public class ProgressTests
 		Settle(host);
 	}
 
+	/// <summary>Swipes through the game itself and runs frame by frame until a TwotwoPiece lands (its bounce sound); returns the cells being hit then.</summary>
+	static List<Board> SwipeUntilLanding(Host host, int x, int y, JMF_DIRECTION dir)
+	{
+		Assert.True(host.Play.GM.Swipe(new Point(x, y), dir));
+		for (int i = 0; i < 90; i++)
+		{
+			Engine.Log.Clear();
+			Run(Engine.FrameLength);
+			if (Engine.Log.Contains("sound: bounce"))
+				return host.Play.GM.Boards.Where(bd => bd.State == BOARD_STATE.HIT).ToList();
+		}
+		Assert.Fail("no TwotwoPiece landed");
+		return null;
+	}
+
 	/// <summary>Whether the moves counter pulses (its scale leaves 1) within the next second.</summary>
 	static bool Pulses(TimeOrMove counter)
 	{
@@ -146,13 +161,17 @@ public class ProgressTests
 
 		// A row of three blues hits it; it flies to the only orange piece, the goal's.
 		Assert.Equal("o", Cell(host, 7, 6));
-		Assert.Contains("log: sound: bounce", Do(host, "swipe 3 0 up"));
+		Assert.Equal(new[] { gm[7, 6] }, SwipeUntilLanding(host, 3, 0, JMF_DIRECTION.UP));
+		Settle(host);
 		Assert.DoesNotContain(gm.Boards, bd => bd.ColorIndex == 5);
 		Assert.Equal("1", GoalCount(host, 0));
 
 		// With no goal cell left, the TwotwoPiece laid on the board flies to a normal piece.
 		Assert.Equal("Tg", Cell(host, 7, 1));
-		Assert.Contains("log: sound: bounce", Do(host, "swipe 8 2 left"));
+		var hit = SwipeUntilLanding(host, 8, 2, JMF_DIRECTION.LEFT);
+		Assert.Single(hit);
+		Assert.IsType<NormalPiece>(hit[0].PD);
+		Settle(host);
 		Assert.DoesNotContain(gm.Boards, bd => bd.PD is TwotwoPiece);
 		Assert.Equal("1", GoalCount(host, 0));
 		Assert.Equal(17, gm.RemainMoves);
