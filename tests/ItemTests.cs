@@ -35,22 +35,23 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void TheHoneyBrushClearsTheRowAndThroughTheHoneyStickTheColumn()
+	public void TheHoneyBrushClearsTheRowAndSpendsOnlyItself()
 	{
 		var host = Open(1);
 		CloseLesson(host);
 		Wallet.Gain("honey_brush", 2, "test");
 		Wallet.Gain("honey_stick", 1, "test");
-		var cross = Pieces(host, Row(4).Concat(Column(4)).Distinct());
+		var row = Pieces(host, Row(4));
+		var column = Pieces(host, Column(4).Where(pt => pt.Y != 4));
 		Do(host, "button item_spreader_brush");
 		Assert.Equal("Honey Brush", host.Play.Overlay.itemText.text);
 		Do(host, "tap 4 4");
 		Run(3);
-		Assert.All(cross.Values, piece => Assert.False(OnBoard(host, piece)));
+		Assert.All(row.Values, piece => Assert.False(OnBoard(host, piece)));
+		Assert.All(column.Values, piece => Assert.True(OnBoard(host, piece)));
 		Assert.Equal(1, Wallet.GetItemCount("honey_brush"));
-		Assert.Equal(0, Wallet.GetItemCount("honey_stick"));
-		// The brush spends itself and runs the stick, which is paid and counted too.
-		Assert.Equal(2, host.Play.GM.UseItemCnt);
+		Assert.Equal(1, Wallet.GetItemCount("honey_stick"));
+		Assert.Equal(1, host.Play.GM.UseItemCnt);
 		Assert.Equal(20, host.Play.GM.RemainMoves);
 		Assert.Equal("", host.Play.Overlay.itemText.text);
 	}
@@ -168,10 +169,10 @@ public class ItemTests
 		var host = Open(14);
 		var gm = host.Play.GM;
 		Wallet.Gain("honey_brush", 1, "test");
-		Wallet.Gain("honey_stick", 2, "test");
+		Wallet.Gain("honey_stick", 1, "test");
 		Do(host, "button item_spreader_brush");
 		Do(host, "tap 4 4");
-		// The brush's row and column have refilled: the drop stage hands the settled board to the match stage.
+		// The brush's row has refilled: the drop stage hands the settled board to the match stage.
 		RunUntil(() => gm.Pump == gm.dropPump && gm.IsAllBoardStable, 5);
 		Do(host, "button item_honey_stick");
 		Do(host, "tap 2 2");

@@ -24,6 +24,32 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void AFifthGoalIsLeftOutAndTheFourSlotsAreStillLaidOut()
+	{
+		var host = new Host();
+		DataContainer<Data.Root>.Data.themes.SelectMany(t => t.episodes).SelectMany(e => e.levels).First(l => l.GlobalIndex == 13).isMovingMoleGame = true;
+		Do(host, "level 13");
+		var slots = host.Play.Overlay.mission.multiTargets;
+		Assert.All(slots, t => Assert.True(t.activeSelf));
+		Assert.Equal(new[] { -1.8f, -0.6f, 0.6f, 1.8f }, slots.Select(t => (float)System.Math.Round(t.transform.localPosition.x, 2)));
+	}
+
+	[Fact]
+	public void EachLevelsGoalsHearTheirEventsOnceNotThoseOfTheLevelsBefore()
+	{
+		var host = new Host();
+		Do(host, "level 20");
+		Do(host, "level 24");
+		Assert.Single(JMFRelay.OnChangeRemainPie.GetInvocationList());
+		Do(host, "level 28");
+		Do(host, "level 30");
+		Assert.Single(JMFRelay.OnChangeRemainPuzzle.GetInvocationList());
+		Do(host, "level 1");
+		Assert.Null(JMFRelay.OnChangeRemainPie);
+		Assert.Null(JMFRelay.OnChangeRemainPuzzle);
+	}
+
+	[Fact]
 	public void AMatchingSwipeRemovesTheRowScoresCostsAMoveAndRefills()
 	{
 		var host = Open(1);

@@ -211,6 +211,24 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void EachBubbleOfAFullGaugeTurnsACellOfItsOwnWhenNoneOfItsColourIsLeft()
+	{
+		var host = Open(10);
+		Do(host, "button Skip");
+		var gm = host.Play.GM;
+		// Four bubbles, no receive cells, and only four normal pieces, all blue, on a board of penguins.
+		gm.CurrentLevel.specialOfferBlockCreateCnt = 4;
+		SpecialOfferManager.fixedTagetPositions.Clear();
+		var cells = new[] { new Point(0, 0), new Point(4, 4), new Point(8, 8), new Point(2, 6) };
+		foreach (Board bd in gm.Boards)
+			bd.ResetPiece(cells.Contains(bd.PT) ? gm.GetPieceType<NormalPiece>() : gm.GetPieceType<PenguinPiece>(), 3);
+		host.Play.Overlay.specialOfferProgress.currentCollectingBlockNumberForSpecialOffer = 5;
+		SpecialOfferPump.Collect(new Point(0, 1), SpecialOfferManager.collectingColor);
+		Run(3);
+		Assert.Equal(4, gm.Boards.Count(bd => bd.PD is VerticalPiece && bd.ColorIndex == SpecialOfferManager.collectingColor));
+	}
+
+	[Fact]
 	public void YellowPiecesAndXBreakersUsedInPlayCountTowardTheDailyQuests()
 	{
 		var host = Open(13);

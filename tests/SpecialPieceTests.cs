@@ -88,6 +88,38 @@ public class SpecialPieceTests
 		Fire(host, "swipe 4 3 down", Pieces(host, (x, y) => host.Play.GM[x, y].ColorIndex == colour), new List<GamePiece>());
 	}
 
+	[Fact]
+	public void AVerticalPieceFiredWithATwotwoLeavesTheNextVerticalPieceItsColumn()
+	{
+		var host = Open(21);
+		Do(host, "button Done");
+		Run(1);
+		var gm = host.Play.GM;
+		gm[1, 3].ResetPiece(gm.GetPieceType<VerticalPiece>(), 3);
+		var pair = gm[1, 3].Piece;
+		Assert.True(gm.Swipe(new Point(1, 3), JMF_DIRECTION.RIGHT));
+		// Once the pair's vertical piece is gone, while the pilot fish is still in the air, another vertical piece is hit.
+		RunUntil(() => !OnBoard(host, pair), 3);
+		Assert.Equal("Vg", Cell(host, 7, 0));
+		var column = Pieces(host, (x, y) => x == 7 && y > 0);
+		gm[7, 0].Hit();
+		Run(3);
+		Assert.All(column, gp => Assert.False(OnBoard(host, gp)));
+	}
+
+	[Fact]
+	public void ABombSwappedWithALinePieceShowsTheLinesAndTheBombTogether()
+	{
+		var host = Open(22);
+		Run(1);
+		Assert.True(host.Play.GM.Swipe(new Point(6, 0), JMF_DIRECTION.RIGHT));
+		SpecialEffect2 effect = null;
+		RunUntil(() => (effect = EffectManager.ins.GetComponentsInChildren<SpecialEffect2>().FirstOrDefault()) != null, 2);
+		Assert.True(effect.line.activeSelf);
+		Assert.True(effect.bomb.activeSelf);
+		Assert.True(effect.bombs[0].isPlaying && effect.bombs[1].isPlaying);
+	}
+
 	static bool Diagonal(int dx, int dy)
 	{
 		return Math.Abs(dx) == Math.Abs(dy);

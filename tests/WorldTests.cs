@@ -307,6 +307,14 @@ public class WorldTests
 		Assert.True(host.World.Overlay.SpeicalofferSaleButton.activeSelf);
 		Assert.False(host.World.Overlay.CoinsSaleButton.activeSelf);
 		Assert.Equal("SpecialOfferPopup", Scene.CurrentPopup().name);
+
+		// Bought a week ago: the three days of hide and the three of the sale's return are over.
+		host = new Host();
+		PlayerPrefs.SetInt("StarterPackBuyCount", 1);
+		PlayerPrefs.SetString("CoinsSaleBuyTime", DateTime.Now.AddDays(-7).ToString("yyyyMMddHHmmss"));
+		Map(19, host: host, keepPopup: true);
+		Assert.False(host.World.Overlay.CoinsSaleButton.activeSelf);
+		Assert.Null(Scene.CurrentPopup());
 	}
 
 	[Fact]

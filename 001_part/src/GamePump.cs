@@ -363,11 +363,10 @@ public class MatchPump : GamePump
                     if (Match(GM.PieceTypes[pdIdx], bd, linkedCubesY, linkedSquare, linkedCubesX)) _isMatchCheckEnd = true;
 
                     if (pdIdx == 0) bd.IsNeedMatchCheck = false;
+                    // A penguin never matches (Match refuses it), so an earlier board's match still
+                    // counts for the combo.
                     if ( bd.Piece.PD is PenguinPiece ) {
                         bd.IsNeedMatchCheck = false;
-                        // A penguin on the board cancels the combo flag set in this iteration,
-                        // even if an earlier board had matched.
-                        _isMatchCheckEnd = false;
                     }
                 }
                 else
@@ -658,9 +657,8 @@ public class CookieCutterPump : GamePump
             cookieCutters[i].Top.Hit();
 
             cookieCutters[i].Panel.Destroy(false, true, cookieCutters[i].Panel.ColorIndex, success => { });
-            // An entry is removed while the loop moves forward, so the board that moves into index
-            // i is skipped until the next pass.
-            cookieCutters.Remove(cookieCutters[i]);
+            // The board that moves into index i is looked at next.
+            cookieCutters.Remove(cookieCutters[i--]);
         }
 
         return GM.puzzlePump;

@@ -34,7 +34,7 @@ public class Mission : MonoBehaviour
             // multiTargets[count] and would go past the four slots.
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
 
             if (JMFUtils.GM.CurrentLevel.puzzleInfos != null)
@@ -53,7 +53,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.INCREASER.ToString(), "caramel", CaramelPanel.TotalCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.INCREASER, false));
@@ -63,7 +63,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             // One slot per blocker type with a positive target. Each index of blockers is read as
             // a BLOCKER_TYPE, so the array order must follow that enum.
@@ -109,7 +109,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.CAGE.ToString(), "wire_cage", CagePanel.TotalCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.CAGE, false));
@@ -119,7 +119,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.FIXED_MULTI_BLOCKER.ToString(), "obstacle_snow_01", JMFUtils.GM.CurrentLevel.fixedMultiBlockerTargetCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.FIXED_MULTI_BLOCKER, false));
@@ -129,7 +129,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.COLOR_BLOCKER.ToString(), "icon_goal_gum", ColorIcingPanel.TotalCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.COLOR_BLOCKER, false));
@@ -139,7 +139,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.TIMEBOMB.ToString(), "icon_goal_tb", Block.TotalCount_MoveBomb, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.TIMEBOMB, false));
@@ -149,7 +149,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.RANDOM_CHANGER.ToString(), "icon_goal_mhat", Block.TotalCount_RandomChanger, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.RANDOM_CHANGER, false));
@@ -159,7 +159,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             // t counts the colour goals actually shown; the collect event is only subscribed when
             // at least one exists.
@@ -214,7 +214,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             // Sinker slots pass true as the last argument, so they are the only goals that show
             // the Fonduechoco overlay on their icon.
@@ -258,7 +258,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             int t = 0;
             float gap;
@@ -312,7 +312,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.CLIMBER.ToString(), "icon_goal_marsh", JMFUtils.GM.CurrentLevel.climberTargetCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.CLIMBER, false));
@@ -322,7 +322,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             // This goal shows only an icon; its slot gets no starting number.
             SetTargetOnlyPawsMissionInfo(ref count, MISSION_TYPE.PAWS.ToString(), "mover_william01", 0.7f, false);
@@ -333,7 +333,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
 
             // A big-blocker level shows either the burst cake goal or the cake goal, never both.
@@ -355,7 +355,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.CHAMELEON.ToString(), "icon_goal_ch", JMFUtils.GM.CurrentLevel.chameleonTargetCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.CHAMELEON, false));
@@ -365,7 +365,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             // The icon name ends in the colour count, for example 6 colours gives
             // "icon_goal_colorpie6". The assert expects at least 5.
@@ -379,7 +379,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.HIDDEN_BLOCK.ToString(), "hidden_block", JMFUtils.GM.CurrentLevel.hiddnePieceTargetCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.HIDDEN_BLOCK, false));
@@ -389,7 +389,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             // The target is the number of puzzle entries, for example 3 entries gives a target of
             // 3.
@@ -401,7 +401,7 @@ public class Mission : MonoBehaviour
         {
             if (count >= MAX_COUNT)
             {
-                return;
+                goto Layout;
             }
             SetTargetInfo(ref count, MISSION_TYPE.MOVING_MOLE.ToString(), "movingmole_closemouth", JMFUtils.GM.CurrentLevel.movingMoleTargetCount, 1f, false);
             missionInfoList.Add(new MissionInfo(MISSION_TYPE.MOVING_MOLE, false));
@@ -409,14 +409,15 @@ public class Mission : MonoBehaviour
         }
         if (JMFUtils.GM.CurrentLevel.isTwoTwoGame)
         {
-            if (count >= MAX_COUNT) return;
+            if (count >= MAX_COUNT) goto Layout;
 
-            SetTargetInfo(ref count, MISSION_TYPE.MOVING_MOLE.ToString(), "twotwo_blue", JMFUtils.GM.CurrentLevel.twoTwoPieceCount, 1f, false);
+            SetTargetInfo(ref count, "TWOTWO", "twotwo_blue", JMFUtils.GM.CurrentLevel.twoTwoPieceCount, 1f, false);
             JMFRelay.OnChangeRemainTwotwo += OnChangeRemainTwotwo;
         }
 
-        // Lays out only the slots that were filled; targetMode.Count equals the number of
-        // activated slots.
+        // Lays out only the slots that were filled, also when goals past the four slots were left
+        // out; targetMode.Count equals the number of activated slots.
+    Layout:
         MissionHelper.SetMissionPosition(multiTargets, targetMode.Count, 1.2f);
     }
     /// <summary>
@@ -616,6 +617,19 @@ public class Mission : MonoBehaviour
         if (JMFRelay.OnChangeRemainPenguinForDisplay != null)
         {
             JMFRelay.OnChangeRemainPenguinForDisplay -= OnChangeRemainClimberForDisplay;
+            JMFRelay.OnChangeRemainPenguinForDisplay -= OnChangeRemainPawsForDisplay;
+        }
+        if (JMFRelay.OnChangeRemainPie != null)
+        {
+            JMFRelay.OnChangeRemainPie -= OnChangeRemainPie;
+        }
+        if (JMFRelay.OnChangeRemainGold != null)
+        {
+            JMFRelay.OnChangeRemainGold -= OnChangeRemainGold;
+        }
+        if (JMFRelay.OnChangeRemainPuzzle != null)
+        {
+            JMFRelay.OnChangeRemainPuzzle -= OnChangeRemainPuzzle;
         }
         if (JMFRelay.OnChangeRemainCocoaMarshmallow != null)
         {

@@ -319,9 +319,6 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		switch(this.Equipment) {
 		case GAME_ITEM.HONEY_BRUSH:
 			UseHoneyBrush(pt);
-			// The brush also runs the stick, clearing the row and column, and spends one of each
-			// item.
-			UseHoneyStick(pt);
 			break;
 		case GAME_ITEM.HONEY_STICK:
 			UseHoneyStick(pt);

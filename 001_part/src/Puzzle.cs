@@ -49,8 +49,7 @@ public class Puzzle : BMRecycler
             case PuzzleControl.IMAGE_TYPE.PUZZLE2x3:
                 sprite.gameObject.SetActive(false);
                 PopShark_Eff.SetActive(true);
-                // Scales the effect relative to its current size, so each call on the same object
-                // grows it by another factor of 2.3 and nothing here restores it.
+                // Scales the effect relative to the size that SetSpriteRenderer restores.
                 PopShark_Eff.transform.localScale =  PopShark_Eff.transform.localScale * 2.3f;
                 PopShark_Eff.GetComponent<DefaultEffect>().ChageSpriteRenderEffect(ChgSpriteTex[(int)ImgType]);
                 PopShark_Eff.GetComponent<DefaultEffect>().ShowEffect();
@@ -108,7 +107,7 @@ public class Puzzle : BMRecycler
 
     /// <summary>
     /// Restores the plain sprite look: both burst effects off and the scale back to one, undoing
-    /// the enlargement from SetTransform.
+    /// the enlargement from SetTransform and the pop effect's from TypeEffectActionPlay.
     /// </summary>
     public void SetSpriteRenderer(PuzzleControl.Info info)
     {
@@ -123,6 +122,7 @@ public class Puzzle : BMRecycler
         sprite.sprite = sprites[index];
 
         sprite.transform.localScale = Vector3.one;
+        PopShark_Eff.transform.localScale = Vector3.one;
     }
 
     /// <summary>

@@ -193,12 +193,7 @@ public class SpecialEffect2 : MonoBehaviour
     /// </summary>
     public void ShowEffectLineBomb(int index)
     {
-        // BombReset turns on the bomb group, but the LineReset below runs Reset again and switches
-        // it off, so only the lines remain on screen.
         BombReset();
-
-        this.bombs[0].Play();   // 가장 큰 폭발 이펙트
-        this.bombs[1].Play();    // 파티클
 
         var _lines = new List<tk2dSlicedSprite>();
         _lines.Add(lines[0]);
@@ -207,6 +202,12 @@ public class SpecialEffect2 : MonoBehaviour
         // Both lines start at 180 by 200 and only get longer, giving a thicker sweep than the
         // single line effects.
         LineReset(_lines, index, 180, 200);
+        // LineReset switched every group off, so the bomb group is turned on again before it plays.
+        this.bomb.SetActive(true);
+
+        this.bombs[0].Play();   // 가장 큰 폭발 이펙트
+        this.bombs[1].Play();    // 파티클
+
         Play(_lines, 180, 1500, 1.2f);
     }
 

@@ -303,6 +303,8 @@ public class SpecialOfferManager : MonoBehaviour
                 StartCoroutine(ShowArriveEffect (true,targetPos));
 
                 effectObj.transform.Find("bubble").gameObject.SetActive(false);
+                StartCoroutine(Recycle(effectObj));
+                StartCoroutine(Recycle(createEffectObj));
 
                 // The gauge count is reset on every arrival, but the bar is only redrawn and the
                 // pump released after the last bubble lands.
@@ -481,13 +483,9 @@ public class SpecialOfferManager : MonoBehaviour
             {
                 if (board.PD is NormalPiece && board.PND.isFront == false )
                 {                    
-                    for (int i = 0; i < specialofferBlockSelectPos.Count; i++)
-                    {
-                        if (specialofferBlockSelectPos[i] == board)
-                        {
-                            continue;
-                        }
-                    }
+                    // 중복체크
+                    if (specialofferBlockSelectPos.Contains(board))
+                        continue;
                     candidatsBlocks.Add(board);                   
                     continue;
                 }

@@ -2221,7 +2221,7 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase {
 
 		Scene.SendMessage<PlayOverlayHandler>("CloseMissionMask", null);
 		// The mission mask is removed before the next phase is built.
-		Destroy(mask);
+		Destroy(mask.gameObject);
 
 		SetButton(false, false, true, -dlgBound + 2.3f, 4.7f);
 		p = MakeExplicitBlockPhase(new int[] { 5, 7, 3, 7, 4, 7, 5, 8 }, 3, 3, "Match candies next to the ground \nto clear it", new Vector3(0f, -dlgBound, 0f));

@@ -354,10 +354,8 @@ public class TwotwoPiece : PieceDefinition
 
     Board GetDestroyTarget()
     {
-        // If no branch below assigns a target, this placeholder board at an empty Point is
-        // returned rather than null, so the null check in DestoryTwoTwo only fires when a caller
-        // gets null from elsewhere.
-        Board _target = new Board(GM, new Point(), Vector3.zero);
+        // If no branch below assigns a target, null is returned and the piece fires at nothing.
+        Board _target = null;
         int targetLevel = 11;
         if(DataContainer<Data.Root>.GetPostfix() != "B")
         {

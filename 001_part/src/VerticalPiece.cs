@@ -104,6 +104,9 @@ public class VerticalPiece : PieceDefinition {
 			}
 			PerformVerticalPower (gp.Owner);
 			MissionCollectManager.ins.CollectBoosterBlock(gp.Owner, gp.PD, SJ_COMBINE_TYPE.LINE);
+		} else {
+			// The power skipped clears the flag, so the next vertical piece fires again.
+			doNotShowEffect = false;
 		}
 	}
 
@@ -116,7 +119,7 @@ public class VerticalPiece : PieceDefinition {
 			return true;
 		} else if (other.PD is TwotwoPiece) {
 			// Paired with a TwotwoPiece, the combo is run by that piece, so this one's own column
-			// blast is suppressed.
+			// blast is suppressed once.
 			doNotShowEffect = true;
 			return true;
 		}

@@ -90,7 +90,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 
 			// Showing the starter popup also marks the coin and special offer popups as seen, so
 			// only one sale popup appears in this session.
-			if (IsAvailableStarterPack () && !Director.VisStarterPackPopup) {
+			if (IsAvailableStarterPack () && IsRemainStarterPackButton () && !Director.VisStarterPackPopup) {
 				if (GetStarterBgType () == "BG_TYPE_2") {
 					Scene.ShowPopup ("StarterPackBPopup");
 				} else {
@@ -439,7 +439,6 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 		if (isAnimating)
 			return;
 
-		BMSoundHelper.Play("button_click");
 		Scene.ShowPopup("SettingPopup");
 	}
 
@@ -548,10 +547,8 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 
 		TimeSpan remainTime = SaleEndTime - DateTime.Now;
 
-		// Days is not part of the loop test, so with 1 day 0:00:00 left the loop never runs and
-		// the button hides at once; while running, hours are shown as Hours + Days*24, e.g. 2 days
-		// 5 hours shows "53:..".
-		while (remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
+		// Hours are shown as Hours + Days*24, e.g. 2 days 5 hours shows "53:..".
+		while (remainTime.Days > 0 || remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
 		{
 			remainTime = SaleEndTime - DateTime.Now;
 			StarterPackTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remainTime.Hours + (remainTime.Days * 24), remainTime.Minutes, remainTime.Seconds);
@@ -702,7 +699,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 
 		TimeSpan remainTime = SaleEndTime - DateTime.Now;
 
-		while (remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
+		while (remainTime.Days > 0 || remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
 		{
 			remainTime = SaleEndTime - DateTime.Now;
 			SpeicalBundlePackTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remainTime.Hours + (remainTime.Days * 24), remainTime.Minutes, remainTime.Seconds);
@@ -725,7 +722,8 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 		}
 
 		// After a purchase the offer is hidden for three days from the buy time; after that the
-		// end time is moved to buy time plus six days, which may already be in the past.
+		// end time is moved to buy time plus six days, and the offer shows only while that is
+		// ahead.
 		if (SpeicalBundleBuyTimeString != "NONE") {
 			DateTime BuyTime = DateTime.ParseExact (SpeicalBundleBuyTimeString, formatString, null);
 			DateTime EndTime = System.DateTime.Now;
@@ -740,7 +738,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 				SpeicalBundleEndTimeString = EndTime.AddDays(3).ToString("yyyyMMddHHmmss");
 				PlayerPrefs.SetString("SpeicalBundleEndTime", SpeicalBundleEndTimeString);
 				PlayerPrefs.Save();
-				return true;
+				return System.DateTime.Compare (EndTime.AddDays (3), System.DateTime.Now) > 0;
 			}
 		} else {
 			DateTime SaleEndTime = DateTime.ParseExact(SpeicalBundleEndTimeString, formatString, null);
@@ -790,7 +788,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 
 		TimeSpan remainTime = SaleEndTime - DateTime.Now;
 
-		while (remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
+		while (remainTime.Days > 0 || remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
 		{
 			remainTime = SaleEndTime - DateTime.Now;
 			SpeicalofferSaleTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remainTime.Hours + (remainTime.Days * 24), remainTime.Minutes, remainTime.Seconds);
@@ -824,7 +822,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 				SpeicalofferSaleEndTimeString = EndTime.AddDays(3).ToString("yyyyMMddHHmmss");
 				PlayerPrefs.SetString("SpeicalofferSaleEndTime", SpeicalofferSaleEndTimeString);
 				PlayerPrefs.Save();
-				return true;
+				return System.DateTime.Compare (EndTime.AddDays (3), System.DateTime.Now) > 0;
 			}
 		} else {
 			DateTime SaleEndTime = DateTime.ParseExact(SpeicalofferSaleEndTimeString, formatString, null);
@@ -856,7 +854,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 
 		TimeSpan remainTime = SaleEndTime - DateTime.Now;
 
-		while (remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
+		while (remainTime.Days > 0 || remainTime.Seconds > 0 || remainTime.Minutes > 0 || remainTime.Hours > 0)
 		{
 			remainTime = SaleEndTime - DateTime.Now;
 			CoinsSaleTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remainTime.Hours + (remainTime.Days * 24), remainTime.Minutes, remainTime.Seconds);
@@ -906,7 +904,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 				CoinsSaleEndTimeString = EndTime.AddDays(3).ToString("yyyyMMddHHmmss");
 				PlayerPrefs.SetString("CoinsSaleEndTime", CoinsSaleEndTimeString);
 				PlayerPrefs.Save();
-				return true;
+				return System.DateTime.Compare (EndTime.AddDays (3), System.DateTime.Now) > 0;
 			}
 		} else {
 			DateTime SaleEndTime = DateTime.ParseExact(CoinsSaleEndTimeString, formatString, null);
