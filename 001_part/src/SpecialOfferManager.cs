@@ -492,7 +492,7 @@ public class SpecialOfferManager : MonoBehaviour
             }
         }
 
-        // Throws if no uncovered normal piece exists at all.
+        // Throws if no uncovered normal piece is left that an earlier bubble did not take.
         int rndindex = UnityEngine.Random.Range(0, candidatsBlocks.Count);
         Board candiatePosition = candidatsBlocks[rndindex];
 
