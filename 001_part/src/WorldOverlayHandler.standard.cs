@@ -88,9 +88,10 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 		if(Director.currentPlayedLevelIndex > 18) {
 			SetSaleButton ();
 
-			// Showing the starter popup also marks the coin and special offer popups as seen, so
-			// only one sale popup appears in this session.
-			if (IsAvailableStarterPack () && IsRemainStarterPackButton () && !Director.VisStarterPackPopup) {
+			// The starter popup opens only with the button that SetSaleButton has just shown for an
+			// open window. Showing it also marks the coin and special offer popups as seen, so only
+			// one sale popup appears in this session.
+			if (IsAvailableStarterPack () && StarterPackButton.activeSelf && !Director.VisStarterPackPopup) {
 				if (GetStarterBgType () == "BG_TYPE_2") {
 					Scene.ShowPopup ("StarterPackBPopup");
 				} else {
