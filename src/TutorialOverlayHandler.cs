@@ -3631,11 +3631,10 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase {
 			bound.transform.localPosition = gameManager.bound.transform.localPosition;
 			bound.transform.SetLocalPositionZ(0f);
 
-			var list = p.blks.ConvertAll(new Converter<Point, Board>(g =>
+			var boards = p.blks.ConvertAll(new Converter<Point, Board>(g =>
 			{
 				return gameManager[g.X, g.Y];
-			}));
-			var boards = list.ToArray();
+			})).ToArray();
 
 			bound.blockScale = gameManager.Size;
 			bound.SetBlockPositions(p.blks.ToArray());
@@ -3661,7 +3660,6 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase {
 				// number of coordinate pairs. With four pairs, pivot 3 places the hand on the
 				// fourth cell.
 				hand.transform.position = p.masks[p.pivot].transform.position;
-				// (see existing)
 				hand.transform.SetLocalPositionZ(-1f); // (because of hand mask above!)
 				hand.gameObject.FadeIn(FADESEC, 1f);
 
@@ -3772,7 +3770,7 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase {
 		bound.gameObject.FadeOut(FADESEC, false);
 		foreach (var m in p.masks)
 		{
-			Destroy((m as Component).gameObject);
+			Destroy(m.gameObject);
 		}
 		// Masks are destroyed and their references dropped, so a Phase object must not be entered
 		// twice.
