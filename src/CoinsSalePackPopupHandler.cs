@@ -24,8 +24,7 @@ public class CoinsSalePackPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 PlayerPrefs.Save();
             }
             
-            var dt = DateTime.ParseExact(endTime, format, null);
-            return dt;
+            return DateTime.ParseExact(endTime, format, null);
         }
     }
 

@@ -43,10 +43,10 @@ public class Yellow40pieces : DailyQuest
 	/// </summary>
 	public override string GetProgress()
 	{
-		var clearRate = DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount;
+		var count = DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount;
 		var max = 40;
-		if (clearRate > max) clearRate = max;
-		return string.Format("{0}/{1}", clearRate, max);
+		if (count > max) count = max;
+		return string.Format("{0}/{1}", count, max);
 	}
 }
 
@@ -72,10 +72,10 @@ public class Yellow80pieces : DailyQuest
 
 	public override string GetProgress()
 	{
-		var clearRate = DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount;
+		var count = DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount;
 		var max = 120;
-		if (clearRate > max) clearRate = max;
-		return string.Format("{0}/{1}", clearRate, max);
+		if (count > max) count = max;
+		return string.Format("{0}/{1}", count, max);
 	}
 }
 
@@ -101,10 +101,10 @@ public class Yellow120pieces : DailyQuest
 
 	public override string GetProgress()
 	{
-		var clearRate = DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount;
+		var count = DataContainer<Data.Root>.Data.gameData.record.Quest_YellowPieceCount;
 		var max = 300;
-		if (clearRate > max) clearRate = max;
-		return string.Format("{0}/{1}", clearRate, max);
+		if (count > max) count = max;
+		return string.Format("{0}/{1}", count, max);
 	}
 }
 
@@ -140,10 +140,10 @@ public class XBreaker10 : DailyQuest
 	/// </summary>
 	public override string GetProgress()
 	{
-		var clearRate = DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount;
+		var count = DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount;
 		var max = 10;
-		if (clearRate > max) clearRate = max;
-		return string.Format("{0}/{1}", clearRate, max);
+		if (count > max) count = max;
+		return string.Format("{0}/{1}", count, max);
 	}
 }
 
@@ -169,10 +169,10 @@ public class XBreaker15 : DailyQuest
 
 	public override string GetProgress()
 	{
-		var clearRate = DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount;
+		var count = DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount;
 		var max = 20;
-		if (clearRate > max) clearRate = max;
-		return string.Format("{0}/{1}", clearRate, max);
+		if (count > max) count = max;
+		return string.Format("{0}/{1}", count, max);
 	}
 }
 
@@ -198,9 +198,9 @@ public class XBreaker20 : DailyQuest
 
 	public override string GetProgress()
 	{
-		var clearRate = DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount;
+		var count = DataContainer<Data.Root>.Data.gameData.record.Quest_UseXBreakerCount;
 		var max = 50;
-		if (clearRate > max) clearRate = max;
-		return string.Format("{0}/{1}", clearRate, max);
+		if (count > max) count = max;
+		return string.Format("{0}/{1}", count, max);
 	}
 }

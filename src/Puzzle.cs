@@ -117,9 +117,8 @@ public class Puzzle : BMRecycler
 
         ImgType = info.ImageType;
 
-        int index = (int)info.ImageType;
         // As with ChgSpriteTex, sprites must be ordered to match the enum values.
-        sprite.sprite = sprites[index];
+        sprite.sprite = sprites[(int)info.ImageType];
 
         sprite.transform.localScale = Vector3.one;
         PopShark_Eff.transform.localScale = Vector3.one;

@@ -55,13 +55,12 @@ public class QuestItem : BMRecycler {
 		rewardIcon.spriteName = GetSpriteNameByItemId (rewardItemName);
 		rewardIcon.scale = Vector3.one;
 
-		// GetProgress is looked up by reflection; a type without it makes functor null and Invoke
+		// GetProgress is looked up by reflection; a type without it makes getProgress null and Invoke
 		// throws.
-		System.Type type = quest.GetType();
-		var functor = type.GetMethod("GetProgress");
+		var getProgress = quest.GetType().GetMethod("GetProgress");
 
 		// Progress text must be "done/total"; it is parsed below to fill the bar.
-		progressText.text = (string)functor.Invoke(quest, null);
+		progressText.text = (string)getProgress.Invoke(quest, null);
 
 		if (quest.State == PriveLio.Quest.STATE.REWARDED) {
 			bg.spriteName = "quest_bg";
@@ -83,16 +82,16 @@ public class QuestItem : BMRecycler {
 			playingUI.transform.Find ("ClaimBtn").gameObject.SetActive (false);
 		}
 
-		var temp = progressText.text.Split('/');
+		var parts = progressText.text.Split('/');
 
 		// int.Parse throws if either side isn't an integer or the slash is missing.
-		int num = int.Parse(temp[0]);
-		int end = int.Parse(temp[1]);
+		int done = int.Parse(parts[0]);
+		int total = int.Parse(parts[1]);
 		float percent = 0;
 		
 		// Only a positive count is divided, so a total of 0 with 0 done gives 0, not NaN. Example:
 		// "3/5" gives 0.6, shown as 60.
-		if(num > 0) { percent = (float)num / (float)end; }
+		if(done > 0) { percent = (float)done / (float)total; }
 		else { percent = 0.0f; }
 
 		progress.Percent = percent * 100;
@@ -147,7 +146,7 @@ public class QuestItem : BMRecycler {
 		tk2dSprite sprite = playingUI.GetComponent<tk2dSprite> ();
 		sprite.color = new Color (1, 1, 1, 0);
 
-		TweenParms tt = new TweenParms ().Prop ("localScale", Vector3.one*6)
+		TweenParms parm = new TweenParms ().Prop ("localScale", Vector3.one*6)
 			.Ease (EaseType.EaseInQuart)
 			.OnComplete (() => {
 				playingUI.transform.Find("Particle").gameObject.SetActive(true);
@@ -156,11 +155,11 @@ public class QuestItem : BMRecycler {
 		 
 		// From animates out of a scale of 6 down to the current one, so the scale is reset to one
 		// first.
-		HOTween.From (playingUI.transform, 0.5f, tt);
+		HOTween.From (playingUI.transform, 0.5f, parm);
 
-		tt = new TweenParms ().Prop ("color", Color.white)
+		parm = new TweenParms ().Prop ("color", Color.white)
 			.Ease (EaseType.EaseInQuart);
-		HOTween.To (sprite, 0.5f, tt);
+		HOTween.To (sprite, 0.5f, parm);
 	}
 
 	string GetSpriteNameByItemId(string id) {

@@ -255,8 +255,8 @@ public class SpecialEffect2 : MonoBehaviour
         // The edge and the stick move down in proportion to the stroke length; a dimension of 1000
         // moves them 20.5 and 22 units. Different factors keep the stick slightly ahead of the
         // edge.
-        var deltaY = 0.0205f * dimension;
-        var deltaY2 = 0.022f * dimension;
+        var edgeDeltaY = 0.0205f * dimension;
+        var stickDeltaY = 0.022f * dimension;
 
         this.seq = new Sequence(new SequenceParms()
             .OnComplete(() =>
@@ -265,8 +265,8 @@ public class SpecialEffect2 : MonoBehaviour
                 this.spreaderLines[2].gameObject.transform.localPosition = rightPos;
             }));
 
-        this.seq.Insert(0f, HOTween.To(this.spreaderLines[2].gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(rightPos.x, rightPos.y - deltaY, rightPos.z))));
-        this.seq.Insert(0f, HOTween.To(this.spreaderStick.gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(stickPos.x, stickPos.y - deltaY2, stickPos.z))));
+        this.seq.Insert(0f, HOTween.To(this.spreaderLines[2].gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(rightPos.x, rightPos.y - edgeDeltaY, rightPos.z))));
+        this.seq.Insert(0f, HOTween.To(this.spreaderStick.gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(stickPos.x, stickPos.y - stickDeltaY, stickPos.z))));
         this.seq.Insert(0f, HOTween.To(this.spreaderLines[1], duration, new TweenParms().Prop("dimensions", new Vector2(60, dimension))));
         // Fading starts halfway through the sweep, so the whole effect lasts 1.5 times duration.
         this.seq.Insert(duration * 0.5f, HOTween.To(this.spreaderLines[0], duration, new TweenParms().Prop("color", new Color(1f, 1f, 1f, 0f))));

@@ -140,13 +140,13 @@ public class StarterPackPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	
 	string GetStarterBgType()
 	{
-		string bgNumber = PlayerPrefs.GetString("StarterPackBG", "NONE");
-		if (bgNumber == "NONE")
+		string bgType = PlayerPrefs.GetString("StarterPackBG", "NONE");
+		if (bgType == "NONE")
 		{
-			bgNumber = "BG_TYPE_1";
-			PlayerPrefs.SetString("StarterPackBG", bgNumber);
+			bgType = "BG_TYPE_1";
+			PlayerPrefs.SetString("StarterPackBG", bgType);
 			PlayerPrefs.Save();
 		}
-		return bgNumber;
+		return bgType;
 	}
 }

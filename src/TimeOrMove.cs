@@ -58,7 +58,7 @@ public class TimeOrMove : MonoBehaviour
 
 		// The "5 moves left" banner only shows on levels allowing at least 20 moves and not during
 		// bonus.
-		if (remainMove > 0 && remainMove == 5 && JMFUtils.GM.AllowedMoves >= 20 && JMFUtils.GM.State != JMF_GAMESTATE.BONUS)
+		if (remainMove > 0 && remainMove == WARNING_MOVE_AMOUNT && JMFUtils.GM.AllowedMoves >= 20 && JMFUtils.GM.State != JMF_GAMESTATE.BONUS)
 		{
             BMSoundHelper.Play("alert5move", false, 1f);
 
@@ -100,7 +100,7 @@ public class TimeOrMove : MonoBehaviour
 
 		// 1..5 moves left keeps the looping warning; 0 or more than 5 stops it and plays a single
 		// pop instead.
-		if (JMFUtils.GM.State != JMF_GAMESTATE.BONUS && remainMove > 0 && remainMove <= 5 )
+		if (JMFUtils.GM.State != JMF_GAMESTATE.BONUS && remainMove > 0 && remainMove <= WARNING_MOVE_AMOUNT )
 		{
 			StartWarningEffect();
 		}

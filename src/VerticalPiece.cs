@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class VerticalPiece : PieceDefinition {
 	public bool doNotShowEffect;
-	private GameObject CreateIdleEffectObj;
+	private GameObject idleEffectObj;
 
 	public VerticalPiece()
 	{
@@ -83,9 +83,7 @@ public class VerticalPiece : PieceDefinition {
 
 	private void CallEffect (Board bd)
 	{
-		Vector3 vec;
-		vec = new Vector3();
-		vec = bd.Position;
+		Vector3 vec = bd.Position;
 		vec.z -= 50;
 		EffectManager.ins.ShowLinkEffect(bd.Piece.GO, vec, "MakeLineBreakerV", 0.5f);
 		Debug.Log("MakeLineBreakerV-v");
@@ -99,8 +97,8 @@ public class VerticalPiece : PieceDefinition {
 	public override void PerformPower (GamePiece gp)
 	{
 		if (doNotShowEffect == false) {
-			if (CreateIdleEffectObj != null) {
-				EffectManager.ins.SelectRecycle (CreateIdleEffectObj);
+			if (idleEffectObj != null) {
+				EffectManager.ins.SelectRecycle (idleEffectObj);
 			}
 			PerformVerticalPower (gp.Owner);
 			MissionCollectManager.ins.CollectBoosterBlock(gp.Owner, gp.PD, SJ_COMBINE_TYPE.LINE);
@@ -131,8 +129,8 @@ public class VerticalPiece : PieceDefinition {
 	{
 		if (doNotShowEffect == false) 
 		{
-			Vector3 v = new Vector3(bd.Position.x, bd.Position.y, -25f);
-			EffectManager.ins.ShowVerticalLineEffect(v, bd.ColorIndex, false);
+			Vector3 effectPos = new Vector3(bd.Position.x, bd.Position.y, -25f);
+			EffectManager.ins.ShowVerticalLineEffect(effectPos, bd.ColorIndex, false);
 			List<Board> boardsUp = bd.GetBoardsInDirection(JMF_DIRECTION.UP, -1);
 			List<Board> boardsDown = bd.GetBoardsInDirection(JMF_DIRECTION.DOWN, -1);
 			// Up and down run separately, so each side's delay grows from the centre outwards.
@@ -202,13 +200,13 @@ public class VerticalPiece : PieceDefinition {
 				if(boards[i].Piece != null && boards[i].Piece.PD is PenguinPiece)
 				continue;
 				
-				bool flag = boards[i].PD is BoosterEffectAbsorberPiece;
+				bool isAbsorber = boards[i].PD is BoosterEffectAbsorberPiece;
 				// Delay grows per cell: with startDelay 0.1 and sequenceDelay 0.05, the third cell
 				// is hit at 0.2.
 				boards[i].Hit((startDelay+sequenceDelay * i), this, bd.PT, bd.ColorIndex);
 
 				// An absorber takes the hit and stops the line beyond it.
-				if (flag)
+				if (isAbsorber)
 					break;
 			}
 		}
