@@ -124,9 +124,8 @@ public class EffectManager : MonoBehaviour {
 		//LinkParent의 부모 관계를 설정 해줌으로써 블럭의 이동 중에도 이펙트가 같이 이동하도록 함.
 		effect.gameObject.transform.parent = LinkObjParent.transform;
 		//current Effect좌표를 부모 로컬로 보정해줌에 따라, 표현되는 UI가 우리가 의도하는 앞차림 순서대로 나오지 않는 문제 때문에, 보정 추가해줌. 예: Crush_blocker UI가 뜨는중에 Explosion_blocker에 이미 UI가 어두워지는 문제 발생함
-		Vector3 p = new Vector3(0f,0f,-18.5f);
 		// Ignores _position entirely; the effect sits at the parent's origin with local z -18.5.
-		effect.gameObject.transform.localPosition = p;
+		effect.gameObject.transform.localPosition = new Vector3(0f,0f,-18.5f);
 
 		effect.ShowEffect();
 		StartCoroutine (Recycle(effect.gameObject, _deleteWaitTime));
@@ -449,7 +448,6 @@ public class EffectManager : MonoBehaviour {
 
 	public void ShowXLineEffect(Vector3 _position, int _colorIndex, LINE_EFFECT_TYPE _size = LINE_EFFECT_TYPE.NORMAL)
 	{
-		LINE_EFFECT_TYPE size = _size;
 		string colorName = ((BlockColor.COLOR_TYPE)_colorIndex).ToString().ToLower();
 		DefaultEffect effect = BMPool.GetItem<DefaultEffect> ("Line_orange", this.transform);
 		// Two separate pooled instances, crossed at +45 and -45 degrees to form an X, each
@@ -459,8 +457,8 @@ public class EffectManager : MonoBehaviour {
 		Reset(effect2.gameObject, _position); 
 		effect.transform.localRotation = Quaternion.Euler (0, 0, 45f);
 		effect2.transform.localRotation = Quaternion.Euler (0, 0, -45f);
-		effect.ShowLineEffect(size);
-		effect2.ShowLineEffect(size);
+		effect.ShowLineEffect(_size);
+		effect2.ShowLineEffect(_size);
 		StartCoroutine (Recycle(effect.gameObject, 3.0f));
 		StartCoroutine (Recycle(effect2.gameObject, 3.0f));
 	}

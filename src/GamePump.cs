@@ -186,7 +186,7 @@ public class DropPump : GamePump
 
         if ( GM.CurrentLevel.isReverseGravityUseLevel ) {
             if ( GameManager.reverseGravityY < 8 ) {
-                for ( int i = 0; i < 9; ++i ) {
+                for ( int i = 0; i < GameManager.Width; ++i ) {
                     // Rows just above the gravity line pull pieces one way and the gravity row
                     // pulls from below; both loops cover columns 0 to 8, and the guards keep Y+1
                     // at or below 8 and the row index at or above 0.
@@ -195,7 +195,7 @@ public class DropPump : GamePump
             }
 
             if ( GameManager.reverseGravityY > -1 ) {
-                for ( int i = 0; i < 9; ++i ) {
+                for ( int i = 0; i < GameManager.Width; ++i ) {
                     GM[ i, GameManager.reverseGravityY ].StealPieceFromBottom();
                 }
             }
@@ -204,9 +204,9 @@ public class DropPump : GamePump
                 GM.spawnableBottomBoards[ i ].StealPiece( isCreatePieceInEmpty );
             }
 
-            foreach ( var cabbage in GM.Boards ) {
-                if ( cabbage.PortalType == PORTAL_TYPE.OUT && cabbage.Top != null ) {
-                    cabbage.Top.StealPiece( isCreatePieceInEmpty );
+            foreach ( var board in GM.Boards ) {
+                if ( board.PortalType == PORTAL_TYPE.OUT && board.Top != null ) {
+                    board.Top.StealPiece( isCreatePieceInEmpty );
                 }
             }
         }
@@ -233,38 +233,38 @@ public class DropPump : GamePump
 
         // When a treasure reaches the goal row, or a sinker is collected, the stage repeats so the
         // board can drop again before matching.
-        bool isNotSinker = false;
-        foreach (var cabbage in GM.Boards)
+        bool isSinkerCollected = false;
+        foreach (var board in GM.Boards)
         {
-            if (!(cabbage.PD is TreasurePiece)) continue;
-            if (cabbage.PD is PenguinPiece) continue;
+            if (!(board.PD is TreasurePiece)) continue;
+            if (board.PD is PenguinPiece) continue;
 
             bool isSinkerGoal = false;
             if ( GM.CurrentLevel.isReverseGravityUseLevel ) {
                 // The goal row comparison flips with gravity: in reverse gravity it is reached at
                 // or above sinkerGoal[1], otherwise at or below it.
-                if (cabbage.Y >= GM.CurrentLevel.sinkerGoal[1])
+                if (board.Y >= GM.CurrentLevel.sinkerGoal[1])
                 {
                     isSinkerGoal = true;
                 }
             } else {
-                if (cabbage.Y <= GM.CurrentLevel.sinkerGoal[1])
+                if (board.Y <= GM.CurrentLevel.sinkerGoal[1])
                 {
                     isSinkerGoal = true;
                 }
             }
 
             // Treasure Chest가 존재할때
-            if (isSinkerGoal && (cabbage.PD is TreasurePiece) && GM.CurrentLevel.sinkerGoal[1] != 0)
+            if (isSinkerGoal && (board.PD is TreasurePiece) && GM.CurrentLevel.sinkerGoal[1] != 0)
             {
-                MissionCollectManager.ins.DelectCollectSinker(cabbage);
-                isNotSinker = true;
+                MissionCollectManager.ins.DelectCollectSinker(board);
+                isSinkerCollected = true;
 
                 break;
             }
             else if (MissionCollectManager.ins.CollectSinker())
             {
-                isNotSinker = true;
+                isSinkerCollected = true;
 
                 break;
             }
@@ -277,7 +277,7 @@ public class DropPump : GamePump
             bd.RegenPiece();
         }
 
-        if (isNotSinker)
+        if (isSinkerCollected)
         {
             retryCount = 0;
 
@@ -323,8 +323,8 @@ public class MatchPump : GamePump
     public override PUMP_STATE State { get { return PUMP_STATE.MATCH; } }
     public override GamePump Next()
     {
-        bool _isMatchCheckEnd = false;
-        List<Board> linkedCubesX = new List<Board>();
+        bool hasMatched = false;
+        List<Board> linkedSquares = new List<Board>();
 
         if (!GM.IsAllBoardStable) return this;
 
@@ -348,19 +348,17 @@ public class MatchPump : GamePump
                     {
                         // Square matches are looked up only when they are enabled; otherwise an
                         // empty list goes in that slot.
-                        linkedCubesX = GM.GetSquareMatchableBoards(bd, bd);
+                        linkedSquares = GM.GetSquareMatchableBoards(bd, bd);
                     }
                     else
                     {
-                        linkedCubesX = new List<Board>();
+                        linkedSquares = new List<Board>();
                     }
 
-                    List<Board> linkedCubesY = GM.GetRowMatchableBoards(bd, bd.ColorIndex, JMF_DIRECTION.NONE);
-                    List<Board> linkedSquare = GM.GetColMatchableBoards(bd, bd.ColorIndex, JMF_DIRECTION.NONE);
+                    List<Board> linkedCubesX = GM.GetRowMatchableBoards(bd, bd.ColorIndex, JMF_DIRECTION.NONE);
+                    List<Board> linkedCubesY = GM.GetColMatchableBoards(bd, bd.ColorIndex, JMF_DIRECTION.NONE);
 
-                    // The lists are passed by position, so the row list fills the X slot, the
-                    // column list the Y slot and the square list the squares slot of Match.
-                    if (Match(GM.PieceTypes[pdIdx], bd, linkedCubesY, linkedSquare, linkedCubesX)) _isMatchCheckEnd = true;
+                    if (Match(GM.PieceTypes[pdIdx], bd, linkedCubesX, linkedCubesY, linkedSquares)) hasMatched = true;
 
                     if (pdIdx == 0) bd.IsNeedMatchCheck = false;
                     // A penguin never matches (Match refuses it), so an earlier board's match still
@@ -378,7 +376,7 @@ public class MatchPump : GamePump
 
         // Any match goes back to dropping so the gaps are filled, and the combo count rises once
         // per pass, not once per match.
-        if ( _isMatchCheckEnd ) {
+        if ( hasMatched ) {
             GM.IncreaseCombo();
 
             return GM.dropPump;
@@ -394,9 +392,9 @@ public class MatchPump : GamePump
         Debugger.Assert(linkedSquares != null, "GameManager.Match : Square List is null.");
 
         int addScore = 0;
-        int savedBoard = bd.Piece.ColorIndex;
+        int savedColorIndex = bd.Piece.ColorIndex;
 
-        bool isMatched = false, pvePie = false;
+        bool isMatched = false, isShowEffect = false;
 
         PieceDefinition bdPD = bd.Piece.PD;
 
@@ -437,37 +435,37 @@ public class MatchPump : GamePump
                 addScore += GM.matchScore * GM.ComboCount;
             }
             else if ( IsShowEffectPiece( bdPD ) ) {                
-                pvePie = true;
+                isShowEffect = true;
             }
 
             List<Board> linkedBoards = new List<Board>();
             linkedBoards.Add( bd );
 
-            foreach ( var cabbage in linkedCubesX ) {
-                cabbage.IsNeedMatchCheck = false;
-                addScore += cabbage.Hit( true, pvePie );
-                linkedBoards.Add( cabbage );
+            foreach ( var linkedBd in linkedCubesX ) {
+                linkedBd.IsNeedMatchCheck = false;
+                addScore += linkedBd.Hit( true, isShowEffect );
+                linkedBoards.Add( linkedBd );
             }
 
-            foreach ( var cabbage in linkedCubesY ) {
-                cabbage.IsNeedMatchCheck = false;
-                addScore += cabbage.Hit( true, pvePie );
-                linkedBoards.Add( cabbage );
+            foreach ( var linkedBd in linkedCubesY ) {
+                linkedBd.IsNeedMatchCheck = false;
+                addScore += linkedBd.Hit( true, isShowEffect );
+                linkedBoards.Add( linkedBd );
             }
 
-            foreach ( var cabbage in linkedSquares ) {
-                cabbage.IsNeedMatchCheck = false;
-                addScore += cabbage.Hit( true, pvePie );
-                linkedBoards.Add( cabbage );
+            foreach ( var linkedBd in linkedSquares ) {
+                linkedBd.IsNeedMatchCheck = false;
+                addScore += linkedBd.Hit( true, isShowEffect );
+                linkedBoards.Add( linkedBd );
             }
 
             // The colour is read before any hits because hitting can replace or clear the piece on
             // bd.
-            GM.IncreaseScore( addScore, bd.PT, savedBoard );
+            GM.IncreaseScore( addScore, bd.PT, savedColorIndex );
             linkedCubesX.Clear();
             linkedCubesY.Clear();
             linkedSquares.Clear();
-            GM.SplashHit( linkedBoards, savedBoard ); 
+            GM.SplashHit( linkedBoards, savedColorIndex ); 
 
             BMSoundHelper.Play( "3m", false, 1f );
             isMatched = true;

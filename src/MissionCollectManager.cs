@@ -52,8 +52,8 @@ public class MissionCollectManager : MonoBehaviour {
     // The board is read before the counters change so that the icon uses the piece still sitting
     // at that point.
     Board bd = GM[_pt];
-    BLOCKER_TYPE tt = (_pd as BlockerPiece).Type;
-    var typeIndex = (int)tt;
+    BLOCKER_TYPE blockerType = (_pd as BlockerPiece).Type;
+    var typeIndex = (int)blockerType;
     int remainCount = 0;
     GM.BlockerCounts[typeIndex] += 1;
     // The remaining count is the level target minus the collected count, so if the target is 3 and
@@ -65,12 +65,12 @@ public class MissionCollectManager : MonoBehaviour {
       
       // The logic event fires at once, and the display event fires later, after the flying icon
       // lands.
-      JMFRelay.FireOnCollectBlocker(tt, remainCount);
-      AnimateGainBlocker(go, bd, _pd, tt, remainCount );
+      JMFRelay.FireOnCollectBlocker(blockerType, remainCount);
+      AnimateGainBlocker(go, bd, _pd, blockerType, remainCount );
     }
   }
 
-  void AnimateGainBlocker(GameObject go, Board bd, PieceDefinition pd, BLOCKER_TYPE tt, int remainCount )
+  void AnimateGainBlocker(GameObject go, Board bd, PieceDefinition pd, BLOCKER_TYPE blockerType, int remainCount )
   {
     var sr = BMPool.GetItem<tk2dSprite>("GainedMissionItem2");
     sr.transform.Find("Fonduechoco").gameObject.SetActive(false);
@@ -81,9 +81,9 @@ public class MissionCollectManager : MonoBehaviour {
 
     // The upper-cased sprite name serves as the mission key, so sprite names have to match the
     // keys used by the goal panel.
-    object[] param =  new object[]{ sr.gameObject,  sr.spriteName.ToString().ToUpper() };
+    object[] param =  new object[]{ sr.gameObject,  sr.spriteName.ToUpper() };
     MissionCollecting( param, ()=>{
-       JMFRelay.FireOnCollectBlockerForDisplay(tt, remainCount); 
+       JMFRelay.FireOnCollectBlockerForDisplay(blockerType, remainCount); 
     });
      
   }
@@ -184,9 +184,8 @@ public class MissionCollectManager : MonoBehaviour {
 
     public void RemovePieceFinder(int ptx)
     {
-        // This assumes a column height of 9 and removes only the first treasure found from row 0
-        // upward.
-        for(int i=0; i<9; i++)
+        // This removes only the first treasure found in the column, from row 0 upward.
+        for(int i=0; i<GameManager.Height; i++)
         {
             Point pt = new Point(ptx, i );
             Board bd = GM[pt];
@@ -283,10 +282,10 @@ public class MissionCollectManager : MonoBehaviour {
         // This first moves the icon 0.75 cell against the drop direction and shrinks it to half
         // size, over 0.3 s.
         pos = pos + GM.GetDropDirection(bd.dropDirection) * GM.Size *-0.75f;
-        Tweener tw = HOTween.To(sr.transform, 0.3f, new TweenParms()
+        Tweener moveTween = HOTween.To(sr.transform, 0.3f, new TweenParms()
                      .Prop("position", pos ));  
 
-        Tweener tw2 = HOTween.To(sr.transform, 0.3f, new TweenParms()
+        Tweener shrinkTween = HOTween.To(sr.transform, 0.3f, new TweenParms()
                      .Prop("localScale", new Vector3(0.5f,0.5f, 1 )));
 
 
@@ -314,8 +313,8 @@ public class MissionCollectManager : MonoBehaviour {
         }));
 
         // Both tweens are inserted at time 0 so that they run in parallel.
-        seq.Insert(0, tw);
-        seq.Insert(0, tw2);
+        seq.Insert(0, moveTween);
+        seq.Insert(0, shrinkTween);
 
         seq.Play();
     }
@@ -340,7 +339,7 @@ public class MissionCollectManager : MonoBehaviour {
     sr.transform.position = bd.Position;
     JMFUtils.autoScale( sr.gameObject );
 
-    object[] param =  new object[]{ sr.gameObject,  sr.spriteName.ToString().ToUpper() };
+    object[] param =  new object[]{ sr.gameObject,  sr.spriteName.ToUpper() };
     MissionCollecting(param, ()=>{
        JMFRelay.FireOnCollectJewel(colorIndex, remainCount); 
     });
@@ -351,9 +350,9 @@ public class MissionCollectManager : MonoBehaviour {
         if (GM.CurrentLevel.isCollectBoosterGame == false)
             return;
 
-        var colorIndex = (int)combineType;
-        GM.SpecialMatchCounts[colorIndex] += 1;
-        var remainCount = GM.CurrentLevel.specialPieces[colorIndex] - GM.SpecialMatchCounts[colorIndex];
+        var typeIndex = (int)combineType;
+        GM.SpecialMatchCounts[typeIndex] += 1;
+        var remainCount = GM.CurrentLevel.specialPieces[typeIndex] - GM.SpecialMatchCounts[typeIndex];
 
         if (remainCount < 0)
             return;

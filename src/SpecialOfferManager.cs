@@ -137,7 +137,7 @@ public class SpecialOfferManager : MonoBehaviour
 
                 // Only coordinates 0..8 are kept, matching a 9x9 board; pairs outside that are
                 // dropped silently.
-                if (-1 < x && x < 9 && -1 < y && y < 9)
+                if (-1 < x && x < GameManager.Width && -1 < y && y < GameManager.Height)
                 {
                     SpecialOfferManager.fixedTagetPositions.Add(new Point(x, y));
                 }
@@ -227,7 +227,7 @@ public class SpecialOfferManager : MonoBehaviour
             StartCoroutine(CoSendSpecialOffer(i));
     }
             
-    private IEnumerator CoSendSpecialOffer(int CreateBlockCnt)
+    private IEnumerator CoSendSpecialOffer(int bubbleIndex)
     {
         // Character switches to its happy animation while bubbles are sent and returns to normal
         // after 1.5 s.
@@ -238,7 +238,7 @@ public class SpecialOfferManager : MonoBehaviour
 
         // The cell is chosen and recorded before the flight so later bubbles exclude it from their
         // searches.
-        Board board = NewBoosterGetCandidates(SpecialOfferManager.collectingColor, CreateBlockCnt);
+        Board board = NewBoosterGetCandidates(SpecialOfferManager.collectingColor, bubbleIndex);
         specialofferBlockSelectPos.Add(board);
 
         String colorString = ((COLOR_TYPE)SpecialOfferManager.collectingColor).ToString().ToLower();
@@ -275,8 +275,8 @@ public class SpecialOfferManager : MonoBehaviour
 
         // The target is converted from scene-camera screen space into the overlay camera's world
         // space, so the bubble flies across the overlay to where the cell appears.
-        Vector3 targetCurrentWorldPos = Scene.SceneCamera.WorldToScreenPoint(board.Piece.GO.transform.position);
-        Vector3 targetPos = _playOverlayHandler.cam.ScreenToWorldPoint (targetCurrentWorldPos);
+        Vector3 targetScreenPos = Scene.SceneCamera.WorldToScreenPoint(board.Piece.GO.transform.position);
+        Vector3 targetPos = _playOverlayHandler.cam.ScreenToWorldPoint (targetScreenPos);
         // Both ends are pulled 10 units toward the camera so the effect draws in front of the
         // board.
         targetPos.z -= 10;
@@ -313,7 +313,7 @@ public class SpecialOfferManager : MonoBehaviour
                 board.ResetPiece(this.specialOfferBlock, SpecialOfferManager.collectingColor);
 
                 // when last bubble arrived
-                if (CreateBlockCnt == (specialofferCnt - 1))
+                if (bubbleIndex == (specialofferCnt - 1))
                 {
                     SpecialOfferPump.processing = false;
                     this.UpdateProgress();
@@ -322,18 +322,18 @@ public class SpecialOfferManager : MonoBehaviour
 
         // Timeline: the bubble moves for 1.2 s, grows to 3x between 0.4 and 0.75 s, then shrinks
         // back between 0.95 and 1.2 s.
-        Tween tween = effectObj.gameObject.transform.DOMove(targetPos, 1.2f);
+        Tween tween = effectObj.transform.DOMove(targetPos, 1.2f);
         tween.SetEase(Ease.InQuint);
         seq.Insert(0, tween);
 
         Vector3 originScale = effectObj.transform.localScale;
         Vector3 bigScale = originScale * 3.0f;
 
-        tween = effectObj.gameObject.transform.DOScale(bigScale, 0.35f);
+        tween = effectObj.transform.DOScale(bigScale, 0.35f);
         tween.SetEase(Ease.Linear);
         seq.Insert(0.4f, tween);
 
-        tween = effectObj.gameObject.transform.DOScale(originScale, 0.25f);
+        tween = effectObj.transform.DOScale(originScale, 0.25f);
         tween.SetEase(Ease.Linear);
         seq.Insert(0.95f, tween);
 
@@ -345,11 +345,11 @@ public class SpecialOfferManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the cell for bubble number CreateBlockCnt. Order tried: unused fixed receive cells,
+    /// Picks the cell for bubble number bubbleIndex. Order tried: unused fixed receive cells,
     /// then for the first bubble only a same-colour cell next to a special piece, then any free
     /// same-colour cell, then any free normal cell.
     /// </summary>
-    private Board NewBoosterGetCandidates( int _colorIndex , int CreateBlockCnt)
+    private Board NewBoosterGetCandidates( int _colorIndex , int bubbleIndex)
     {
         // First Check Postion Booster
         Debug.Log( "Looping :Cnt -" + (SpecialOfferManager.fixedTagetPositions != null ? SpecialOfferManager.fixedTagetPositions.Count : 0) + "specialListCnt :" + specialListCnt + "specialoffer.Count :" + specialofferBlockSelectPos.Count ); 
@@ -391,7 +391,7 @@ public class SpecialOfferManager : MonoBehaviour
                     int x = JMFUtils.GM.CurrentLevel.specialOfferReceiveCells[i];
                     int y = JMFUtils.GM.CurrentLevel.specialOfferReceiveCells[i + 1];
 
-                    if (-1 < x && x < 9 && -1 < y && y < 9)
+                    if (-1 < x && x < GameManager.Width && -1 < y && y < GameManager.Height)
                     {
                         SpecialOfferManager.fixedTagetPositions.Add(new Point(x, y));
                     }
@@ -404,9 +404,9 @@ public class SpecialOfferManager : MonoBehaviour
 
         // add Priority candate block
         // first find block-by-block
-        if (CreateBlockCnt == 0)
+        if (bubbleIndex == 0)
         {
-            List<PIECETYPE> pieceType_Normal = new List<PIECETYPE>()
+            List<PIECETYPE> specialPieceTypes = new List<PIECETYPE>()
             {
                 PIECETYPE.HORIZONTAL,
                 PIECETYPE.VERTICAL,
@@ -425,19 +425,19 @@ public class SpecialOfferManager : MonoBehaviour
 
                 if (board.PD is NormalPiece && board.ColorIndex == _colorIndex && board.PND.isFront == false)
                 {
-                    if (board.Bottom != null && board.Bottom.Piece != null && pieceType_Normal.Contains(board.Bottom.Piece._myType))
+                    if (board.Bottom != null && board.Bottom.Piece != null && specialPieceTypes.Contains(board.Bottom.Piece._myType))
                     {
                         candidatesWithNormalPositiveColorIndex.Add(board);
                     }
-                    else if (board.Top != null && board.Top.Piece != null && pieceType_Normal.Contains(board.Top.Piece._myType))
+                    else if (board.Top != null && board.Top.Piece != null && specialPieceTypes.Contains(board.Top.Piece._myType))
                     {
                         candidatesWithNormalPositiveColorIndex.Add(board);
                     }
-                    else if (board.Left != null && board.Left.Piece != null && pieceType_Normal.Contains(board.Left.Piece._myType))
+                    else if (board.Left != null && board.Left.Piece != null && specialPieceTypes.Contains(board.Left.Piece._myType))
                     {
                         candidatesWithNormalPositiveColorIndex.Add(board);
                     }
-                    else if (board.Right != null && board.Right.Piece != null && pieceType_Normal.Contains(board.Right.Piece._myType))
+                    else if (board.Right != null && board.Right.Piece != null && specialPieceTypes.Contains(board.Right.Piece._myType))
                     {
                         candidatesWithNormalPositiveColorIndex.Add(board);
                     }
@@ -536,7 +536,7 @@ public class SpecialOfferManager : MonoBehaviour
 
         // add Priority candate block
         // first find block-by-block
-        List<PIECETYPE> pieceType_Normal = new List<PIECETYPE>()
+        List<PIECETYPE> specialPieceTypes = new List<PIECETYPE>()
         {
             PIECETYPE.HORIZONTAL,
             PIECETYPE.VERTICAL,
@@ -549,19 +549,19 @@ public class SpecialOfferManager : MonoBehaviour
         {
             if (board.PD is NormalPiece && board.ColorIndex == _colorIndex && board.PND.isFront == false )
             {
-                if (board.Bottom != null && board.Bottom.Piece != null && pieceType_Normal.Contains(board.Bottom.Piece._myType))
+                if (board.Bottom != null && board.Bottom.Piece != null && specialPieceTypes.Contains(board.Bottom.Piece._myType))
                 {
                     candidatesWithNormalPositiveColorIndex.Add(board);
                 }
-                else if (board.Top != null && board.Top.Piece != null && pieceType_Normal.Contains(board.Top.Piece._myType))
+                else if (board.Top != null && board.Top.Piece != null && specialPieceTypes.Contains(board.Top.Piece._myType))
                 {
                     candidatesWithNormalPositiveColorIndex.Add(board);
                 }
-                else if (board.Left != null && board.Left.Piece != null && pieceType_Normal.Contains(board.Left.Piece._myType))
+                else if (board.Left != null && board.Left.Piece != null && specialPieceTypes.Contains(board.Left.Piece._myType))
                 {
                     candidatesWithNormalPositiveColorIndex.Add(board);
                 }
-                else if (board.Right != null && board.Right.Piece != null && pieceType_Normal.Contains(board.Right.Piece._myType))
+                else if (board.Right != null && board.Right.Piece != null && specialPieceTypes.Contains(board.Right.Piece._myType))
                 {
                     candidatesWithNormalPositiveColorIndex.Add(board);
                 }
@@ -607,9 +607,7 @@ public class SpecialOfferManager : MonoBehaviour
         }
 
         int rndindex = UnityEngine.Random.Range(0, candidatsBlocks.Count);
-        Board candiatePosition = candidatsBlocks[rndindex];
-
-        return candiatePosition;
+        return candidatsBlocks[rndindex];
     }
 
     /// <summary>
@@ -619,8 +617,8 @@ public class SpecialOfferManager : MonoBehaviour
     public void SendSmallBubbleToOverayBoard(Point _p, int _color)
     {
         Board board = JMFUtils.GM[_p.x, _p.y];
-        Vector3 currentWorldPos = Scene.SceneCamera.WorldToScreenPoint (board.Position);
-        Vector3 startPos = _playOverlayHandler.cam.ScreenToWorldPoint (currentWorldPos);
+        Vector3 startScreenPos = Scene.SceneCamera.WorldToScreenPoint (board.Position);
+        Vector3 startPos = _playOverlayHandler.cam.ScreenToWorldPoint (startScreenPos);
         startPos.z -= 10;
 
         Vector3 targetPos = collectingTargetImg.gameObject.transform.position;
@@ -634,7 +632,7 @@ public class SpecialOfferManager : MonoBehaviour
 
         // On landing, the centre ball is made transparent and the object is returned to the pool a
         // second later, leaving the trail time to fade.
-        effectObj.gameObject.transform.DOMove(targetPos, 0.75f).SetEase(Ease.InSine).OnComplete(() =>
+        effectObj.transform.DOMove(targetPos, 0.75f).SetEase(Ease.InSine).OnComplete(() =>
             {
                 this.UpdateProgress();
 
