@@ -161,11 +161,11 @@ public class Mission : MonoBehaviour
             {
                 goto Layout;
             }
-            // t counts the colour goals actually shown; the collect event is only subscribed when
-            // at least one exists.
-            int t = 0;
+            // colorGoalCount counts the colour goals actually shown; the collect event is only
+            // subscribed when at least one exists.
+            int colorGoalCount = 0;
             // Index i is both the COLOR_TYPE used for the mode string and the key for the
-            // MissionHelper sprite. Cases 0 to 5 map to the six BLOCK_ mission types.
+            // MissionHelper sprite. The cases map the six COLOR_TYPE values to the BLOCK_ mission types.
             for (int i = 0; i < JMFUtils.GM.CurrentLevel.numToGet.Length; i++)
             {
                 if (JMFUtils.GM.CurrentLevel.numToGet[i] <= 0)
@@ -175,25 +175,25 @@ public class Mission : MonoBehaviour
                 // The mode is "BLOCK_" plus the COLOR_TYPE name, which is the same string
                 // OnCollectJewel builds, so updates find this slot.
                 SetTargetInfo(ref count, "BLOCK_" + ((COLOR_TYPE)i).ToString(), MissionHelper.GetNormalBlockSpriteName(i), JMFUtils.GM.CurrentLevel.numToGet[i], 0.7f, false);
-                ++t;
-                switch (i)
+                ++colorGoalCount;
+                switch ((COLOR_TYPE)i)
                 {
-                    case 0:
+                    case COLOR_TYPE.RED:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_RED, true));
                         break;
-                    case 1:
+                    case COLOR_TYPE.YELLOW:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_YELLOW, true));
                         break;
-                    case 2:
+                    case COLOR_TYPE.GREEN:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_GREEN, true));
                         break;
-                    case 3:
+                    case COLOR_TYPE.BLUE:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_BLUE, true));
                         break;
-                    case 4:
+                    case COLOR_TYPE.PURPLE:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_PURPLE, true));
                         break;
-                    case 5:
+                    case COLOR_TYPE.ORANGE:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_ORANGE, true));
                         break;
                     default:
@@ -205,7 +205,7 @@ public class Mission : MonoBehaviour
                     break;
                 }
             }
-            if (t > 0)
+            if (colorGoalCount > 0)
             {
                 JMFRelay.OnCollectJewel += OnCollectJewel;
             }
@@ -225,21 +225,21 @@ public class Mission : MonoBehaviour
                     continue;
                 }
                 SetTargetInfo(ref count, ((SINKER_TYPE)i).ToString(), MissionHelper.GetSinkerSpriteName((SINKER_TYPE)i), JMFUtils.GM.CurrentLevel.sinkers[i], 1f, true);
-                switch (i)
+                switch ((SINKER_TYPE)i)
                 {
-                    case 0:
+                    case SINKER_TYPE.SINKER_1:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER1, false));
                         break;
-                    case 1:
+                    case SINKER_TYPE.SINKER_2:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER2, false));
                         break;
-                    case 2:
+                    case SINKER_TYPE.SINKER_3:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER3, false));
                         break;
-                    case 3:
+                    case SINKER_TYPE.SINKER_4:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER4, false));
                         break;
-                    case 4:
+                    case SINKER_TYPE.SINKER_5:
                         missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER5, false));
                         break;
                 }
@@ -260,8 +260,8 @@ public class Mission : MonoBehaviour
             {
                 goto Layout;
             }
-            int t = 0;
-            float gap;
+            int boosterGoalCount = 0;
+            float iconSize;
             for (int i = 0; i < JMFUtils.GM.CurrentLevel.specialPieces.Length; i++)
             {
                 if (JMFUtils.GM.CurrentLevel.specialPieces[i] <= 0)
@@ -271,16 +271,16 @@ public class Mission : MonoBehaviour
                 // Index 7 gets a smaller icon scale (0.7) than the other booster icons (0.85).
                 if (i == 7)
                 {
-                    gap = 0.7f;
+                    iconSize = 0.7f;
                 }
                 else
                 {
-                    gap = 0.85f;
+                    iconSize = 0.85f;
                 }
-                ++t;
+                ++boosterGoalCount;
                 // The mode string is "BOOSTER_" plus the SJ_COMBINE_TYPE name, matching what
                 // OnCollectSpecialJewel builds.
-                SetTargetInfo(ref count, "BOOSTER_" + (SJ_COMBINE_TYPE)i, MissionHelper.GetBoosterSpriteName((SJ_COMBINE_TYPE)i), JMFUtils.GM.CurrentLevel.specialPieces[i], gap, false);
+                SetTargetInfo(ref count, "BOOSTER_" + (SJ_COMBINE_TYPE)i, MissionHelper.GetBoosterSpriteName((SJ_COMBINE_TYPE)i), JMFUtils.GM.CurrentLevel.specialPieces[i], iconSize, false);
                 switch ((SJ_COMBINE_TYPE)i)
                 {
                     case SJ_COMBINE_TYPE.LINE:
@@ -303,7 +303,7 @@ public class Mission : MonoBehaviour
                     break;
                 }
             }
-            if (t > 0)
+            if (boosterGoalCount > 0)
             {
                 JMFRelay.OnCollectSpecialJewel += OnCollectSpecialJewel;
             }
@@ -530,8 +530,7 @@ public class Mission : MonoBehaviour
     public Vector3 GetTargetPosition(string itemName)
     {
         Vector3 pos = Vector3.zero;
-        GameObject go = null;
-        go = GetTargetObject(itemName);
+        GameObject go = GetTargetObject(itemName);
         Transform icon = go.transform.Find("Icon");
         if (icon != null)
         {
@@ -545,11 +544,9 @@ public class Mission : MonoBehaviour
     /// </summary>
     public tk2dSprite GetTargetIcon(string itemName)
     {
-        GameObject go = null;
-        go = GetTargetObject(itemName);
+        GameObject go = GetTargetObject(itemName);
 
-        tk2dSprite sprite = go.transform.Find("Icon").GetComponent<tk2dSprite>();
-        return sprite;
+        return go.transform.Find("Icon").GetComponent<tk2dSprite>();
     }
 
     /// <summary>
@@ -752,16 +749,16 @@ public class Mission : MonoBehaviour
         AnimateGain(go);
         if (remainCount <= 0)
         {
-            completeIcon.gameObject.SetActive(true);
+            completeIcon.SetActive(true);
             tmp.gameObject.SetActive(false);
-            AnimateGain(completeIcon.gameObject);
+            AnimateGain(completeIcon);
             // Matching compares the slot's mode string with the MISSION_TYPE name, so a goal is
             // only marked cleared when its mode string is exactly that enum name.
-            foreach (var t in missionInfoList)
+            foreach (var missionInfo in missionInfoList)
             {
-                if (targetName == t.missionType.ToString())
+                if (targetName == missionInfo.missionType.ToString())
                 {
-                    t.isCleared = true;
+                    missionInfo.isCleared = true;
                 }
             }
         }

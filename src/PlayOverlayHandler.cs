@@ -546,7 +546,7 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 			return;
 		}
 		
-		ItemButton itemButton = toggle.gameObject.GetComponent<ItemButton>() as ItemButton;
+		ItemButton itemButton = toggle.gameObject.GetComponent<ItemButton>();
 		if (itemButton.isLocked)
 			return;
 
@@ -569,10 +569,9 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 			
 			// The game stays paused until BuyCallback resumes it after the popup closes.
 			JMFUtils.GM.Pause();
-			string enumItemString = itemType.ToString();
 			// Parsing by name needs a BOOST_ITEM_TYPE member spelled like each GAME_ITEM; a
 			// missing name throws from Enum.Parse.
-			BOOST_ITEM_TYPE buyItemType = (BOOST_ITEM_TYPE)System.Enum.Parse(typeof(BOOST_ITEM_TYPE), enumItemString);
+			BOOST_ITEM_TYPE buyItemType = (BOOST_ITEM_TYPE)System.Enum.Parse(typeof(BOOST_ITEM_TYPE), itemType.ToString());
 			Scene.ShowPopup("BuyPopup", buyItemType, BuyCallback);
 		}
 		BMSoundHelper.Play("touch", false, 1f);
@@ -625,9 +624,7 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		Debugger.Assert(board != null, "PlayOverlayHandler.MakeMaskFor : board is null");
 		tk2dUIMask mask = BMPool.GetItem<tk2dUIMask>("mask2", this.maskRoot.transform);
 		
-		Vector2 size = new Vector2(JMFUtils.GM.Size, JMFUtils.GM.Size);
-		
-		mask.size = size;
+		mask.size = new Vector2(JMFUtils.GM.Size, JMFUtils.GM.Size);
 		mask.transform.localPosition = board.LocalPosition;
 		mask.Build();
 		
@@ -814,7 +811,7 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		
 		if (MissionTag == "PUZZLE" )
 		 {
-			Puzzle emPz = go.GetComponent<Puzzle>() as Puzzle;
+			Puzzle emPz = go.GetComponent<Puzzle>();
 
 			if( emPz.ImgType == PuzzleControl.IMAGE_TYPE.PUZZLE_BOMB2x1)
 			{
@@ -984,7 +981,7 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 
 	public void ReadyAddExtraMovesEffect()
 	{
-		EffectManager.ins.ShowLinkEffect(ReadyBoosterEffectStartPoint.gameObject,ReadyBoosterEffectStartPoint.transform.position,"MoveAddFive",2.4f);	
+		EffectManager.ins.ShowLinkEffect(ReadyBoosterEffectStartPoint,ReadyBoosterEffectStartPoint.transform.position,"MoveAddFive",2.4f);	
 		
 		Vector3 MoveCntPos =PosMoveCountObj.transform.position;
 		

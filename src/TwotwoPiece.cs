@@ -38,9 +38,9 @@ public class TwotwoPiece : PieceDefinition
         gp.GO.GetComponent<Block>().StartTwotwoIdleAnimation(((COLOR_TYPE)gp.ColorIndex).ToString().ToLower());
         // The collider is made thin on the z axis, so it keeps its footprint but takes up little
         // depth.
-        Vector3 _vector = gp.GO.GetComponent<BoxCollider>().size;
-        _vector.z = 0.2f;
-        gp.GO.GetComponent<BoxCollider>().size = _vector;
+        Vector3 colliderSize = gp.GO.GetComponent<BoxCollider>().size;
+        colliderSize.z = 0.2f;
+        gp.GO.GetComponent<BoxCollider>().size = colliderSize;
     }
 
     public override void PerformPower(GamePiece gp)
@@ -407,8 +407,8 @@ public class TwotwoPiece : PieceDefinition
                 
                 foreach (Board board in GM.Boards)
                 {
-                    int _randomPos = OnlyLevelDestroyPosArray[_chkOnlyDestroyIndex];
-                    if (board.X == _randomPos && board.Y == 0)
+                    int targetColumn = OnlyLevelDestroyPosArray[_chkOnlyDestroyIndex];
+                    if (board.X == targetColumn && board.Y == 0)
                     {
                         if (board.IsShaded())
                         {
