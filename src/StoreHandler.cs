@@ -266,20 +266,20 @@ public class StoreHandler : MonoBehaviour {
 
 	public void Finland_SetNationalPrice()
 	{
-		string test = "$ ";
+		string dollarPrefix = "$ ";
 		for(int i = 0; i < CoinPrice.Length; i++) {
 			{
 				string ItemID = CoinBuyTitle[i];
 				// An empty server price falls back to the shop item's stored price with a "$ "
 				// prefix.
-				string check = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
-				if(check.Equals(string.Empty))
+				string serverPrice = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
+				if(serverPrice.Equals(string.Empty))
 				{
-					CoinPrice[i].text = test + Context.UncleBill.GetShopItemByID(ItemID).price;
+					CoinPrice[i].text = dollarPrefix + Context.UncleBill.GetShopItemByID(ItemID).price;
 				}
 				else {
 					// The won sign is stripped from server prices before display.
-					string endStr = check.Replace ("₩", string.Empty);
+					string endStr = serverPrice.Replace ("₩", string.Empty);
 					CoinPrice[i].text = endStr;
 					UnityEngine.Debug.Log("price :" + ItemID + endStr);
 				}
@@ -289,13 +289,13 @@ public class StoreHandler : MonoBehaviour {
 		for (int i = 0; i < BundlePrice.Length; i++) {
 
 			string ItemID = BundlesBuyTitle[i];
-			string check = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
-			if(check.Equals(string.Empty))
+			string serverPrice = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
+			if(serverPrice.Equals(string.Empty))
 			{
-				BundlePrice[i].text = test + Context.UncleBill.GetShopItemByID(ItemID).price;;
+				BundlePrice[i].text = dollarPrefix + Context.UncleBill.GetShopItemByID(ItemID).price;;
 			}
 			else {
-				string endStr = check.Replace ("₩", string.Empty);
+				string endStr = serverPrice.Replace ("₩", string.Empty);
 				BundlePrice[i].text = endStr;
 				UnityEngine.Debug.Log("price :" + ItemID + endStr);
 			}
@@ -304,13 +304,13 @@ public class StoreHandler : MonoBehaviour {
 		
 		for(int i = 0; i < LivesPrice.Length; i++) {
 			string ItemID = LiveBuyTitle[i];
-			string check = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
-			if(check.Equals(string.Empty))
+			string serverPrice = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
+			if(serverPrice.Equals(string.Empty))
 			{
-				LivesPrice[i].text = test + Context.UncleBill.GetShopItemByID(ItemID).price;
+				LivesPrice[i].text = dollarPrefix + Context.UncleBill.GetShopItemByID(ItemID).price;
 			}
 			else {
-				string endStr = check.Replace ("₩", string.Empty);
+				string endStr = serverPrice.Replace ("₩", string.Empty);
 				LivesPrice[i].text = endStr;
 				UnityEngine.Debug.Log("price :" + ItemID + endStr);
 			}
@@ -321,7 +321,7 @@ public class StoreHandler : MonoBehaviour {
 		string adsCheck = Context.UncleBill.GetShopItemByID("adsfree").GetServerPrice();
 		if(adsCheck.Equals(string.Empty))
 		{
-			AdFreePrice.text = test + Context.UncleBill.GetShopItemByID("adsfree").price;
+			AdFreePrice.text = dollarPrefix + Context.UncleBill.GetShopItemByID("adsfree").price;
 		}
 		else {
 			string endStr = adsCheck.Replace ("₩", string.Empty);
@@ -336,19 +336,19 @@ public class StoreHandler : MonoBehaviour {
 	/// </summary>
 	public void ServerSetNationalPrice()
 	{
-		string test = "$ ";
+		string dollarPrefix = "$ ";
 		string UserLocaleID = NativeInterface.GetCurrentLocaleID();
 
 		for(int i = 0; i < CoinPrice.Length; i++) {
 			{
 				string ItemID = CoinBuyTitle[i];
-				string check = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
-				if(check.Equals(string.Empty))
+				string serverPrice = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
+				if(serverPrice.Equals(string.Empty))
 				{
-					CoinPrice[i].text = test + Context.UncleBill.GetShopItemByID(ItemID).price;
+					CoinPrice[i].text = dollarPrefix + Context.UncleBill.GetShopItemByID(ItemID).price;
 				}
 				else {
-					string endStr = check.Replace ("₩", string.Empty);
+					string endStr = serverPrice.Replace ("₩", string.Empty);
 					CoinPrice[i].text = endStr;
 					UnityEngine.Debug.Log("price :" + ItemID + endStr);
 				}
@@ -358,13 +358,13 @@ public class StoreHandler : MonoBehaviour {
 		for (int i = 0; i < BundlePrice.Length; i++) {
 
 			string ItemID = BundlesBuyTitle[i];
-			string check = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
-			if(check.Equals(string.Empty))
+			string serverPrice = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
+			if(serverPrice.Equals(string.Empty))
 			{
-				BundlePrice[i].text = test + Context.UncleBill.GetShopItemByID(ItemID).price;;
+				BundlePrice[i].text = dollarPrefix + Context.UncleBill.GetShopItemByID(ItemID).price;;
 			}
 			else {
-				string endStr = check.Replace ("₩", string.Empty);
+				string endStr = serverPrice.Replace ("₩", string.Empty);
 				BundlePrice[i].text = endStr;
 				UnityEngine.Debug.Log("price :" + ItemID + endStr);
 			}
@@ -373,13 +373,13 @@ public class StoreHandler : MonoBehaviour {
 		
 		for(int i = 0; i < LivesPrice.Length; i++) {
 			string ItemID = LiveBuyTitle[i];
-			string check = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
-			if(check.Equals(string.Empty))
+			string serverPrice = Context.UncleBill.GetShopItemByID(ItemID).GetServerPrice();
+			if(serverPrice.Equals(string.Empty))
 			{
-				LivesPrice[i].text = test + Context.UncleBill.GetShopItemByID(ItemID).price;
+				LivesPrice[i].text = dollarPrefix + Context.UncleBill.GetShopItemByID(ItemID).price;
 			}
 			else {
-				string endStr = check.Replace ("₩", string.Empty);
+				string endStr = serverPrice.Replace ("₩", string.Empty);
 				LivesPrice[i].text = endStr;
 				UnityEngine.Debug.Log("price :" + ItemID + endStr);
 			}
@@ -390,7 +390,7 @@ public class StoreHandler : MonoBehaviour {
 		string adsCheck = Context.UncleBill.GetShopItemByID("adsfree").GetServerPrice();
 		if(adsCheck.Equals(string.Empty))
 		{
-			AdFreePrice.text = test + Context.UncleBill.GetShopItemByID("adsfree").price;
+			AdFreePrice.text = dollarPrefix + Context.UncleBill.GetShopItemByID("adsfree").price;
 		}
 		else {
 			string endStr = adsCheck.Replace ("₩", string.Empty);
@@ -416,8 +416,7 @@ public class StoreHandler : MonoBehaviour {
 
 	void UpdateAdsfree()
 	{
-		int itemCount = 0;
-		itemCount = Wallet.GetItemCount("adsfree");
+		int itemCount = Wallet.GetItemCount("adsfree");
 		// Owning any adsfree item swaps the buy button for its disabled version.
 		if(itemCount > 0)
 		{
@@ -458,19 +457,19 @@ public class StoreHandler : MonoBehaviour {
 		}
 		
 		// The shop item is looked up by the store name taken from the tapped row's parent.
-		ShopItem t = Context.UncleBill.GetShopItemByID(storeName);
+		ShopItem shopItem = Context.UncleBill.GetShopItemByID(storeName);
 		Debugger.Assert (store != null, "shopitem not found : " + item.transform.parent.name);
-		UnityEngine.Debug.Log ("shopItem : " + t);
+		UnityEngine.Debug.Log ("shopItem : " + shopItem);
 		
 		// Locks the screen until the store callback runs; the callback unlocks it whether or not
 		// the purchase succeeds.
 		Scene.Lock (true, "Loading...");
-		Store.UncleBill.AskForBuy (t.GetPriceID (), t.consumable, (success) => {
+		Store.UncleBill.AskForBuy (shopItem.GetPriceID (), shopItem.consumable, (success) => {
 			Scene.Unlock();
 			if(success) {
 				// Every reward package of the item is credited, then saved once.
-				for (int i = 0; i < t.rewards.Length; i++) {
-					Wallet.Gain(t.rewards[i].itemId, t.rewards[i].count, "iap");
+				for (int i = 0; i < shopItem.rewards.Length; i++) {
+					Wallet.Gain(shopItem.rewards[i].itemId, shopItem.rewards[i].count, "iap");
 
 				}
 				Wallet.Save();
@@ -529,15 +528,14 @@ public class StoreHandler : MonoBehaviour {
 	}
 
 	void InitScrollPercent() {
-		// The lives section position is held in bundlesY.
-		float bundlesY = Mathf.Abs (livesPos.localPosition.y);
+		float livesY = Mathf.Abs (livesPos.localPosition.y);
 		float coinY = Mathf.Abs (coinPos.localPosition.y);
 
 		this.bundlesPer = 0;
 		// Thresholds are fractions of the content length, shifted by 55% of the visible area so a
 		// tab lights up once its section fills most of the view. Example: section at 400, view
 		// 600, content 2000 gives (400 + 330) / 2000 = 0.365.
-		this.livesPer = (bundlesY + scroll.VisibleAreaLength * 0.55f) / scroll.ContentLength;
+		this.livesPer = (livesY + scroll.VisibleAreaLength * 0.55f) / scroll.ContentLength;
 		this.coinPer = (coinY + scroll.VisibleAreaLength * 0.55f)  / scroll.ContentLength;
 	}
 

@@ -161,10 +161,9 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 			return;
 		}
 
-		var level = Director.currentPlayedLevelIndex;
 		// Below level 14 only the notice is shown; the spin and its timer are set up from level 14
 		// onward.
-		if (level < 14) {
+		if (Director.currentPlayedLevelIndex < 14) {
 			notiDailySpin.SetActive (true);
 			dailySpin.SetActive (false);
 			dailySpinAD.SetActive(false);
@@ -655,12 +654,12 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IScrollPage, IHand
 		bool result = false;
 		string formatString = "yyyyMMddHHmmss";
 		string getLastPopupShowTimeString = PlayerPrefs.GetString("StarterPackPopupSawTime", "NONE");
-		int gameOverCount = PlayerPrefs.GetInt("StarterPackBuyCount", 0);
+		int starterPackBuyCount = PlayerPrefs.GetInt("StarterPackBuyCount", 0);
 
 		int HideDay = 3;
 
 		// A purchase count of 1 or more hides the starter pack for good.
-		if (gameOverCount >= 1) {
+		if (starterPackBuyCount >= 1) {
 			return false;
 		}
 
