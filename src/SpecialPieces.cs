@@ -40,20 +40,20 @@ public abstract class SpecialPiece : PieceDefinition
 		score = 0;
 		if (!IsShape(bd, linkX, linkY)) return false;
 
-		Board _bd = bd;
-		PieceDefinition _pd = bd.PD;
-		int clrIdx = bd.ColorIndex;
+		Board origin = bd;
+		PieceDefinition originPD = bd.PD;
+		int colorIndex = bd.ColorIndex;
 		score = createScore;
 		score += bd.Hit(true, true, () =>
 		{
 			// A mystery piece is not replaced by the booster, but the effect still plays.
-			if (!(_pd is MysteryPiece))
+			if (!(originPD is MysteryPiece))
 			{
-				_bd.ResetPiece(this, clrIdx);
+				origin.ResetPiece(this, colorIndex);
 			}
-			if (_bd.Piece != null)
+			if (origin.Piece != null)
 			{
-				EffectManager.ins.ShowLinkEffect(_bd.Piece.GO, _bd.Position, "MakeLineBreakerV", 0.5f);
+				EffectManager.ins.ShowLinkEffect(origin.Piece.GO, origin.Position, "MakeLineBreakerV", 0.5f);
 			}
 		});
 		return true;
